@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class FollowActive : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }
+}

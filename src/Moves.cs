@@ -1,0 +1,9 @@
+/// <summary>
+/// Null means no vertical move.
+/// </summary>
+public enum Moves
+{
+    Null,
+    Up,
+    Down
+}

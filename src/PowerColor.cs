@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// A slot holds exactly one PowerColor; use PowerColorsFlag for combinations.
+/// </summary>
+[SerializeField]// 序列化
+public enum PowerColor // 不能同时拥有多个标志位
+{
+    None,
+    White,
+    Blue,
+    Purple,
+}

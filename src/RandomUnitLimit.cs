@@ -1,0 +1,9 @@
+/// <summary>
+/// Filters for random unit rolls by category.
+/// </summary>
+public enum RandomUnitLimit
+{
+    Null,
+    Cannon,
+    Support,
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Sides on which something is shown.
+/// </summary>
+public enum ShowDir
+{
+    left,
+    right,
+    up,
+    down
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Talent with no behaviour of its own beyond the base class.
+/// </summary>
+public class TA_Null : TalentSkill
+{
+}

@@ -1,0 +1,3 @@
+public class TA_ReverseCopy : TalentSkill
+{
+}

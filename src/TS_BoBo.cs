@@ -1,0 +1,6 @@
+/// <summary>
+/// Has no behaviour beyond the TreasureSkill base.
+/// </summary>
+public class TS_BoBo : TreasureSkill {
+
+}

@@ -1,0 +1,38 @@
+using Framework;
+using System;
+//每回合第1次击破船舰时，船内炮台额外1点增幅（不需要有核心）
+public class TS_FirstBreakPowerAdded : TreasureSkill, IBreak, IRangeEffectUnit
+{
+    /// <summary>
+    /// Every break gives all own cannons args[0] added power; nothing here limits it to the first
+    /// break of a turn.
+    /// </summary>
+    public void OnBreak()
+    {
+        var cannons = GetShipCannons();
+        foreach (var item in cannons)
+        {
+            item.LoadPower(new PowerData(PowerDataType.PowerAdded, args[0]), false);
+        }
+    }
+
+    /// <summary>
+    /// Same as OnBreak, applied through the preview load.
+    /// </summary>
+    public void OnBreakPreview()
+    {
+        var cannons = GetShipCannons();
+        foreach (var item in cannons)
+        {
+            item.LoadPowerPreview(new PowerData(PowerDataType.PowerAdded, args[0]));
+        }
+    }
+
+    public void OnRangeEffectUnit(Action<ShipUnitController> action)
+    {
+        foreach (var item in GetShipCannons())
+        {
+            action(item);
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to the base panel.
+/// </summary>
+public class Tutorial_SmallPushOverNine : TutorialBasePanel
+{
+}
