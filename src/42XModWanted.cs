@@ -5,7 +5,6 @@ using Tool.Database;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
-using UnityEngine.Networking;
 using UnityEngine.UI;
 using Utils;
 using static BountyCell;

@@ -1,4 +1,3 @@
-using ShipUnitPowers.Power;
 using UnityEngine;
 
 public class AIC_LockEnemyUnit : AIController

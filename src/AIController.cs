@@ -1,7 +1,6 @@
 using DG.Tweening;
 using Effect;
 using ShipUnit.Skill;
-using Spine.Unity;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,6 +1,5 @@
 using Lean.Localization;
 using System.Collections.Generic;
-using static Tool.Database;
 using UnityEngine;
 using Utils;
 

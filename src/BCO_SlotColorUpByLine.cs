@@ -1,5 +1,4 @@
 using Lean.Localization;
-using static Tool.Database;
 using UnityEngine;
 using Utils;
 

@@ -1,7 +1,5 @@
-using Kirurobo;
 using System;
 using System.Linq;
-using System.Runtime.Remoting.Messaging;
 using UnityEngine;
 using Utils;
 

@@ -1,9 +1,6 @@
-using Kirurobo;
 using System;
 using System.Linq;
-using System.Runtime.Remoting.Messaging;
 using UnityEngine;
-using UnityEngine.PlayerLoop;
 using Utils;
 
 public class BE_ShopLocation : BattleEventSkill, IBattleStartEndAfter, IRangeEffectUnit, IBattleClear, IBattleEnd

@@ -1,8 +1,6 @@
-using Kirurobo;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.Remoting.Messaging;
 using UnityEngine;
 
 public class BE_SimpleColor : BattleEventSkill, IPlayerTurnInit, IPowerLoaded, IBattleEnd

@@ -1,6 +1,4 @@
-using Kirurobo;
 using System.Collections.Generic;
-using System.Runtime.Remoting.Messaging;
 using UnityEngine;
 
 /// <summary>

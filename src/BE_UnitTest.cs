@@ -1,8 +1,5 @@
-using Kirurobo;
 using System;
 using System.Collections.Generic;
-using System.Runtime.Remoting.Messaging;
-using Milease.Enum;
 using UnityEngine;
 using Utils;
 

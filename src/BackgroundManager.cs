@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.VFX;
-using EventCenterHelper;
 using Tool.Database;
 using UnityEngine.Events;
 using UnityEngine.Rendering;

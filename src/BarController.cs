@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using DG.Tweening;
-using EventCenterHelper;
-using reference;
 using UnityEngine;
 using UnityEngine.Events;
 

@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using TMPro;
 using Lean.Localization;
 using DG.Tweening;
-using Febucci.UI.Core;
 using Utils;
 using UnityEngine.InputSystem;
 

@@ -6,7 +6,6 @@ using UnityEngine.EventSystems;
 using TMPro;
 using Lean.Localization;
 using DG.Tweening;
-using Febucci.UI.Core;
 using Utils;
 using UnityEngine.InputSystem;
 

@@ -6,7 +6,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using DG.Tweening;
 using System.Linq;
-using UnityEngine.Pool;
 using Tool.Database;
 
 public class BattleEventPanel : BasePanel

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using HarmonyLib;
 using Tool;
-using Tool.Data;
 using Tool.Database;
 using UnityEngine;
 using UnityEngine.Events;

@@ -446,7 +446,3 @@ public class BattleResultInfo
     }
 }
 
-public enum ResultStatus
-{
-    win, equal, lose
-}

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine;
 using System.Linq;
-using TcgEngine;
 using TMPro;
 using Lean.Localization;
 

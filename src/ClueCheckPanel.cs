@@ -1,7 +1,5 @@
 using Febucci.UI;
 using DG.Tweening;
-using RTLTMPro;
-using TcgEngine.Client;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Rendering;

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using static UnityEngine.Rendering.DebugUI;
-using UnityEngine.UIElements;
 using DG.Tweening;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Febucci.UI.Core.Parsing;
 using Lean.Localization;
 using System.Collections;
 using System.Collections.Generic;

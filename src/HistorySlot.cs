@@ -1,4 +1,3 @@
-using MyBox;
 using System.Collections.Generic;
 using TMPro;
 using Tool.Database;

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Tools;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,5 @@
-using Lean.Gui;
 using Lean.Localization;
 using TMPro;
-using UI;
 using UnityEngine;
 using UnityEngine.InputSystem;
 using UnityEngine.UI;

@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Lean.Gui;
 using Lean.Localization;
 using TMPro;
 using Tool.Database;
-using UI;
-using UI.Ship.ExhibitControll;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.InputSystem;

@@ -1,12 +1,6 @@
 using UnityEngine;
-using Febucci.UI.Core;
 using DG.Tweening;
 using Utils;
-
-public enum ColliderStatus
-{
-    nill, equal, playerWin, enemyWin, playerWinNoDefence, enemyWinNoDefence
-}
 
 /// <summary>
 /// Marks where two opposing beams meet and moves or pins that point according to which side won the

@@ -5,13 +5,6 @@ using UnityEngine.Rendering.Universal;
 using Utils;
 
 /// <summary>
-/// Outcome of a beam clash for one laser; lose makes the beam break when it meets a non-collider
-/// target.
-/// </summary>
-[Serializable]
-public enum LaserStatus { nill, win, lose, equal }
-
-/// <summary>
 /// One beam weapon for a single grid line: charge, fire, clash detection by raycast, and fade or
 /// break out.
 /// </summary>

@@ -4,7 +4,6 @@ using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Febucci.UI.Core;
 using Febucci.UI;
 using DG.Tweening;
 using Utils;

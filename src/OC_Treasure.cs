@@ -1,6 +1,4 @@
 using UnityEngine;
-using Singleton;
-using UI;
 using Lean.Localization;
 using Tool.Database;
 

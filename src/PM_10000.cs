@@ -1,4 +1,3 @@
-using MoreMountains.Feedbacks;
 
 /// <summary>
 /// Tutorial guide pilot; it speaks at the run start, on phase milestones and on the first shop

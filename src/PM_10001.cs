@@ -1,4 +1,3 @@
-using MoreMountains.Feedbacks;
 
 /// <summary>
 /// count holds the HP at the start of an event so damage taken during it can be measured.

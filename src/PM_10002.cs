@@ -1,4 +1,3 @@
-using MoreMountains.Feedbacks;
 
 /// <summary>
 /// Speaks on joining and when specific treasures or units are gained.

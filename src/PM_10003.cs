@@ -1,4 +1,3 @@
-using MoreMountains.Feedbacks;
 
 /// <summary>
 /// Speaks on treasures and at the start and end of a vacation.

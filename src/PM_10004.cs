@@ -1,4 +1,3 @@
-using MoreMountains.Feedbacks;
 
 /// <summary>
 /// count is the next coin total that triggers a line: 50, then 70, then 90, and so on.

@@ -1,4 +1,3 @@
-using MoreMountains.Feedbacks;
 
 /// <summary>
 /// Speaks when certain units or treasures are gained and when one unit is removed.

@@ -1,4 +1,3 @@
-using MoreMountains.Feedbacks;
 
 /// <summary>
 /// Speaks when its talent fires, listening on an event name built from a talent ID.

@@ -1,4 +1,3 @@
-using MoreMountains.Feedbacks;
 
 /// <summary>
 /// Speaks on talent-only treasures and on coin gains of 10 or more.

@@ -5,7 +5,6 @@ using DG.Tweening;
 using Lean.Localization;
 using Tool.Database;
 using TMPro;
-using Tool.UI_Switch;
 using UnityEngine;
 using UnityEngine.InputSystem;
 using UnityEngine.Events;

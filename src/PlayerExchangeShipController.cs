@@ -1,4 +1,3 @@
-using Ships;
 using UnityEngine;
 using UnityEngine.InputSystem;
 using UnityEngine.UI;

@@ -4,7 +4,6 @@ using Tool;
 using Tool.Database;
 using LitJson.Extensions;
 using Lean.Localization;
-using Lean.Common;
 using HarmonyLib;
 using System.Collections.Generic;
 

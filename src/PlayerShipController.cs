@@ -1,12 +1,10 @@
 using UnityEngine;
-using Coffee.UIExtensions;
 using UnityEngine.Events;
 using TMPro;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using UnityEngine.Rendering.Universal;
 using UnityEngine.Rendering;
-using UnityEngine.InputSystem.UI;
 using System.Linq;
 /// <summary>
 /// Player-side ship controller: keeps a pristine copy of the grid so ammunition moves can be

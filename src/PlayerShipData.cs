@@ -5,7 +5,6 @@ using HarmonyLib;
 using LitJson.Extensions;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.Windows;
 
 /// <summary>
 /// Player ship data: the grid built from a ship asset, the lazily made ship skill, and the power

@@ -6,7 +6,6 @@ using DG.Tweening;
 using TMPro;
 using UnityEngine.EventSystems;
 using Utils;
-using AudioController;
 using UnityEngine.Rendering.Universal;
 using UnityEngine.InputSystem;
 

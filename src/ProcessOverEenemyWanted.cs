@@ -3,7 +3,6 @@ using Mods;
 using Tool.Database;
 using TMPro;
 using UnityEngine;
-using UnityEngine.Serialization;
 using UnityEngine.UI;
 using Utils;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Tool.Database;
-using Tool.Database.Utils;
 using System.Linq;
 using Utils;
 

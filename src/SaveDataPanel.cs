@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Utils;
 using Lean.Localization;
 using TMPro;
-using Tool.UI_Switch;
 using UnityEngine;
 using UnityEngine.Events;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.Events;
-using Tool.UIFrame;
 using System.IO;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Tool;
-using Tool.Data;
 using UnityEngine;
 using static Define;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
-using Tool.Battle;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Rendering.Universal;

@@ -1,4 +1,3 @@
-using Battle01_6;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.EventSystems;

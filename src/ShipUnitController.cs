@@ -5,9 +5,7 @@ using UnityEngine;
 using Utils;
 using Tool;
 using Tool.Database;
-using fastJSON;
 using UnityEngine.Events;
-using RedBlueGames.Tools.TextTyper;
 using DG.Tweening;
 using HarmonyLib;
 
@@ -1557,10 +1555,3 @@ public class ShipUnitController : MonoBehaviour
     }
 }
 
-public enum ResultStatus
-{
-    Damage,
-    Clear,
-    BeMissed,
-    PostDamage,
-}

@@ -1,6 +1,4 @@
 using System.Collections;
-using Coffee.UIExtensions;
-using DamageNumbersPro;
 using DG.Tweening;
 using Lean.Localization;
 using UnityEngine;

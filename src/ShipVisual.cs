@@ -1,4 +1,3 @@
-using SharedSaveData;
 using UnityEngine;
 
 /// <summary>

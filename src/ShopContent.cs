@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Tool.Database;
-using Singleton;
-using UI;
 using Lean.Localization;
 using Utils;
 

@@ -1,4 +1,3 @@
-using static Tool.Database;
 
 public class ShopItemTreasure : ItemTreasure
 {

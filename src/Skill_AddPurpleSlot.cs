@@ -1,5 +1,4 @@
 using System;
-using Unity.VisualScripting;
 
 /// <summary>
 /// At battle start, adds slots to the surrounding cannons, using the args[0] value.

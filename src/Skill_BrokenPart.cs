@@ -1,7 +1,4 @@
-using Audio;
 using UnityEngine;
-using Cysharp.Threading.Tasks;
-using Cannon.CannonUnit;
 
 /// <summary>
 /// The buff is added once at init. Every overclock then counts one break on the enemy ship.

@@ -1,8 +1,5 @@
 using System.Security.Cryptography.X509Certificates;
-using Audio;
 using UnityEngine;
-using Cysharp.Threading.Tasks;
-using Cannon.CannonUnit;
 
 /// <summary>
 /// Registered for the unit's lifetime, it turns any damage on this line into exactly 1.

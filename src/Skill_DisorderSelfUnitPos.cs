@@ -1,8 +1,5 @@
 using System.Collections.Generic;
-using Audio;
 using UnityEngine;
-using Cysharp.Threading.Tasks;
-using Cannon.CannonUnit;
 
 /// <summary>
 /// Shuffles units and cells with the same keyed random and pairs them by index. This assumes there

@@ -1,7 +1,4 @@
-using Audio;
 using UnityEngine;
-using Cysharp.Threading.Tasks;
-using Cannon.CannonUnit;
 
 /// <summary>
 /// Adds ten powers at the start of every player turn.

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Cysharp.Threading.Tasks;
 using UnityEngine;
 
 public class Skill_EndCaculateDamageByBreak : ShipUnitSkill, IPowerChange, IEnemyTurn

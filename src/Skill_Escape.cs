@@ -1,8 +1,4 @@
-using Audio;
 using UnityEngine;
-using Cysharp.Threading.Tasks;
-using Cannon.CannonUnit;
-using UnityEngine.UIElements;
 
 public class Skill_Escape : ShipUnitSkill,IPlayerTurnPre
 {

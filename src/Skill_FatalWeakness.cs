@@ -1,7 +1,4 @@
-using Audio;
 using UnityEngine;
-using Cysharp.Threading.Tasks;
-using Cannon.CannonUnit;
 
 /// <summary>
 /// Adds one damage multiplier only on this unit's line, and none once the unit is removed.

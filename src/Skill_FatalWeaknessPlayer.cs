@@ -1,7 +1,4 @@
-using Audio;
 using UnityEngine;
-using Cysharp.Threading.Tasks;
-using Cannon.CannonUnit;
 
 /// <summary>
 /// Same multiplier as Skill_FatalWeakness; only the lose text flow differs.

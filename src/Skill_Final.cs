@@ -1,5 +1,3 @@
-using Dialogue;
-using StarWars.BattleSkill;
 using Utils;
 
 public class Skill_Final : ShipUnitSkill

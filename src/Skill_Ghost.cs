@@ -1,7 +1,4 @@
-using Audio;
 using UnityEngine;
-using Cysharp.Threading.Tasks;
-using Cannon.CannonUnit;
 
 /// <summary>
 /// Reduces damage on its own line to 1 until the line is first damaged. It then stays off through

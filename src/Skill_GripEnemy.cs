@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography.X509Certificates;
-using PowerUps;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 /// <summary>
 /// On its own load, grips one random opposing unit on its line that has slots and no grip yet.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using UnityEngine.Sprites;
 
 /// <summary>
 /// 搭载十

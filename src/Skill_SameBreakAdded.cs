@@ -1,4 +1,3 @@
-using Febucci.UI.Core;
 using UnityEngine;
 using UnityEngine.Events;
 /// <summary>

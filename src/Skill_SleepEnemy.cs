@@ -1,25 +1,17 @@
 using System;
 using System.Collections.Generic;
-using static UnitActionManager;
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
 using TMPro;
 using static ResourcesManager;
-using static EventManager;
 using static UIManager;
-using static UIShopController;
-using static AudioController;
-using Coffee.UIExtensions;
-using Yarn.Unity;
 using UnityEngine.Rendering;
 using UnityEngine.VFX;
-using static BGM_Manager;
 using static PowerData;
 using static PowerManager;
 using Utils;
 using static BattleManager;
-using static PowerAI;
 using static Utils.UtilsClass;
 
 /// <summary>

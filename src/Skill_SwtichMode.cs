@@ -3,15 +3,9 @@ using DG.Tweening;
 using UnityEngine.UI;
 using TMPro;
 using static ResourcesManager;
-using static EventManager;
 using static UIManager;
-using static UIShopController;
-using static AudioController;
-using Coffee.UIExtensions;
-using Yarn.Unity;
 using UnityEngine.Rendering;
 using UnityEngine.VFX;
-using static BGM_Manager;
 using static PowerData;
 using static PowerManager;
 

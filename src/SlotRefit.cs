@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Singleton;
-using UI;
 using Lean.Localization;
 using Tool.Database;
 

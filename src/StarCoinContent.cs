@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Singleton;
-using UI;
 using Lean.Localization;
 using Utils;
 

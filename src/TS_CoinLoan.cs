@@ -1,4 +1,3 @@
-using Framework;
 public class TS_CoinLoan : TreasureSkill, IAdd, IProcessNewArea
 {
     /// <summary>

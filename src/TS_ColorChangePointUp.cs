@@ -1,4 +1,3 @@
-using Framework;
 using System.Collections.Generic;
 //强制改色技能强度提高1。(船内）
 public class TS_ColorChangePointUp : TreasureSkill, IPowerColorUp, IPowerColorDown, IPowerColorAdd

@@ -1,4 +1,3 @@
-using Framework;
 //回合中首次装载核心会额外复制1个相同加载
 public class TS_CopyFirstLoadCore : TreasureSkill, IPowerLoaded
 {

@@ -1,4 +1,3 @@
-using Framework;
 
 //第1回合手中核心品级+1（船内）
 public class TS_CoreUpFirstTurn : TreasureSkill, IPlayerTurnAfter

@@ -1,4 +1,3 @@
-using Framework;
 
 //第2回合手中核心品级+2（船内）
 public class TS_CoreUpSecondTurn : TreasureSkill, IPlayerTurnAfter

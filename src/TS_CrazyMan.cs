@@ -1,4 +1,3 @@
-using Framework;
 //随机1个炮台单位，附赠3个瑕疵（人员）
 //Crazy Man
 public class TS_CrazyMan : TreasureSkill, IAdd

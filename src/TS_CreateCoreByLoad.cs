@@ -1,4 +1,3 @@
-using Framework;
 
 //船内3个单位产生1个核心
 public class TS_CreateCoreByLoad : TreasureSkill, IPowerLoadedAfter

@@ -1,4 +1,3 @@
-using Framework;
 
 public class TS_CreditCard : TreasureSkill, IAdd, IBattleStart
 {

@@ -1,4 +1,3 @@
-using Framework;
 public class TS_Days : TreasureSkill, IAdd
 {
     public void OnAdd(ItemTreasure itemTreasure)

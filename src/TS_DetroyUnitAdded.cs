@@ -1,4 +1,3 @@
-using Framework;
 public class TS_DetroyUnitAdded : TreasureSkill, IDestroyUnit
 {
     public void OnDestroyUnit(ShipUnitController target)

@@ -1,5 +1,4 @@
 using System;
-using Framework;
 //破损改造件+1
 public class TS_DisturbCannonAddPower : TreasureSkill, IDisturbUnit, IRangeEffectUnit
 {

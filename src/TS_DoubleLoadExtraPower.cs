@@ -1,4 +1,3 @@
-using Framework;
 
 //特殊改造件额外获得1点装载值
 public class TS_DoubleLoadExtraPower : TreasureSkill, IPowerLoaded

@@ -1,5 +1,4 @@
 using System;
-using Framework;
 public class TS_DoubleStart : TreasureSkill, IAdd, IRangeEffectUnit
 {
     public void OnAdd(ItemTreasure itemTreasure)

@@ -1,5 +1,4 @@
 using System;
-using Framework;
 public class TS_EmptyAroundPower : TreasureSkill, IPlayerTurnPre, IRangeEffectUnit
 {
     /// <summary>

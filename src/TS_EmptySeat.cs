@@ -1,4 +1,3 @@
-using Framework;
 using System;
 using System.Collections.Generic;
 //副核装载后，船内无核心下，每有1空位，回合末受到1伤害

@@ -1,4 +1,3 @@
-using Framework;
 using System;
 using System.Collections.Generic;
 //船内炮台每有1个空槽位，额外获得装载值

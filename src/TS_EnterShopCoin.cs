@@ -1,4 +1,3 @@
-using Framework;
 public class TS_EnterShopCoin : TreasureSkill, IEnterShop
 {
     /// <summary>

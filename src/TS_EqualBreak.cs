@@ -1,4 +1,3 @@
-using Framework;
 public class TS_EqualBreak : TreasureSkill, IAdd
 {
     public void OnAdd(ItemTreasure itemTreasure)

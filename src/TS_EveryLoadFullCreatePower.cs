@@ -1,5 +1,4 @@
 using System;
-using Framework;
 public class TS_EveryLoadFullCreatePower : TreasureSkill, ILoadFullListener, IBattleStartPreBefore, IBattleEnd, IRangeEffectUnit
 {
     /// <summary>

@@ -1,4 +1,3 @@
-using Framework;
 //收尾击破数提高1
 
 public class TS_ExtraBreak : TreasureSkill, ITurnCaculate, IWinListener, IUpdater

@@ -1,4 +1,3 @@
-using Framework;
 using System;
 using System.Collections.Generic;
 //船内1炮台核心增幅段位+1。核心改造有效时

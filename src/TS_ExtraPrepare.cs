@@ -1,4 +1,3 @@
-using Framework;
 //战斗开始时，为自己生成1个2核心
 public class TS_ExtraPrepare : TreasureSkill, IBattleStart
 {

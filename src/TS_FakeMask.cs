@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Framework;
 
 //船内换手改造件额外+1次。（每回合只触发首个）
 public class TS_FakeMask : TreasureSkill, IUseListener, IPlayerTurnInit

@@ -1,4 +1,3 @@
-using Framework;
 using System;
 //每回合第1次击破船舰时，船内炮台额外1点增幅（不需要有核心）
 public class TS_FirstBreakPowerAdded : TreasureSkill, IBreak, IRangeEffectUnit

@@ -1,4 +1,3 @@
-using Framework;
 using System;
 //回合中首次装载满额改造槽会额外进行1次相同装载（船内）
 public class TS_FirstFullLoadTwice : TreasureSkill, ILoadFullListener, IBattleStartPreBefore, IRangeEffectUnit

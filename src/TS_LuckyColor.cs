@@ -1,8 +1,5 @@
 using UnityEngine;
-using LoadBattleMsgSpace;
 using Tool.Database;
-using FloatFieldSpace;
-using EnergySpace;
 
 public class TS_LuckyColor : TreasureSkill, IAdd
 {

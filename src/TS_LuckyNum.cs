@@ -1,7 +1,5 @@
 using UnityEngine;
 using Tool.Database;
-using LoadBattleMsgSpace;
-using FloatFieldSpace;
 /// <summary>
 /// 幸运数字，根据args[0]增加一个点数权重
 /// </summary>

@@ -1,6 +1,4 @@
-using LoadBattleMsgSpace;
 using Tool.Database;
-using FloatFieldSpace;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using Tool.Database;
-using LoadBattleMsgSpace;
 using UnityEngine;
 public class TS_Missile : TreasureSkill, IPlayerTurnPre
 {

@@ -1,7 +1,5 @@
 using UnityEngine;
 using Tool.Database;
-using LoadBattleMsgSpace;
-using FloatFieldSpace;
 public class TS_NextCoinDouble : TreasureSkill,IAdd
 {
     public void OnAdd(ItemTreasure itemTreasure)

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Tool.Database;
-using LoadBattleMsgSpace;
 using Utils;
 public class TS_NextUnitCopy : TreasureSkill, IAddAUnit ,IAdd
 {

@@ -1,10 +1,5 @@
 using UnityEngine;
 using Tool.Database;
-using LoadBattleMsgSpace;
-using TriggerReactionSpace;
-using FormulaOperatorFloatSpace;
-using EnergySpace;
-using FloatFieldSpace;
 
 
 public class TS_Nitpick : TreasureSkill, IAdd

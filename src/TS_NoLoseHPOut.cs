@@ -1,6 +1,5 @@
 using UnityEngine;
 using Tool.Database;
-using LoadBattleMsgSpace;
 using Lean.Localization;
 
 public class TS_NoLoseHPOut : TreasureSkill, IAdd

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Tool.Database;
-using LoadBattleMsgSpace;
 
 
 public class TS_NoMoveAddMove : TreasureSkill, IBattleEnd, IBattleEndAfter

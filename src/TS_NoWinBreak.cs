@@ -1,7 +1,5 @@
 using Tool.Database;
 using UnityEngine;
-using FloatFieldSpace;
-using LoadBattleMsgSpace;
 
 public class TS_NoWinBreak : TreasureSkill, ITurnCaculatePre, IWinListener, ITurnCaculateEnd, IUpdater
 {

@@ -1,8 +1,6 @@
 using System.Linq;
 using System.Collections.Generic;
 using Tool.Database;
-using EnergySpace;
-using LoadBattleMsgSpace;
 using UnityEngine;
 public class TS_OnePointPower : TreasureSkill, IPowerLoaded , IRangeEffectUnit, ITryLoadPower, IPreviewStart
 {

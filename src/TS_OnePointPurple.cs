@@ -1,4 +1,3 @@
-using EnergySpace;
 /// <summary>
 /// 1点能量创建后打上紫色
 /// </summary>

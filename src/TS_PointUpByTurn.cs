@@ -1,6 +1,4 @@
 using Tool.Database;
-using EnergySpace;
-using LoadBattleMsgSpace;
 using UnityEngine;
 public class TS_PointUpByTurn : TreasureSkill,IPlayerTurnAfter
     {

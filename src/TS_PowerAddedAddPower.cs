@@ -1,9 +1,5 @@
 using UnityEngine;
 using Tool.Database;
-using LoadBattleMsgSpace;
-using FloatFieldSpace;
-using EnergySpace;
-using EnergyAddtionSpace;
 public class TS_PowerAddedAddPower : TreasureSkill,IPowerAddedAdd, IRangeEffectUnit
 {
     public void OnPowerAddedAdd(PowerData powerData, int add)

@@ -1,7 +1,5 @@
 using UnityEngine;
 using Tool.Database;
-using LoadBattleMsgSpace;
-using EnergySpace;
 public class TS_PowerByThirdTurn : TreasureSkill,IPlayerTurnPre
 {
     public void OnPlayerTurnPre()

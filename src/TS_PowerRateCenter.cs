@@ -1,6 +1,5 @@
 using UnityEngine;
 using Tool.Database;
-using BuffSpace;
 
 public class TS_PowerRateCenter : TreasureSkill, IPlayerTurnPre, IRangeEffectUnit, IRangeEffectErrorCell
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using EnergySpace;
 
 public class TS_PurpleHighPoint : TreasureSkill, ITurnCaculateEnd
 {

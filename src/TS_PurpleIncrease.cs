@@ -1,4 +1,3 @@
-using EnergySpace;
 
 public class TS_PurpleIncrease : TreasureSkill, IPlayerTurnAfter
 {

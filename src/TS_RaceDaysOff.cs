@@ -1,8 +1,5 @@
 using UnityEngine;
 using Tool.Database;
-using LoadBattleMsgSpace;
-using TooltipTool;
-using UI;
 
 /// <summary>
 /// 与IRaceDaysSub不同的是，该技能可以叠加使用

@@ -1,5 +1,4 @@
 using Tool.Database;
-using EnergySpace;
 using Lean.Localization;
 
 public class TS_RandomDirUnit : TreasureSkill, IAdd

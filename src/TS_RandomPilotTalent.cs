@@ -1,5 +1,4 @@
 using Tool.Database;
-using EnergySpace;
 public class TS_RandomPilotTalent : TreasureSkill, IAdd
 {
     public void OnAdd(ItemTreasure itemTreasure)

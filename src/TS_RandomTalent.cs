@@ -1,5 +1,4 @@
 using Tool.Database;
-using EnergySpace;
 
 
 public class TS_RandomTalent : TreasureSkill, IAdd

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Febucci.UI.Core;
 using Lean.Localization;
 using Mods;
 using TMPro;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using ClassLibrary1.Tool;
 using DG.Tweening;
 using Lean.Localization;
 using Tool.Database;

@@ -25,13 +25,9 @@ using UnityEngine.Video;
 using UnityEngine.SceneManagement;
 using TMPro;
 using Febucci.UI;
-using Febucci.UI.Core;
-using Febucci.UI.Core.Parsing;
 using UnityEngine.EventSystems;
 using MonoSF;
-using UnityEngine.SocialPlatforms;
 using System.Linq;
-using UnityEngine.Networking;
 using UnityEngine.InputSystem;
 using Utils;
 

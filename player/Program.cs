@@ -1,0 +1,74 @@
+// The start of the program: does the Unity player's part for the game's one scene. It sets the
+// paths, lays out scene 0 (the object that holds Launcher, made by its type name as a scene refers
+// to its scripts), runs the frame loop, and reads the host's input from standard input, one
+// command a line. No game logic lives here.
+using System;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+
+namespace Player
+{
+    public static class Program
+    {
+        public const string LauncherTypeName = "Launcher, Assembly-CSharp";
+
+        /// <summary>
+        /// Sets the game's save folder and lays out scene 0. Returns the scene's Launcher object, or
+        /// null when Assembly-CSharp holds no Launcher class.
+        /// </summary>
+        public static GameObject OpenScene0(string dataPath)
+        {
+            Application.persistentDataPath = Path.GetFullPath(dataPath);
+            Directory.CreateDirectory(Application.persistentDataPath);
+            Type launcher = Type.GetType(LauncherTypeName);
+            if (launcher == null)
+            {
+                return null;
+            }
+            GameObject scene = new GameObject("Launcher");
+            scene.AddComponent(launcher);
+            return scene;
+        }
+
+        public static int Main(string[] args)
+        {
+            string data = args.Length > 1 && args[0] == "--data" ? args[1] : "player-data";
+            if (OpenScene0(data) == null)
+            {
+                EngineLoop.RunSeconds(1);
+                Console.Error.WriteLine("Scene 0 cannot open: Assembly-CSharp holds no Launcher class, the object scene 0 starts the game with.");
+                return 2;
+            }
+            EngineLoop.RunSeconds(1);
+            string line;
+            while (!Application.quitRequested && (line = Console.ReadLine()) != null)
+            {
+                string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                if (words.Length == 0)
+                {
+                    continue;
+                }
+                switch (words[0])
+                {
+                    case "quit":
+                        return 0;
+                    case "wait":
+                        float seconds;
+                        if (words.Length < 2 || !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+                        {
+                            Console.WriteLine("usage: wait SECONDS");
+                            continue;
+                        }
+                        EngineLoop.RunSeconds(seconds);
+                        break;
+                    default:
+                        Console.WriteLine("commands: show, click NAME, drag FROM TO, key NAME, wait SECONDS, quit");
+                        continue;
+                }
+                EngineLoop.RunSeconds(1);
+            }
+            return 0;
+        }
+    }
+}

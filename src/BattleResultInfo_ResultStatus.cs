@@ -1,0 +1,4 @@
+public enum ResultStatus
+{
+    win, equal, lose
+}

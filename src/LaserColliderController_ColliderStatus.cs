@@ -1,0 +1,5 @@
+public enum ColliderStatus
+{
+    nill, equal, playerWin, enemyWin, playerWinNoDefence, enemyWinNoDefence
+}
+

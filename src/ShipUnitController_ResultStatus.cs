@@ -1,0 +1,7 @@
+public enum ResultStatus
+{
+    Damage,
+    Clear,
+    BeMissed,
+    PostDamage,
+}
