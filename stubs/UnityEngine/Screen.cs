@@ -1,0 +1,126 @@
+// Stand-in for the Unity engine (UnityEngine.Screen, Resolution, FullScreenMode, QualitySettings,
+// Cursor, CursorLockMode): a pretend 1920x1080 display; SetResolution and the modes only record values.
+using System;
+
+namespace UnityEngine
+{
+    public enum FullScreenMode
+    {
+        ExclusiveFullScreen = 0,
+        FullScreenWindow = 1,
+        MaximizedWindow = 2,
+        Windowed = 3,
+    }
+
+    public struct Resolution
+    {
+        public int width { get; set; }
+
+        public int height { get; set; }
+
+        public int refreshRate { get; set; }
+
+        public override string ToString() => width + " x " + height + " @ " + refreshRate + "Hz";
+    }
+
+    public static class Screen
+    {
+        private static int s_Width = 1920;
+        private static int s_Height = 1080;
+        private static FullScreenMode s_Mode = FullScreenMode.FullScreenWindow;
+
+        /// <summary>The display's mode. Settable by the host (stand-in only).</summary>
+        public static Resolution currentResolution { get; set; } = new Resolution { width = 1920, height = 1080, refreshRate = 60 };
+
+        /// <summary>The display's modes. Settable by the host (stand-in only).</summary>
+        public static Resolution[] resolutions { get; set; } =
+        {
+            new Resolution { width = 1280, height = 720, refreshRate = 60 },
+            new Resolution { width = 1600, height = 900, refreshRate = 60 },
+            new Resolution { width = 1920, height = 1080, refreshRate = 60 },
+        };
+
+        /// <summary>The window's width; settable by the host (stand-in only).</summary>
+        public static int width
+        {
+            get => s_Width;
+            set => s_Width = value;
+        }
+
+        /// <summary>The window's height; settable by the host (stand-in only).</summary>
+        public static int height
+        {
+            get => s_Height;
+            set => s_Height = value;
+        }
+
+        public static float dpi { get; set; } = 96f;
+
+        public static bool fullScreen
+        {
+            get => s_Mode != FullScreenMode.Windowed;
+            set => s_Mode = value ? FullScreenMode.FullScreenWindow : FullScreenMode.Windowed;
+        }
+
+        public static FullScreenMode fullScreenMode
+        {
+            get => s_Mode;
+            set => s_Mode = value;
+        }
+
+        public static int sleepTimeout { get; set; }
+
+        public static void SetResolution(int width, int height, FullScreenMode fullscreenMode)
+        {
+            s_Width = width;
+            s_Height = height;
+            s_Mode = fullscreenMode;
+        }
+
+        public static void SetResolution(int width, int height, FullScreenMode fullscreenMode, int preferredRefreshRate)
+        {
+            SetResolution(width, height, fullscreenMode);
+        }
+
+        public static void SetResolution(int width, int height, bool fullscreen)
+        {
+            SetResolution(width, height, fullscreen ? FullScreenMode.FullScreenWindow : FullScreenMode.Windowed);
+        }
+
+        public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate)
+        {
+            SetResolution(width, height, fullscreen);
+        }
+    }
+
+    public static class QualitySettings
+    {
+        public static int vSyncCount { get; set; } = 1;
+
+        public static int antiAliasing { get; set; }
+
+        public static int GetQualityLevel() => 0;
+
+        public static void SetQualityLevel(int index)
+        {
+        }
+
+        public static void SetQualityLevel(int index, bool applyExpensiveChanges)
+        {
+        }
+    }
+
+    public enum CursorLockMode
+    {
+        None = 0,
+        Locked = 1,
+        Confined = 2,
+    }
+
+    public static class Cursor
+    {
+        public static bool visible { get; set; } = true;
+
+        public static CursorLockMode lockState { get; set; }
+    }
+}

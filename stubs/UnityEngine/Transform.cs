@@ -1,0 +1,517 @@
+// Stand-in for the Unity engine (UnityEngine.Transform): the hierarchy (parent, ordered children),
+// local and world position/rotation/scale. On a placeholder (missing prefab) Find and GetChild add
+// empty children instead of failing.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum Space
+    {
+        World = 0,
+        Self = 1,
+    }
+
+    public class Transform : Component, IEnumerable
+    {
+        internal Transform m_Parent;
+        internal readonly List<Transform> m_Children = new List<Transform>();
+        internal Vector3 m_LocalPosition = Vector3.zero;
+        internal Quaternion m_LocalRotation = Quaternion.identity;
+        internal Vector3 m_LocalScale = Vector3.one;
+
+        protected Transform()
+        {
+        }
+
+        public bool hasChanged { get; set; }
+
+        // ---- Local values --------------------------------------------------------------------
+
+        public Vector3 localPosition
+        {
+            get => m_LocalPosition;
+            set
+            {
+                m_LocalPosition = value;
+                hasChanged = true;
+            }
+        }
+
+        public Quaternion localRotation
+        {
+            get => m_LocalRotation;
+            set
+            {
+                m_LocalRotation = value;
+                hasChanged = true;
+            }
+        }
+
+        public Vector3 localScale
+        {
+            get => m_LocalScale;
+            set
+            {
+                m_LocalScale = value;
+                hasChanged = true;
+            }
+        }
+
+        public Vector3 localEulerAngles
+        {
+            get => m_LocalRotation.eulerAngles;
+            set => localRotation = Quaternion.Euler(value);
+        }
+
+        // ---- World values --------------------------------------------------------------------
+
+        public Vector3 position
+        {
+            get => m_Parent == null ? m_LocalPosition : m_Parent.TransformPoint(m_LocalPosition);
+            set => localPosition = m_Parent == null ? value : m_Parent.InverseTransformPoint(value);
+        }
+
+        public Quaternion rotation
+        {
+            get => m_Parent == null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation;
+            set => localRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value;
+        }
+
+        public Vector3 eulerAngles
+        {
+            get => rotation.eulerAngles;
+            set => rotation = Quaternion.Euler(value);
+        }
+
+        public Vector3 lossyScale => m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale);
+
+        public Vector3 right
+        {
+            get => rotation * Vector3.right;
+            set => rotation = FromToRotation(Vector3.right, value);
+        }
+
+        public Vector3 up
+        {
+            get => rotation * Vector3.up;
+            set => rotation = FromToRotation(Vector3.up, value);
+        }
+
+        public Vector3 forward
+        {
+            get => rotation * Vector3.forward;
+            set => rotation = Quaternion.LookRotation(value);
+        }
+
+        private static Quaternion FromToRotation(Vector3 from, Vector3 to)
+        {
+            from = from.normalized;
+            to = to.normalized;
+            float dot = Vector3.Dot(from, to);
+            if (dot > 0.999999f)
+            {
+                return Quaternion.identity;
+            }
+            if (dot < -0.999999f)
+            {
+                Vector3 axis = Vector3.Cross(Vector3.right, from);
+                if (axis.sqrMagnitude < 1E-06f)
+                {
+                    axis = Vector3.Cross(Vector3.up, from);
+                }
+                return Quaternion.AngleAxis(180f, axis);
+            }
+            Vector3 c = Vector3.Cross(from, to);
+            return new Quaternion(c.x, c.y, c.z, 1f + dot).normalized;
+        }
+
+        public Vector3 TransformPoint(Vector3 position)
+        {
+            Vector3 p = m_LocalRotation * Vector3.Scale(m_LocalScale, position) + m_LocalPosition;
+            return m_Parent == null ? p : m_Parent.TransformPoint(p);
+        }
+
+        public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
+
+        public Vector3 InverseTransformPoint(Vector3 position)
+        {
+            Vector3 p = m_Parent == null ? position : m_Parent.InverseTransformPoint(position);
+            p = Quaternion.Inverse(m_LocalRotation) * (p - m_LocalPosition);
+            return new Vector3(SafeDivide(p.x, m_LocalScale.x), SafeDivide(p.y, m_LocalScale.y), SafeDivide(p.z, m_LocalScale.z));
+        }
+
+        public Vector3 InverseTransformPoint(float x, float y, float z) => InverseTransformPoint(new Vector3(x, y, z));
+
+        public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
+
+        public Vector3 InverseTransformDirection(Vector3 direction) => Quaternion.Inverse(rotation) * direction;
+
+        public Vector3 TransformVector(Vector3 vector) => rotation * Vector3.Scale(lossyScale, vector);
+
+        public Vector3 InverseTransformVector(Vector3 vector)
+        {
+            Vector3 v = Quaternion.Inverse(rotation) * vector;
+            Vector3 s = lossyScale;
+            return new Vector3(SafeDivide(v.x, s.x), SafeDivide(v.y, s.y), SafeDivide(v.z, s.z));
+        }
+
+        private static float SafeDivide(float a, float b) => b == 0f ? 0f : a / b;
+
+        public void SetPositionAndRotation(Vector3 position, Quaternion rotation)
+        {
+            this.position = position;
+            this.rotation = rotation;
+        }
+
+        public void Translate(Vector3 translation) => Translate(translation, Space.Self);
+
+        public void Translate(Vector3 translation, Space relativeTo)
+        {
+            if (relativeTo == Space.World)
+            {
+                position += translation;
+            }
+            else
+            {
+                position += TransformDirection(translation);
+            }
+        }
+
+        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
+
+        public void Translate(float x, float y, float z, Space relativeTo) => Translate(new Vector3(x, y, z), relativeTo);
+
+        public void Rotate(Vector3 eulers) => Rotate(eulers, Space.Self);
+
+        public void Rotate(Vector3 eulers, Space relativeTo)
+        {
+            Quaternion q = Quaternion.Euler(eulers);
+            if (relativeTo == Space.Self)
+            {
+                localRotation = m_LocalRotation * q;
+            }
+            else
+            {
+                rotation = q * rotation;
+            }
+        }
+
+        public void Rotate(float xAngle, float yAngle, float zAngle) => Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
+
+        public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo) => Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
+
+        public void Rotate(Vector3 axis, float angle) => Rotate(axis, angle, Space.Self);
+
+        public void Rotate(Vector3 axis, float angle, Space relativeTo)
+        {
+            Quaternion q = Quaternion.AngleAxis(angle, axis);
+            if (relativeTo == Space.Self)
+            {
+                localRotation = m_LocalRotation * q;
+            }
+            else
+            {
+                rotation = q * rotation;
+            }
+        }
+
+        public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
+
+        public void LookAt(Transform target, Vector3 worldUp) => LookAt(target.position, worldUp);
+
+        public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
+
+        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+        {
+            Vector3 dir = worldPosition - position;
+            if (dir.sqrMagnitude < 1E-12f)
+            {
+                return;
+            }
+            rotation = Quaternion.LookRotation(dir, worldUp);
+        }
+
+        // ---- Hierarchy -----------------------------------------------------------------------
+
+        public Transform parent
+        {
+            get => m_Parent;
+            set => SetParent(value, true);
+        }
+
+        public Transform root
+        {
+            get
+            {
+                Transform t = this;
+                while (t.m_Parent != null)
+                {
+                    t = t.m_Parent;
+                }
+                return t;
+            }
+        }
+
+        public int childCount => m_Children.Count;
+
+        public void SetParent(Transform p) => SetParent(p, true);
+
+        public void SetParent(Transform parent, bool worldPositionStays)
+        {
+            if (m_Destroyed || m_GameObject == null || m_GameObject.m_Destroyed)
+            {
+                return;
+            }
+            if (parent != null && parent.m_Destroyed)
+            {
+                parent = null;
+            }
+            if (parent == m_Parent)
+            {
+                return;
+            }
+            if (parent != null && parent.IsChildOf(this))
+            {
+                Debug.LogError("Cannot set the parent of '" + name + "' to one of its own children.");
+                return;
+            }
+            Vector3 worldPos = position;
+            Quaternion worldRot = rotation;
+            Vector3 worldScale = lossyScale;
+            bool wasActive = m_GameObject.activeInHierarchy;
+
+            if (m_Parent != null)
+            {
+                m_Parent.m_Children.Remove(this);
+            }
+            m_Parent = parent;
+            if (parent != null)
+            {
+                parent.m_Children.Add(this);
+            }
+            EngineLoop.OnParentChanged(this);
+
+            if (worldPositionStays)
+            {
+                position = worldPos;
+                rotation = worldRot;
+                if (parent != null)
+                {
+                    Vector3 ps = parent.lossyScale;
+                    localScale = new Vector3(SafeDivide(worldScale.x, ps.x), SafeDivide(worldScale.y, ps.y), SafeDivide(worldScale.z, ps.z));
+                }
+                else
+                {
+                    localScale = worldScale;
+                }
+            }
+            hasChanged = true;
+
+            bool isActive = m_GameObject.activeInHierarchy;
+            if (!wasActive && isActive)
+            {
+                EngineLoop.ActivateTree(m_GameObject);
+            }
+            else if (wasActive && !isActive)
+            {
+                EngineLoop.DeactivateTree(m_GameObject);
+            }
+        }
+
+        /// <summary>Removes this transform from its parent without activation changes (destroy).</summary>
+        internal void DetachForDestroy()
+        {
+            if (m_Parent != null)
+            {
+                m_Parent.m_Children.Remove(this);
+                m_Parent = null;
+            }
+        }
+
+        public void DetachChildren()
+        {
+            foreach (Transform child in m_Children.ToArray())
+            {
+                child.SetParent(null, true);
+            }
+        }
+
+        public bool IsChildOf(Transform parent)
+        {
+            if (parent == null)
+            {
+                return false;
+            }
+            Transform t = this;
+            while (t != null)
+            {
+                if (ReferenceEquals(t, parent))
+                {
+                    return true;
+                }
+                t = t.m_Parent;
+            }
+            return false;
+        }
+
+        public Transform GetChild(int index)
+        {
+            if (index < 0)
+            {
+                throw new UnityException("Transform child out of bounds");
+            }
+            if (index >= m_Children.Count && m_GameObject.isPrefabPlaceholder && !m_GameObject.m_Destroyed)
+            {
+                while (m_Children.Count <= index)
+                {
+                    MakeUpChild("Child" + m_Children.Count);
+                }
+            }
+            if (index >= m_Children.Count)
+            {
+                throw new UnityException("Transform child out of bounds");
+            }
+            return m_Children[index];
+        }
+
+        public Transform Find(string n)
+        {
+            if (n == null)
+            {
+                throw new ArgumentNullException(nameof(n), "Name cannot be null");
+            }
+            Transform current = this;
+            foreach (string part in n.Split('/'))
+            {
+                if (part.Length == 0)
+                {
+                    continue;
+                }
+                Transform next = null;
+                if (part == "..")
+                {
+                    next = current.m_Parent;
+                }
+                else
+                {
+                    foreach (Transform child in current.m_Children)
+                    {
+                        if (!child.m_Destroyed && child.name == part)
+                        {
+                            next = child;
+                            break;
+                        }
+                    }
+                    if (next == null && current.m_GameObject.isPrefabPlaceholder && !current.m_GameObject.m_Destroyed)
+                    {
+                        next = current.MakeUpChild(part);
+                    }
+                }
+                if (next == null)
+                {
+                    return null;
+                }
+                current = next;
+            }
+            return current;
+        }
+
+        /// <summary>Find by path without making up children (GameObject.Find).</summary>
+        internal Transform FindNoMakeUp(string n)
+        {
+            Transform current = this;
+            foreach (string part in n.Split('/'))
+            {
+                if (part.Length == 0)
+                {
+                    continue;
+                }
+                Transform next = null;
+                foreach (Transform child in current.m_Children)
+                {
+                    if (!child.m_Destroyed && child.name == part)
+                    {
+                        next = child;
+                        break;
+                    }
+                }
+                if (next == null)
+                {
+                    return null;
+                }
+                current = next;
+            }
+            return current;
+        }
+
+        private Transform MakeUpChild(string childName)
+        {
+            GameObject child = new GameObject(childName);
+            child.isPrefabPlaceholder = true;
+            child.layer = m_GameObject.layer;
+            child.m_Transform.SetParent(this, false);
+            return child.m_Transform;
+        }
+
+        public int GetSiblingIndex()
+        {
+            if (m_Parent != null)
+            {
+                return m_Parent.m_Children.IndexOf(this);
+            }
+            return EngineLoop.GetRootIndex(m_GameObject);
+        }
+
+        public void SetSiblingIndex(int index)
+        {
+            if (m_Parent == null)
+            {
+                EngineLoop.SetRootIndex(m_GameObject, index);
+                return;
+            }
+            List<Transform> siblings = m_Parent.m_Children;
+            siblings.Remove(this);
+            if (index < 0)
+            {
+                index = 0;
+            }
+            if (index > siblings.Count)
+            {
+                index = siblings.Count;
+            }
+            siblings.Insert(index, this);
+        }
+
+        public void SetAsFirstSibling() => SetSiblingIndex(0);
+
+        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
+
+        public IEnumerator GetEnumerator() => new ChildEnumerator(this);
+
+        private sealed class ChildEnumerator : IEnumerator
+        {
+            private readonly Transform m_Outer;
+            private int m_Index = -1;
+
+            public ChildEnumerator(Transform outer)
+            {
+                m_Outer = outer;
+            }
+
+            public object Current => m_Outer.m_Children[m_Index];
+
+            public bool MoveNext()
+            {
+                m_Index++;
+                return m_Index < m_Outer.m_Children.Count;
+            }
+
+            public void Reset()
+            {
+                m_Index = -1;
+            }
+        }
+    }
+}
