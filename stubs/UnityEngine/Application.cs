@@ -122,11 +122,34 @@ namespace UnityEngine
 
         public static void Quit() => Quit(0);
 
+        /// <summary>Sets quitRequested; the host's loop stops on it and calls EngineLoop.SendApplicationQuit.</summary>
         public static void Quit(int exitCode)
         {
             quitRequested = true;
+            exitCodeRequested = exitCode;
+        }
+
+        /// <summary>Stand-in only: the exit code the last Quit asked for.</summary>
+        public static int exitCodeRequested { get; private set; }
+
+        internal static void RaiseQuitting()
+        {
             Action handlers = quitting;
-            handlers?.Invoke();
+            if (handlers == null)
+            {
+                return;
+            }
+            foreach (Delegate d in handlers.GetInvocationList())
+            {
+                try
+                {
+                    ((Action)d)();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
+            }
         }
 
         public static void OpenURL(string url)

@@ -650,6 +650,7 @@ namespace UnityEngine
                     if (c.m_Stack.Count == 0)
                     {
                         c.m_Done = true;
+                        ResumeWaiters(c);
                         return;
                     }
                     continue;
@@ -703,6 +704,22 @@ namespace UnityEngine
                         // AsyncOperation (done at once here), WaitForFixedUpdate and any other value: next frame.
                         c.m_Wait = CoroutineWait.NextFrame;
                         return;
+                }
+            }
+        }
+
+        /// <summary>A coroutine ran to its end: the ones yielding it go on at once, as in Unity.</summary>
+        private static void ResumeWaiters(Coroutine finished)
+        {
+            for (int i = 0; i < s_Coroutines.Count; i++)
+            {
+                Coroutine waiter = s_Coroutines[i];
+                if (!waiter.m_Done && waiter.m_Wait == CoroutineWait.OtherCoroutine && ReferenceEquals(waiter.m_WaitObject, finished)
+                    && !waiter.m_Owner.m_Destroyed && waiter.m_Owner.m_GameObject.activeInHierarchy)
+                {
+                    waiter.m_Wait = CoroutineWait.NextFrame;
+                    waiter.m_WaitObject = null;
+                    Advance(waiter);
                 }
             }
         }
@@ -853,9 +870,13 @@ namespace UnityEngine
 
         // ---- Application quit ----------------------------------------------------------------
 
-        /// <summary>Calls OnApplicationQuit on every live script, as the player does when it closes.</summary>
+        /// <summary>
+        /// Raises Application.quitting and calls OnApplicationQuit on every live script, as the player
+        /// does when it closes (the host calls it once it stops the loop).
+        /// </summary>
         public static void SendApplicationQuit()
         {
+            Application.RaiseQuitting();
             foreach (MonoBehaviour mb in s_Behaviours.ToArray())
             {
                 if (!mb.m_Destroyed && mb.m_GameObject.IsInScene)

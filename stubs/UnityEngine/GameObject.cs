@@ -64,16 +64,12 @@ namespace UnityEngine
         {
             get
             {
-                if (m_Destroyed || !m_ActiveSelf)
+                if (m_Destroyed || !m_ActiveSelf || m_IsPrefabAsset)
                 {
                     return false;
                 }
                 Transform parent = m_Transform.m_Parent;
-                if (parent == null)
-                {
-                    return !m_IsPrefabAsset;
-                }
-                return parent.m_GameObject.activeInHierarchy;
+                return parent == null || parent.m_GameObject.activeInHierarchy;
             }
         }
 
@@ -82,12 +78,14 @@ namespace UnityEngine
         {
             get
             {
-                Transform t = m_Transform;
-                while (t.m_Parent != null)
+                for (Transform t = m_Transform; t != null; t = t.m_Parent)
                 {
-                    t = t.m_Parent;
+                    if (t.m_GameObject.m_IsPrefabAsset)
+                    {
+                        return false;
+                    }
                 }
-                return !t.m_GameObject.m_IsPrefabAsset;
+                return true;
             }
         }
 

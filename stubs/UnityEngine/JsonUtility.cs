@@ -52,12 +52,7 @@ namespace UnityEngine
             {
                 target = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
             }
-            if (type.IsValueType)
-            {
-                // Populate needs a reference: box, fill, unbox.
-                JsonConvert.PopulateObject(json, target, MakeSettings(target));
-                return target;
-            }
+            // A value type is filled in its box.
             JsonConvert.PopulateObject(json, target, MakeSettings(target));
             return target;
         }
@@ -119,7 +114,7 @@ namespace UnityEngine
 
             private static bool IsUnitySerialized(FieldInfo f)
             {
-                if (f.IsStatic || f.IsLiteral || (f.Attributes & FieldAttributes.NotSerialized) != 0)
+                if (f.IsStatic || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false))
                 {
                     return false;
                 }

@@ -390,24 +390,17 @@ namespace UnityEngine
                     continue;
                 }
                 Transform next = null;
-                if (part == "..")
+                foreach (Transform child in current.m_Children)
                 {
-                    next = current.m_Parent;
+                    if (!child.m_Destroyed && child.name == part)
+                    {
+                        next = child;
+                        break;
+                    }
                 }
-                else
+                if (next == null && current.m_GameObject.isPrefabPlaceholder && !current.m_GameObject.m_Destroyed)
                 {
-                    foreach (Transform child in current.m_Children)
-                    {
-                        if (!child.m_Destroyed && child.name == part)
-                        {
-                            next = child;
-                            break;
-                        }
-                    }
-                    if (next == null && current.m_GameObject.isPrefabPlaceholder && !current.m_GameObject.m_Destroyed)
-                    {
-                        next = current.MakeUpChild(part);
-                    }
+                    next = current.MakeUpChild(part);
                 }
                 if (next == null)
                 {
