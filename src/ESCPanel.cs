@@ -246,7 +246,7 @@ public class ESCPanel : BasePanel
             closeSomeVFX.SetIsOnWithoutNotify(true);
         }
 
-        // With no wanted process, both GiveUp and Exit are hidden. During a battle both are shown.
+        // With no wanted process, both GiveUp and Exit are hidden. While the run goes on both are shown.
         // Any other status hides only GiveUp and leaves Exit as it was.
         if (Singleton<WantedManager>.Instance().wantedProcess == null)
         {
@@ -257,7 +257,7 @@ public class ESCPanel : BasePanel
         {
             switch (Singleton<WantedManager>.Instance().wantedProcess.processStatus)
             {
-                case WantedProcessStatus.InBattle:
+                case WantedProcessStatus.Continue:
                     giveUp.gameObject.SetActive(true);
                     Exit.gameObject.SetActive(true);
                     break;
@@ -629,7 +629,7 @@ public class ESCPanel : BasePanel
     }
 
     /// <summary>
-    /// Runs only while the wanted process is in battle. It ends the battle if needed, clears hidden
+    /// Runs only while the run goes on. It ends the battle if needed, clears hidden
     /// panels and tutorial state, and reports a loss inside the load panel's callback. The loss is
     /// reported after the loading screen is up.
     /// </summary>
@@ -637,7 +637,7 @@ public class ESCPanel : BasePanel
     {
         // This reads wantedProcess without a null check. The GiveUp button is shown only when a
         // process exists.
-        if (Singleton<WantedManager>.Instance().wantedProcess.processStatus != WantedProcessStatus.InBattle)
+        if (Singleton<WantedManager>.Instance().wantedProcess.processStatus != WantedProcessStatus.Continue)
         {
             return;
         }

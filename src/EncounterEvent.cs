@@ -7,7 +7,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using Tool.Database;
-using static GameEncounterEvents.GameEncounterEvent;
 
 public class EncounterEvent : IData
 {

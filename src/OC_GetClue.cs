@@ -21,7 +21,7 @@ public class OC_GetClue : OptionContent
     /// </summary>
     public override bool Check()
     {
-        if (WantedManager.Instance().wantedProcess.processStatus != ProcessStatus.Doing)
+        if (WantedManager.Instance().wantedProcess.processStatus != WantedProcessStatus.Continue)
         {
             option.isHide = true;
             return false;

@@ -80,12 +80,12 @@ public class SaveManager : Singleton<SaveManager>
     }
 
     /// <summary>
-    /// Skipped while a run is not in the None status, when saveToHistory is false, or during
+    /// Skipped once a run is over (status not Continue), when saveToHistory is false, or during
     /// battle.
     /// </summary>
     public void Save()
     {
-        if (Singleton<WantedManager>.Instance().wantedProcess.processStatus != SingleWantedProcess.WantedProcessStatus.None)
+        if (Singleton<WantedManager>.Instance().wantedProcess.processStatus != WantedProcessStatus.Continue)
         {
             return;
         }
@@ -210,7 +210,7 @@ public class SaveManager : Singleton<SaveManager>
 
     public void SaveEventProcess()
     {
-        if (Singleton<WantedManager>.Instance().wantedProcess.processStatus != SingleWantedProcess.WantedProcessStatus.None)
+        if (Singleton<WantedManager>.Instance().wantedProcess.processStatus != WantedProcessStatus.Continue)
         {
             return;
         }

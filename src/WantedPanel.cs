@@ -280,9 +280,9 @@ public class WantedPanel : BasePanel
     public override void Show()
     {
         base.Show();
-        // The bounty music plays only while the process status is WantedNew.
+        // The bounty music plays only while the run is still going.
         if (Singleton<WantedManager>.Instance().wantedProcess!=null &&
-            Singleton<WantedManager>.Instance().wantedProcess.processStatus==ProcessStatus.WantedNew)        {
+            Singleton<WantedManager>.Instance().wantedProcess.processStatus==WantedProcessStatus.Continue)        {
             Singleton<AudioManager>.Instance().PlayBackgroundMusic(FilePath.music + "Wanted");
         }
         ActiveRefreshButton();

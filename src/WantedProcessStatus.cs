@@ -1,11 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// Status of an ongoing wanted process; During comes first, so it is the default.
+/// Status of a run (and of one bounty's battle); Continue, still going, comes first, so it is the
+/// default.
 /// </summary>
 public enum WantedProcessStatus
 {
-    During,
+    Continue,
     Win,
     Lose
 }

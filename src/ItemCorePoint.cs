@@ -1,0 +1,12 @@
+/// <summary>
+/// A reward of num core (energy pool) points.
+/// </summary>
+public class ItemCorePoint : Item
+{
+    public int num;
+
+    public ItemCorePoint(int num, ItemType itemType) : base(itemType)
+    {
+        this.num = num;
+    }
+}
