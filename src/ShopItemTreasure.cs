@@ -1,3 +1,4 @@
+using Tool.Database;
 
 public class ShopItemTreasure : ItemTreasure
 {
