@@ -99,7 +99,7 @@ public class TreasureCell : BasePanel
 			OnDisableTreasure(item);
 		}
 		RefreshCountText();
-		Skill skill = item.skill;
+		TreasureSkill skill = item.skill;
 	}
 
 	public void FirstSetPos()
