@@ -327,7 +327,7 @@ namespace UnityEngine
             bool engineType = type.Assembly == s_EngineAssembly;
             if (type.IsValueType)
             {
-                if (engineType || !HasReferenceFields(type))
+                if (!HasReferenceFields(type) || !(engineType || IsSerializableType(type)))
                 {
                     return value;
                 }

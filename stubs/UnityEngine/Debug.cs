@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine.Debug, LogType): log lines go to the console (Log to
 // standard output, warnings and errors to standard error) and to Application.logMessageReceived.
 using System;
-using System.Diagnostics;
 
 namespace UnityEngine
 {

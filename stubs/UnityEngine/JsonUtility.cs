@@ -19,7 +19,7 @@ namespace UnityEngine
             {
                 return "";
             }
-            JsonSerializerSettings settings = MakeSettings(obj);
+            JsonSerializerSettings settings = MakeSettings();
             settings.Formatting = prettyPrint ? Formatting.Indented : Formatting.None;
             return JsonConvert.SerializeObject(obj, settings);
         }
@@ -53,7 +53,7 @@ namespace UnityEngine
                 target = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
             }
             // A value type is filled in its box.
-            JsonConvert.PopulateObject(json, target, MakeSettings(target));
+            JsonConvert.PopulateObject(json, target, MakeSettings());
             return target;
         }
 
@@ -67,15 +67,14 @@ namespace UnityEngine
             {
                 throw new ArgumentNullException(nameof(objectToOverwrite));
             }
-            JsonConvert.PopulateObject(json, objectToOverwrite, MakeSettings(objectToOverwrite));
+            JsonConvert.PopulateObject(json, objectToOverwrite, MakeSettings());
         }
 
-        private static JsonSerializerSettings MakeSettings(object root)
+        private static JsonSerializerSettings MakeSettings()
         {
             return new JsonSerializerSettings
             {
                 ContractResolver = UnityFieldsResolver.Instance,
-                Converters = new List<JsonConverter> { new ObjectReferenceConverter(root) },
                 ReferenceLoopHandling = ReferenceLoopHandling.Ignore,
                 ObjectCreationHandling = ObjectCreationHandling.Replace,
                 MissingMemberHandling = MissingMemberHandling.Ignore,
@@ -139,6 +138,16 @@ namespace UnityEngine
                 JsonProperty property = base.CreateProperty(member, memberSerialization);
                 property.Readable = true;
                 property.Writable = true;
+                Type type = property.PropertyType;
+                if (typeof(Object).IsAssignableFrom(type))
+                {
+                    property.Converter = ObjectReferenceConverter.Instance;
+                }
+                else if ((type.IsArray && typeof(Object).IsAssignableFrom(type.GetElementType()))
+                    || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) && typeof(Object).IsAssignableFrom(type.GetGenericArguments()[0])))
+                {
+                    property.ItemConverter = ObjectReferenceConverter.Instance;
+                }
                 return property;
             }
 
@@ -153,15 +162,10 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Engine objects inside the data are references, not values: null out, left alone in.</summary>
+        /// <summary>Engine objects inside the data are references, not values: written as null, left alone when read.</summary>
         private sealed class ObjectReferenceConverter : JsonConverter
         {
-            private readonly object m_Root;
-
-            public ObjectReferenceConverter(object root)
-            {
-                m_Root = root;
-            }
+            public static readonly ObjectReferenceConverter Instance = new ObjectReferenceConverter();
 
             public override bool CanConvert(Type objectType) => typeof(Object).IsAssignableFrom(objectType);
 
