@@ -5,7 +5,7 @@ using System;
 
 namespace UnityEngine
 {
-    [AttributeUsage(AttributeTargets.Field)]
+    /// <summary>No AttributeUsage, as in Unity: the game puts one on an enum, where it does nothing.</summary>
     public sealed class SerializeField : Attribute
     {
     }
@@ -132,7 +132,6 @@ namespace UnityEngine
         }
     }
 
-    [AttributeUsage(AttributeTargets.Class)]
     public sealed class ExecuteInEditMode : Attribute
     {
     }
