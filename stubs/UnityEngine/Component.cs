@@ -78,16 +78,5 @@ namespace UnityEngine
         public T[] GetComponentsInParent<T>() => m_GameObject.GetComponentsInParent<T>(false);
 
         public T[] GetComponentsInParent<T>(bool includeInactive) => m_GameObject.GetComponentsInParent<T>(includeInactive);
-
-        public void SendMessage(string methodName) => m_GameObject.SendMessage(methodName);
-
-        public void SendMessage(string methodName, object value) => m_GameObject.SendMessage(methodName, value);
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options) => m_GameObject.SendMessage(methodName, value, options);
-
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            m_GameObject.BroadcastMessage(methodName, parameter, options);
-        }
     }
 }

@@ -398,36 +398,6 @@ namespace UnityEngine
             return result.ToArray();
         }
 
-        // ---- Messages ------------------------------------------------------------------------
-
-        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-
-        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            bool received = false;
-            foreach (Component c in m_Components.ToArray())
-            {
-                if (c is MonoBehaviour mb && !c.m_Destroyed)
-                {
-                    received |= ScriptMessages.CallByName(mb, methodName, value);
-                }
-            }
-            if (!received && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-            }
-        }
-
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (MonoBehaviour mb in GetComponentsInChildren<MonoBehaviour>(false))
-            {
-                ScriptMessages.CallByName(mb, methodName, parameter);
-            }
-        }
-
         // ---- Static finders ------------------------------------------------------------------
 
         public static GameObject Find(string name)
@@ -508,24 +478,6 @@ namespace UnityEngine
             }
             return result.ToArray();
         }
-
-        public static GameObject CreatePrimitive(PrimitiveType type) => new GameObject(type.ToString());
-    }
-
-    public enum SendMessageOptions
-    {
-        RequireReceiver = 0,
-        DontRequireReceiver = 1,
-    }
-
-    public enum PrimitiveType
-    {
-        Sphere = 0,
-        Capsule = 1,
-        Cylinder = 2,
-        Cube = 3,
-        Plane = 4,
-        Quad = 5,
     }
 
     public class UnityException : Exception

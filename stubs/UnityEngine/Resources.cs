@@ -185,77 +185,10 @@ namespace UnityEngine
             }
         }
 
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            List<T> result = new List<T>();
-            foreach (Object o in LoadAll(path, typeof(T)))
-            {
-                result.Add((T)o);
-            }
-            return result.ToArray();
-        }
-
-        public static Object[] LoadAll(string path) => LoadAll(path, typeof(Object));
-
-        /// <summary>Every loadable file in the folder (text assets / ScriptableObjects); placeholders are not made up.</summary>
-        public static Object[] LoadAll(string path, Type systemTypeInstance)
-        {
-            List<Object> result = new List<Object>();
-            string rootFolder = root;
-            if (string.IsNullOrEmpty(rootFolder))
-            {
-                return result.ToArray();
-            }
-            path = (path ?? "").Replace('\\', '/').Trim('/');
-            string folder = Path.Combine(rootFolder, path);
-            if (!Directory.Exists(folder))
-            {
-                return result.ToArray();
-            }
-            bool wantText = systemTypeInstance == typeof(TextAsset) || systemTypeInstance == typeof(Object);
-            bool wantScriptable = typeof(ScriptableObject).IsAssignableFrom(systemTypeInstance) && !systemTypeInstance.IsAbstract;
-            List<string> files = new List<string>(Directory.GetFiles(folder, "*", SearchOption.AllDirectories));
-            files.Sort(StringComparer.Ordinal);
-            foreach (string file in files)
-            {
-                string ext = Path.GetExtension(file).ToLowerInvariant();
-                string relative = Path.GetRelativePath(rootFolder, file).Replace('\\', '/');
-                string assetPath = relative.Substring(0, relative.Length - ext.Length);
-                if (wantText && Array.IndexOf(s_TextExtensions, ext) >= 0)
-                {
-                    result.Add(Load(assetPath, typeof(TextAsset)));
-                }
-                else if (wantScriptable && ext == ".json")
-                {
-                    result.Add(Load(assetPath, systemTypeInstance));
-                }
-            }
-            return result.ToArray();
-        }
-
         public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
 
         public static void UnloadAsset(Object assetToUnload)
         {
         }
-
-        public static ResourceRequest LoadAsync(string path) => LoadAsync(path, typeof(Object));
-
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object => LoadAsync(path, typeof(T));
-
-        public static ResourceRequest LoadAsync(string path, Type type)
-        {
-            return new ResourceRequest(Load(path, type));
-        }
-    }
-
-    public class ResourceRequest : AsyncOperation
-    {
-        internal ResourceRequest(Object asset)
-        {
-            this.asset = asset;
-        }
-
-        public Object asset { get; }
     }
 }
