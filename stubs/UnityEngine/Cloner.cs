@@ -247,8 +247,10 @@ namespace UnityEngine
             {
                 return false;
             }
-            if (t.Assembly == s_EngineAssembly && t.IsValueType)
+            if (t.Assembly == s_EngineAssembly)
             {
+                // The stand-ins' own values (Vector3, Color, Gradient, UnityEvent...) are built-in
+                // serializable types in Unity.
                 return true;
             }
             if (t.IsGenericType && !t.IsValueType && t.GetGenericTypeDefinition() != typeof(List<>) && t.Namespace != null && t.Namespace.StartsWith("System", StringComparison.Ordinal))

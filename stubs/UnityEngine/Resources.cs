@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        private static readonly string[] s_TextExtensions = { ".csv", ".txt", ".json", ".bytes", ".xml", ".html", ".htm", ".yaml", ".fnt" };
+        private static readonly string[] s_TextExtensions = { ".csv", ".txt", ".json", ".bytes" };
         private static readonly Dictionary<(string, Type), Object> s_Cache = new Dictionary<(string, Type), Object>();
         private static string s_Root;
         private static bool s_RootSearched;
