@@ -1,0 +1,114 @@
+// Stand-in for the Unity engine (UnityEngine.AudioSource, AudioClip, AudioListener,
+// UnityEngine.Audio.AudioMixer): value holders; no sound is made. A source plays from Play until
+// Stop, or until its clip's length has passed when it does not loop (a blank clip lasts 0 s).
+namespace UnityEngine
+{
+    /// <summary>A sound asset; a blank placeholder has no length.</summary>
+    public class AudioClip : Object
+    {
+        public AudioClip()
+        {
+        }
+
+        /// <summary>Length in seconds.</summary>
+        public float length { get; private set; }
+
+        public int samples { get; private set; }
+
+        public int channels { get; private set; } = 1;
+
+        public int frequency { get; private set; } = 44100;
+
+        /// <summary>Makes a silent clip of the given length in samples.</summary>
+        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
+        {
+            AudioClip clip = new AudioClip();
+            clip.name = name;
+            clip.samples = lengthSamples;
+            clip.channels = channels;
+            clip.frequency = frequency;
+            clip.length = frequency > 0 ? (float)lengthSamples / frequency : 0f;
+            return clip;
+        }
+    }
+
+    /// <summary>Plays clips (here: keeps its settings and whether it is playing).</summary>
+    public class AudioSource : Behaviour
+    {
+        private bool playing;
+        private float startedAt;
+
+        public AudioClip clip { get; set; }
+
+        public float volume { get; set; } = 1f;
+
+        public float pitch { get; set; } = 1f;
+
+        public bool loop { get; set; }
+
+        public bool mute { get; set; }
+
+        public bool playOnAwake { get; set; } = true;
+
+        public float time { get; set; }
+
+        /// <summary>Playing from Play until Stop, or until a non-looping clip's length has passed.</summary>
+        public bool isPlaying
+        {
+            get
+            {
+                if (!playing || clip == null)
+                {
+                    return false;
+                }
+                return loop || Time.time - startedAt < clip.length;
+            }
+        }
+
+        public void Play()
+        {
+            playing = true;
+            startedAt = Time.time;
+        }
+
+        public void Stop()
+        {
+            playing = false;
+        }
+
+        public void Pause()
+        {
+            playing = false;
+        }
+
+        public void UnPause()
+        {
+            playing = true;
+        }
+
+        /// <summary>Plays a clip over whatever plays (nothing is kept here).</summary>
+        public void PlayOneShot(AudioClip clip)
+        {
+        }
+
+        public void PlayOneShot(AudioClip clip, float volumeScale)
+        {
+        }
+    }
+
+    /// <summary>The ear of the scene; only the master volume is kept.</summary>
+    public class AudioListener : Behaviour
+    {
+        public static float volume { get; set; } = 1f;
+
+        public static bool pause { get; set; }
+    }
+}
+
+namespace UnityEngine.Audio
+{
+    /// <summary>A mixer asset; the game only imports its namespace.</summary>
+    public class AudioMixer : Object
+    {
+    }
+}

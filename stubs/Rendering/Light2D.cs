@@ -1,0 +1,18 @@
+// Stand-in for the Universal Render Pipeline's 2D light (UnityEngine.Rendering.Universal.Light2D):
+// a value holder for its colour and intensity; nothing is lit.
+using UnityEngine;
+
+namespace UnityEngine.Rendering.Universal
+{
+    /// <summary>A 2D light: colour and intensity only.</summary>
+    public class Light2D : MonoBehaviour
+    {
+        public Color color { get; set; } = new Color(1f, 1f, 1f, 1f);
+
+        public float intensity { get; set; } = 1f;
+
+        public float pointLightInnerRadius { get; set; }
+
+        public float pointLightOuterRadius { get; set; } = 1f;
+    }
+}

@@ -1,0 +1,41 @@
+// Stand-in for the Unity engine's video (UnityEngine.Video.VideoPlayer, VideoClip): value holders;
+// no video is decoded.
+namespace UnityEngine.Video
+{
+    /// <summary>A video asset.</summary>
+    public class VideoClip : Object
+    {
+        public VideoClip()
+        {
+        }
+
+        public double length { get; private set; }
+    }
+
+    /// <summary>Keeps its clip and whether it was told to play.</summary>
+    public class VideoPlayer : Behaviour
+    {
+        public VideoClip clip { get; set; }
+
+        public bool isLooping { get; set; }
+
+        public bool playOnAwake { get; set; } = true;
+
+        public bool isPlaying { get; private set; }
+
+        public void Play()
+        {
+            isPlaying = true;
+        }
+
+        public void Pause()
+        {
+            isPlaying = false;
+        }
+
+        public void Stop()
+        {
+            isPlaying = false;
+        }
+    }
+}
