@@ -43,8 +43,10 @@ namespace DG.Tweening
         internal bool playing = true;
         internal bool started;
         internal bool completed;
-        internal float delayElapsed;
-        internal float position;
+        // Seconds run, in double and compared with a small tolerance, so that 60 frames of 1/60 s
+        // make exactly one second.
+        internal double delayElapsed;
+        internal double position;
         internal int completedLoops;
 
         /// <summary>Takes the start values (first update after the delay).</summary>

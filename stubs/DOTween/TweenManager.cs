@@ -36,6 +36,9 @@ namespace DG.Tweening
     /// <summary>Keeps the running tweens and steps them.</summary>
     internal static class TweenManager
     {
+        /// <summary>Seconds under which a tween counts as having reached a time.</summary>
+        private const double Tolerance = 1e-5;
+
         private static readonly List<Tween> tweens = new List<Tween>();
         private static DOTweenComponent runner;
         private static readonly System.Random shakeRandom = new System.Random(7);
@@ -108,7 +111,7 @@ namespace DG.Tweening
             tweens.RemoveAll(t => !t.active);
         }
 
-        internal static void Step(Tween t, float dt)
+        internal static void Step(Tween t, float deltaTime)
         {
             if (!t.active || !t.playing || t.completed)
             {
@@ -119,14 +122,15 @@ namespace DG.Tweening
                 Kill(t, false);
                 return;
             }
-            if (t.delayElapsed < t.delay)
+            double dt = deltaTime;
+            if (t.delayElapsed < t.delay - Tolerance)
             {
                 t.delayElapsed += dt;
-                if (t.delayElapsed < t.delay)
+                if (t.delayElapsed < t.delay - Tolerance)
                 {
                     return;
                 }
-                dt = t.delayElapsed - t.delay;
+                dt = Math.Max(0.0, t.delayElapsed - t.delay);
                 t.delayElapsed = t.delay;
             }
             if (!t.started && !StartUp(t))
@@ -134,7 +138,7 @@ namespace DG.Tweening
                 return;
             }
             t.position += dt;
-            while (t.position >= t.duration)
+            while (t.position >= t.duration - Tolerance)
             {
                 bool lastLoop = t.loops >= 0 && t.completedLoops + 1 >= Math.Max(1, t.loops);
                 if (lastLoop || t.duration <= 0f)
@@ -150,7 +154,7 @@ namespace DG.Tweening
                     return;
                 }
                 ApplyLoopEnd(t);
-                t.position -= t.duration;
+                t.position = Math.Max(0.0, t.position - t.duration);
                 t.completedLoops++;
                 Invoke(t, t.onStepComplete);
                 if (!t.active)
@@ -162,7 +166,7 @@ namespace DG.Tweening
                     t.Increment();
                 }
             }
-            if (!ApplyAt(t, t.position / t.duration))
+            if (!ApplyAt(t, (float)(t.position / t.duration)))
             {
                 return;
             }
