@@ -18,11 +18,28 @@ namespace Lean.Localization
         /// <summary>The enabled LeanLocalization components; the first one's language is the current one.</summary>
         public static List<LeanLocalization> Instances = new List<LeanLocalization>();
 
-        /// <summary>The declared languages by name.</summary>
-        public static Dictionary<string, LeanLanguage> CurrentLanguages = new Dictionary<string, LeanLanguage>();
+        private static readonly Dictionary<string, LeanLanguage> languages = new Dictionary<string, LeanLanguage>();
+        private static readonly Dictionary<string, LeanTranslation> translations = new Dictionary<string, LeanTranslation>();
 
-        /// <summary>Every registered phrase by name (read through lookups, which rebuild first if needed).</summary>
-        public static Dictionary<string, LeanTranslation> CurrentTranslations = new Dictionary<string, LeanTranslation>();
+        /// <summary>The declared languages by name (rebuilt first if the sources changed).</summary>
+        public static Dictionary<string, LeanLanguage> CurrentLanguages
+        {
+            get
+            {
+                UpdateIfPending();
+                return languages;
+            }
+        }
+
+        /// <summary>Every registered phrase by name (rebuilt first if the sources changed).</summary>
+        public static Dictionary<string, LeanTranslation> CurrentTranslations
+        {
+            get
+            {
+                UpdateIfPending();
+                return translations;
+            }
+        }
 
         /// <summary>Raised after the tables were rebuilt (language or sources changed).</summary>
         public static event Action OnLocalizationChanged;
@@ -41,8 +58,8 @@ namespace Lean.Localization
             Instances.Clear();
             LeanSource.Instances.Clear();
             LeanLanguage.Instances.Clear();
-            CurrentLanguages.Clear();
-            CurrentTranslations.Clear();
+            languages.Clear();
+            translations.Clear();
             OnLocalizationChanged = null;
             pendingUpdate = false;
             updating = false;
@@ -86,7 +103,7 @@ namespace Lean.Localization
         public static LeanTranslation GetTranslation(string name)
         {
             UpdateIfPending();
-            if (name != null && CurrentTranslations.TryGetValue(name, out LeanTranslation translation))
+            if (name != null && translations.TryGetValue(name, out LeanTranslation translation))
             {
                 return translation;
             }
@@ -136,11 +153,11 @@ namespace Lean.Localization
             try
             {
                 pendingUpdate = false;
-                CurrentLanguages.Clear();
-                CurrentTranslations.Clear();
+                languages.Clear();
+                translations.Clear();
                 foreach (LeanLanguage language in LeanLanguage.Instances.ToArray())
                 {
-                    CurrentLanguages[language.name] = language;
+                    languages[language.name] = language;
                 }
                 string primary = null;
                 string fallbackLanguage = null;
@@ -176,10 +193,10 @@ namespace Lean.Localization
             {
                 return;
             }
-            if (!CurrentTranslations.TryGetValue(name, out LeanTranslation translation))
+            if (!translations.TryGetValue(name, out LeanTranslation translation))
             {
                 translation = new LeanTranslation(name);
-                CurrentTranslations[name] = translation;
+                translations[name] = translation;
             }
             translation.Entries.Add(new LeanTranslation.Entry(language, owner));
             if (language == primaryLanguage)
@@ -268,7 +285,7 @@ namespace Lean.Localization
             {
                 return defaultLanguage;
             }
-            foreach (string name in CurrentLanguages.Keys)
+            foreach (string name in languages.Keys)
             {
                 return name;
             }
