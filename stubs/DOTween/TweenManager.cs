@@ -4,9 +4,10 @@
 // When the object goes (EngineLoop.Reset), its tweens go with it; the next tween makes a new one.
 using System;
 using System.Collections.Generic;
+using DG.Tweening.Core;
 using UnityEngine;
 
-namespace DG.Tweening
+namespace DG.Tweening.Core
 {
     /// <summary>The hidden component that ties the running tweens to the engine loop.</summary>
     public sealed class DOTweenComponent : MonoBehaviour
@@ -32,7 +33,10 @@ namespace DG.Tweening
             TweenManager.Forget(this);
         }
     }
+}
 
+namespace DG.Tweening
+{
     /// <summary>Keeps the running tweens and steps them.</summary>
     internal static class TweenManager
     {
@@ -47,11 +51,6 @@ namespace DG.Tweening
         internal static System.Random ShakeRandom
         {
             get { return shakeRandom; }
-        }
-
-        internal static int ActiveCount
-        {
-            get { return tweens.Count; }
         }
 
         internal static T Add<T>(T tween) where T : Tween
@@ -71,6 +70,7 @@ namespace DG.Tweening
             // one went with its scene.
             tweens.Clear();
             GameObject go = new GameObject("[DOTween]");
+            go.hideFlags = HideFlags.HideInHierarchy;
             UnityEngine.Object.DontDestroyOnLoad(go);
             runner = go.AddComponent<DOTweenComponent>();
         }
