@@ -1,0 +1,45 @@
+using System;
+
+namespace Tool.Database
+{
+    /// <summary>
+    /// Serializable talent record; Type 1 is a random talent, 2 a pilot's own talent.
+    /// </summary>
+    [Serializable]
+    public class DataTalent
+    {
+        public int ID;
+
+        public string Name;
+
+        public string Des;
+
+        public string Image;
+
+        public int Type;
+
+        public int Rare;
+
+        public string SkillPath;
+
+        public int[] Args;
+
+        public int[] BanEnemyList;
+
+        public int[] TalentBanList;
+
+        public int[] Pros;
+
+        public int WeightOffset;
+
+        public bool InProcess;
+
+        public int UnlockLV;
+
+        public bool InGame;
+
+        public string modID;
+
+        public string nameInMod;
+    }
+}
