@@ -1,4 +1,4 @@
-
+using Tool.Database;
 public class ShopItemTreasure : ItemTreasure
 {
     /// <summary>

@@ -1,3 +1,5 @@
+using Tool.Database;
+
 public class TA_BothSideMaster : TalentSkill, IAddCoin
 {
     public override void Init(ShipData shipData, Talent talent, DataTalent dataTalent)
