@@ -8,6 +8,16 @@ namespace Tool.Database
     [Serializable]
     public class DataTalent
     {
+        /// <summary>
+        /// The values of Type: 1 a random talent, 2 a pilot's own, 3 a negative one.
+        /// </summary>
+        public enum talentType
+        {
+            Random = 1,
+            Pilot = 2,
+            Negative = 3
+        }
+
         public int ID;
 
         public string Name;
