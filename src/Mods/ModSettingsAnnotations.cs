@@ -20,7 +20,8 @@ namespace Mods
             IntField,
             FloatField,
             BoolField,
-            Choice
+            Choice,
+            Invalid
         }
 
         public FieldType fieldType;
