@@ -10,4 +10,8 @@ public enum PowerColor // 不能同时拥有多个标志位
     White,
     Blue,
     Purple,
+    /// <summary>
+    /// Above Purple; no core or slot takes it, it only bounds colour checks from above.
+    /// </summary>
+    Black,
 }
