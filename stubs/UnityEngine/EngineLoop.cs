@@ -152,7 +152,8 @@ namespace UnityEngine
 
         /// <summary>
         /// Destroys every object (OnDisable/OnDestroy run), clears coroutines, invokes, time, the
-        /// PlayerPrefs cache, the Resources cache and the quit flag; then raises Resetting. For tests.
+        /// PlayerPrefs cache, the Resources cache, the quit flag and the pretend screen's settings;
+        /// then raises Resetting. For tests. Hooks (BeforeUpdate...) stay subscribed.
         /// </summary>
         public static void Reset()
         {
@@ -197,6 +198,9 @@ namespace UnityEngine
             PlayerPrefs.ClearCache();
             Resources.ClearCache();
             Application.quitRequested = false;
+            Application.isFocused = true;
+            Application.targetFrameRate = -1;
+            Screen.ResetState();
             UnityEngine.SceneManagement.SceneManager.ResetState();
             Raise(Resetting);
         }

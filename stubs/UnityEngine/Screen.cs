@@ -70,6 +70,16 @@ namespace UnityEngine
 
         public static int sleepTimeout { get; set; }
 
+        internal static void ResetState()
+        {
+            s_Width = 1920;
+            s_Height = 1080;
+            s_Mode = FullScreenMode.FullScreenWindow;
+            QualitySettings.vSyncCount = 1;
+            Cursor.visible = true;
+            Cursor.lockState = CursorLockMode.None;
+        }
+
         public static void SetResolution(int width, int height, FullScreenMode fullscreenMode)
         {
             s_Width = width;
