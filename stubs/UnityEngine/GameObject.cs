@@ -194,7 +194,8 @@ namespace UnityEngine
 
         internal static bool CanMakeUp(Type type)
         {
-            return typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface && !type.ContainsGenericParameters;
+            return typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface && !type.ContainsGenericParameters
+                && type != typeof(Component) && type != typeof(Behaviour) && type != typeof(MonoBehaviour) && !typeof(Transform).IsAssignableFrom(type);
         }
 
         public T GetComponent<T>() => (T)(object)FindOrMakeComponent(typeof(T));
