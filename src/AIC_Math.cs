@@ -3,6 +3,7 @@ using Effect;
 using System.Collections.Generic;
 using Tool.Database;
 using UnityEngine;
+using Utils;
 
 /// <summary>
 /// Enemy with themed visuals: per-cell point and bottom markers, random laser skins, a purple

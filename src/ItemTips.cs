@@ -5,6 +5,7 @@ using TMPro;
 using Tool.Database;
 using UnityEngine;
 using UnityEngine.UI;
+using Utils;
 public class ItemTips : BasePanel, IHideIgnore
 {
 

@@ -4,6 +4,7 @@ using DG.Tweening;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
+using Utils;
 
 /// <summary>
 /// When power is loaded into this unit, taunts one random enemy unit that has a free, undisturbed
