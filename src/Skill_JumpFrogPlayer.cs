@@ -10,6 +10,7 @@ using System.Linq;
 using TMPro;
 using Steamworks;
 using Welnovel.Utils;
+using Utils;
 using Welnovel;
 
 /// <summary>
