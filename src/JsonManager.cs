@@ -28,28 +28,52 @@ public class JsonManager : Singleton<JsonManager>
         JsonIgnoreSupport.RegisterType(typeof(DynamicValue<bool>));
         JsonIgnoreSupport.RegisterType(typeof(DynamicValue<string>));
         JsonIgnoreSupport.RegisterType(typeof(DynamicValue<ResultStatus>));
-        // Vectors would otherwise be written with their derived properties, and normalized
-        // nests without end; only the components are kept.
-        JsonMapper.RegisterExporter<Vector3>((value, writer) =>
+        // LitJson writes every public property, static ones included, so Vector2Int.zero and
+        // Vector3.normalized would nest without end: Unity's value types are written as their
+        // components only (and read back into those fields).
+        JsonMapper.RegisterExporter<Vector2Int>((value, writer) =>
         {
             writer.WriteObjectStart();
-            writer.WritePropertyName("x");
-            writer.Write((double)value.x);
-            writer.WritePropertyName("y");
-            writer.Write((double)value.y);
-            writer.WritePropertyName("z");
-            writer.Write((double)value.z);
+            WriteNumber(writer, "x", value.x);
+            WriteNumber(writer, "y", value.y);
             writer.WriteObjectEnd();
         });
         JsonMapper.RegisterExporter<Vector2>((value, writer) =>
         {
             writer.WriteObjectStart();
-            writer.WritePropertyName("x");
-            writer.Write((double)value.x);
-            writer.WritePropertyName("y");
-            writer.Write((double)value.y);
+            WriteNumber(writer, "x", value.x);
+            WriteNumber(writer, "y", value.y);
             writer.WriteObjectEnd();
         });
+        JsonMapper.RegisterExporter<Vector3>((value, writer) =>
+        {
+            writer.WriteObjectStart();
+            WriteNumber(writer, "x", value.x);
+            WriteNumber(writer, "y", value.y);
+            WriteNumber(writer, "z", value.z);
+            writer.WriteObjectEnd();
+        });
+        JsonMapper.RegisterExporter<Color>((value, writer) =>
+        {
+            writer.WriteObjectStart();
+            WriteNumber(writer, "r", value.r);
+            WriteNumber(writer, "g", value.g);
+            WriteNumber(writer, "b", value.b);
+            WriteNumber(writer, "a", value.a);
+            writer.WriteObjectEnd();
+        });
+    }
+
+    private static void WriteNumber(JsonWriter writer, string name, double value)
+    {
+        writer.WritePropertyName(name);
+        writer.Write(value);
+    }
+
+    private static void WriteNumber(JsonWriter writer, string name, int value)
+    {
+        writer.WritePropertyName(name);
+        writer.Write(value);
     }
 
     #region Paths

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
-using System.Reflection;
 using System.Text;
 using DG.Tweening;
 using Lean.Localization;
@@ -40,22 +38,30 @@ namespace Utils
         #region Seeded draws
 
         /// <summary>
-        /// Keyed generator: each call advances the key's state in the current run
+        /// Keyed draw in [0, 1): each call advances the key's state in the current run
         /// (WantedProcess.GetStateByKey: state_dic out of battle, BattleTempData.battle_states in
-        /// battle), so a run replays from its seed. Without a key or a run the draw is unseeded.
+        /// battle), so a run replays from its seed. The state is mixed (SplitMix64) because
+        /// consecutive states must still give unrelated draws. False without a key or a run: the
+        /// draw is then unseeded.
         /// </summary>
-        private static System.Random GetRandomByKey(string key)
+        private static bool TryGetKeyedValue(string key, out double value)
         {
+            value = 0;
             if (key == null)
             {
-                return null;
+                return false;
             }
             WantedProcess wantedProcess = Singleton<WantedManager>.Instance().wantedProcess;
             if (wantedProcess == null)
             {
-                return null;
+                return false;
             }
-            return new System.Random(wantedProcess.GetStateByKey(key));
+            ulong z = (ulong)(uint)wantedProcess.GetStateByKey(key) + 0x9E3779B97F4A7C15UL;
+            z = (z ^ (z >> 30)) * 0xBF58476D1CE4E5B9UL;
+            z = (z ^ (z >> 27)) * 0x94D049BB133111EBUL;
+            z ^= z >> 31;
+            value = (z >> 11) * (1.0 / (1UL << 53));
+            return true;
         }
 
         /// <summary>
@@ -64,8 +70,7 @@ namespace Utils
         /// </summary>
         public static int RandomRange(int min, int max, string key = null)
         {
-            System.Random random = GetRandomByKey(key);
-            if (random == null)
+            if (!TryGetKeyedValue(key, out double value))
             {
                 return UnityEngine.Random.Range(min, max);
             }
@@ -75,9 +80,9 @@ namespace Utils
             }
             if (max < min)
             {
-                return max + 1 + random.Next(min - max);
+                return max + 1 + (int)(value * (min - max));
             }
-            return min + random.Next(max - min);
+            return min + (int)(value * (max - min));
         }
 
         /// <summary>
@@ -85,12 +90,11 @@ namespace Utils
         /// </summary>
         public static float RandomRange(float min, float max, string key = null)
         {
-            System.Random random = GetRandomByKey(key);
-            if (random == null)
+            if (!TryGetKeyedValue(key, out double value))
             {
                 return UnityEngine.Random.Range(min, max);
             }
-            return min + (float)random.NextDouble() * (max - min);
+            return min + (float)(value * (max - min));
         }
 
         /// <summary>
@@ -530,12 +534,12 @@ namespace Utils
         /// </summary>
         public static int[] GetLayers(Light2D light)
         {
-            return (int[])typeof(Light2D).GetField("m_ApplyToSortingLayers", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(light);
+            return (int[])typeof(Light2D).GetField("m_ApplyToSortingLayers", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(light);
         }
 
         public static void SetLayers(Light2D light, int[] layers)
         {
-            typeof(Light2D).GetField("m_ApplyToSortingLayers", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(light, layers);
+            typeof(Light2D).GetField("m_ApplyToSortingLayers", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(light, layers);
         }
 
         #endregion
