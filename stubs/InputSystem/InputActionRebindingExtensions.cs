@@ -1,0 +1,107 @@
+// Stand-in for the Unity Input System's InputActionRebindingExtensions (UnityEngine.InputSystem):
+// overriding a binding's path and showing a binding as text. (The interactive rebinding operation is
+// left out: no caller.)
+using System.Collections.Generic;
+using System.Text;
+
+namespace UnityEngine.InputSystem
+{
+    public static class InputActionRebindingExtensions
+    {
+        public static void ApplyBindingOverride(this InputAction action, int bindingIndex, string path)
+        {
+            InputBinding b = action.m_Bindings[bindingIndex];
+            b.overridePath = path;
+            action.SetBinding(bindingIndex, b);
+        }
+
+        public static void ApplyBindingOverride(this InputAction action, string newPath, string group = null, string path = null)
+        {
+            for (int i = 0; i < action.m_Bindings.Count; i++)
+            {
+                InputBinding b = action.m_Bindings[i];
+                if (b.isComposite)
+                {
+                    continue;
+                }
+                if ((group == null || b.groups == group) && (path == null || b.path == path))
+                {
+                    action.ApplyBindingOverride(i, newPath);
+                    return;
+                }
+            }
+        }
+
+        public static void RemoveBindingOverride(this InputAction action, int bindingIndex)
+        {
+            action.ApplyBindingOverride(bindingIndex, (string)null);
+        }
+
+        public static void RemoveAllBindingOverrides(this InputAction action)
+        {
+            for (int i = 0; i < action.m_Bindings.Count; i++)
+            {
+                if (action.m_Bindings[i].overridePath != null)
+                {
+                    action.ApplyBindingOverride(i, (string)null);
+                }
+            }
+        }
+
+        /// <summary>The key or button of one binding as shown to a player ("Esc", "Left Button").</summary>
+        public static string GetBindingDisplayString(this InputAction action, int bindingIndex)
+        {
+            InputBinding b = action.m_Bindings[bindingIndex];
+            if (b.isComposite)
+            {
+                List<string> parts = new List<string>();
+                for (int j = bindingIndex + 1; j < action.m_Bindings.Count && action.m_Bindings[j].isPartOfComposite; j++)
+                {
+                    parts.Add(DisplayOf(action.m_Bindings[j].effectivePath));
+                }
+                return string.Join("/", parts);
+            }
+            return DisplayOf(b.effectivePath);
+        }
+
+        /// <summary>Every binding of the action (of the group, if given) as shown to a player, joined by " | ".</summary>
+        public static string GetBindingDisplayString(this InputAction action, string group = null)
+        {
+            StringBuilder sb = new StringBuilder();
+            for (int i = 0; i < action.m_Bindings.Count; i++)
+            {
+                InputBinding b = action.m_Bindings[i];
+                if (b.isPartOfComposite || (group != null && b.groups != group))
+                {
+                    continue;
+                }
+                string s = action.GetBindingDisplayString(i);
+                if (string.IsNullOrEmpty(s))
+                {
+                    continue;
+                }
+                if (sb.Length > 0)
+                {
+                    sb.Append(" | ");
+                }
+                sb.Append(s);
+            }
+            return sb.ToString();
+        }
+
+        private static string DisplayOf(string path)
+        {
+            List<InputControl> controls = InputSystem.FindControls(path);
+            if (controls.Count > 0)
+            {
+                return controls[0].displayName;
+            }
+            if (string.IsNullOrEmpty(path))
+            {
+                return "";
+            }
+            int slash = path.LastIndexOf('/');
+            return slash >= 0 ? path.Substring(slash + 1) : path;
+        }
+    }
+}

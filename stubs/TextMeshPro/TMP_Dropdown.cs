@@ -1,0 +1,318 @@
+// Stand-in for TextMesh Pro's dropdown (TMPro.TMP_Dropdown): a list of options and the chosen index.
+// A click or submit opens the list as TMP does: a child "Dropdown List" holding one toggle "Item i:
+// text" a option (with a TextMeshProUGUI label), the chosen one on and selected; clicking an item
+// chooses it (onValueChanged) and closes the list; cancel closes it.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace TMPro
+{
+    public class TMP_Dropdown : Selectable, IPointerClickHandler, ISubmitHandler, ICancelHandler
+    {
+        [Serializable]
+        public class OptionData
+        {
+            [SerializeField]
+            private string m_Text;
+
+            [SerializeField]
+            private Sprite m_Image;
+
+            public OptionData()
+            {
+            }
+
+            public OptionData(string text)
+            {
+                m_Text = text;
+            }
+
+            public OptionData(Sprite image)
+            {
+                m_Image = image;
+            }
+
+            public OptionData(string text, Sprite image)
+            {
+                m_Text = text;
+                m_Image = image;
+            }
+
+            public string text
+            {
+                get { return m_Text; }
+                set { m_Text = value; }
+            }
+
+            public Sprite image
+            {
+                get { return m_Image; }
+                set { m_Image = value; }
+            }
+        }
+
+        [Serializable]
+        public class OptionDataList
+        {
+            [SerializeField]
+            private List<OptionData> m_Options = new List<OptionData>();
+
+            public List<OptionData> options
+            {
+                get { return m_Options; }
+                set { m_Options = value; }
+            }
+        }
+
+        [Serializable]
+        public class DropdownEvent : UnityEvent<int>
+        {
+        }
+
+        [SerializeField]
+        private TMP_Text m_CaptionText;
+
+        [SerializeField]
+        private Image m_CaptionImage;
+
+        [SerializeField]
+        private int m_Value;
+
+        [SerializeField]
+        private OptionDataList m_Options = new OptionDataList();
+
+        [SerializeField]
+        private DropdownEvent m_OnValueChanged = new DropdownEvent();
+
+        private GameObject m_Dropdown;
+
+        public TMP_Text captionText
+        {
+            get { return m_CaptionText; }
+            set
+            {
+                m_CaptionText = value;
+                RefreshShownValue();
+            }
+        }
+
+        public Image captionImage
+        {
+            get { return m_CaptionImage; }
+            set
+            {
+                m_CaptionImage = value;
+                RefreshShownValue();
+            }
+        }
+
+        public List<OptionData> options
+        {
+            get { return m_Options.options; }
+            set
+            {
+                m_Options.options = value;
+                RefreshShownValue();
+            }
+        }
+
+        public DropdownEvent onValueChanged
+        {
+            get { return m_OnValueChanged; }
+            set { m_OnValueChanged = value; }
+        }
+
+        public int value
+        {
+            get { return m_Value; }
+            set { SetValue(value, true); }
+        }
+
+        public void SetValueWithoutNotify(int input)
+        {
+            SetValue(input, false);
+        }
+
+        private void SetValue(int input, bool sendCallback)
+        {
+            if (input == m_Value || options.Count == 0)
+            {
+                return;
+            }
+            m_Value = Mathf.Clamp(input, 0, options.Count - 1);
+            RefreshShownValue();
+            if (sendCallback)
+            {
+                m_OnValueChanged.Invoke(m_Value);
+            }
+        }
+
+        /// <summary>Whether the list is open.</summary>
+        public bool IsExpanded
+        {
+            get { return m_Dropdown != null; }
+        }
+
+        /// <summary>Shows the chosen option on the caption.</summary>
+        public void RefreshShownValue()
+        {
+            OptionData data = options.Count > 0 && m_Value >= 0 && m_Value < options.Count ? options[m_Value] : new OptionData();
+            if (m_CaptionText != null)
+            {
+                m_CaptionText.text = data.text ?? "";
+            }
+            if (m_CaptionImage != null)
+            {
+                m_CaptionImage.sprite = data.image;
+                m_CaptionImage.enabled = data.image != null;
+            }
+        }
+
+        public void AddOptions(List<OptionData> newOptions)
+        {
+            options.AddRange(newOptions);
+            RefreshShownValue();
+        }
+
+        public void AddOptions(List<string> newOptions)
+        {
+            foreach (string s in newOptions)
+            {
+                options.Add(new OptionData(s));
+            }
+            RefreshShownValue();
+        }
+
+        public void AddOptions(List<Sprite> newOptions)
+        {
+            foreach (Sprite s in newOptions)
+            {
+                options.Add(new OptionData(s));
+            }
+            RefreshShownValue();
+        }
+
+        public void ClearOptions()
+        {
+            options.Clear();
+            m_Value = 0;
+            RefreshShownValue();
+        }
+
+        protected override void Start()
+        {
+            base.Start();
+            RefreshShownValue();
+        }
+
+        protected override void OnDisable()
+        {
+            ImmediateDestroyDropdownList();
+            base.OnDisable();
+        }
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            Show();
+        }
+
+        public virtual void OnSubmit(BaseEventData eventData)
+        {
+            Show();
+        }
+
+        public virtual void OnCancel(BaseEventData eventData)
+        {
+            Hide();
+        }
+
+        /// <summary>Opens the list: one toggle a option, the chosen one on and selected.</summary>
+        public void Show()
+        {
+            if (!IsActive() || !IsInteractable() || m_Dropdown != null)
+            {
+                return;
+            }
+            m_Dropdown = new GameObject("Dropdown List");
+            m_Dropdown.transform.SetParent(transform, false);
+            Toggle chosen = null;
+            for (int i = 0; i < options.Count; i++)
+            {
+                OptionData data = options[i];
+                GameObject item = new GameObject("Item " + i + ": " + (data.text ?? ""));
+                item.transform.SetParent(m_Dropdown.transform, false);
+                GameObject label = new GameObject("Item Label");
+                label.transform.SetParent(item.transform, false);
+                TextMeshProUGUI text = label.AddComponent<TextMeshProUGUI>();
+                text.text = data.text ?? "";
+                Toggle toggle = item.AddComponent<Toggle>();
+                toggle.targetGraphic = text;
+                toggle.SetIsOnWithoutNotify(i == m_Value);
+                if (i == m_Value)
+                {
+                    chosen = toggle;
+                }
+                Toggle captured = toggle;
+                toggle.onValueChanged.AddListener(x => OnSelectItem(captured));
+            }
+            if (chosen != null && EventSystem.current != null)
+            {
+                EventSystem.current.SetSelectedGameObject(chosen.gameObject);
+            }
+        }
+
+        /// <summary>Closes the list (at the end of the frame, as TMP's fade-out ends).</summary>
+        public void Hide()
+        {
+            if (m_Dropdown == null)
+            {
+                return;
+            }
+            GameObject list = m_Dropdown;
+            m_Dropdown = null;
+            Destroy(list);
+            Select();
+        }
+
+        private void ImmediateDestroyDropdownList()
+        {
+            if (m_Dropdown != null)
+            {
+                DestroyImmediate(m_Dropdown);
+                m_Dropdown = null;
+            }
+        }
+
+        private void OnSelectItem(Toggle toggle)
+        {
+            if (!toggle.isOn)
+            {
+                toggle.SetIsOnWithoutNotify(true);
+            }
+            int selectedIndex = -1;
+            Transform tr = toggle.transform;
+            Transform parent = tr.parent;
+            if (parent != null)
+            {
+                for (int i = 0; i < parent.childCount; i++)
+                {
+                    if (parent.GetChild(i) == tr)
+                    {
+                        selectedIndex = i;
+                        break;
+                    }
+                }
+            }
+            if (selectedIndex < 0)
+            {
+                return;
+            }
+            value = selectedIndex;
+            Hide();
+        }
+    }
+}
