@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.Text;
 using TMPro;
 using UnityEngine.InputSystem;
+using UnityEngine.InputSystem.Controls;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
