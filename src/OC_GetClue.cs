@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 using Tool.Database;
 using Utils;
 using TMPro;
@@ -22,7 +21,7 @@ public class OC_GetClue : OptionContent
     /// </summary>
     public override bool Check()
     {
-        if (WantedManager.Instance().wantedProcess.processStatus != ProcessStatus.Doing)
+        if (WantedManager.Instance().wantedProcess.processStatus != WantedProcessStatus.Continue)
         {
             option.isHide = true;
             return false;
