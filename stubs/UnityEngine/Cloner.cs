@@ -214,7 +214,7 @@ namespace UnityEngine
 
         internal static bool IsSerialized(FieldInfo f)
         {
-            if (f.IsStatic || f.IsInitOnly || f.IsLiteral || (f.Attributes & FieldAttributes.NotSerialized) != 0)
+            if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false))
             {
                 return false;
             }
@@ -247,8 +247,10 @@ namespace UnityEngine
             {
                 return false;
             }
-            if (t.Assembly == s_EngineAssembly && t.IsValueType)
+            if (t.Assembly == s_EngineAssembly)
             {
+                // The stand-ins' own values (Vector3, Color, Gradient, UnityEvent...) are built-in
+                // serializable types in Unity.
                 return true;
             }
             if (t.IsGenericType && !t.IsValueType && t.GetGenericTypeDefinition() != typeof(List<>) && t.Namespace != null && t.Namespace.StartsWith("System", StringComparison.Ordinal))
@@ -327,7 +329,7 @@ namespace UnityEngine
             bool engineType = type.Assembly == s_EngineAssembly;
             if (type.IsValueType)
             {
-                if (engineType || !HasReferenceFields(type))
+                if (!HasReferenceFields(type) || !(engineType || IsSerializableType(type)))
                 {
                     return value;
                 }

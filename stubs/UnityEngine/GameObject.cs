@@ -64,16 +64,12 @@ namespace UnityEngine
         {
             get
             {
-                if (m_Destroyed || !m_ActiveSelf)
+                if (m_Destroyed || !m_ActiveSelf || m_IsPrefabAsset)
                 {
                     return false;
                 }
                 Transform parent = m_Transform.m_Parent;
-                if (parent == null)
-                {
-                    return !m_IsPrefabAsset;
-                }
-                return parent.m_GameObject.activeInHierarchy;
+                return parent == null || parent.m_GameObject.activeInHierarchy;
             }
         }
 
@@ -82,12 +78,14 @@ namespace UnityEngine
         {
             get
             {
-                Transform t = m_Transform;
-                while (t.m_Parent != null)
+                for (Transform t = m_Transform; t != null; t = t.m_Parent)
                 {
-                    t = t.m_Parent;
+                    if (t.m_GameObject.m_IsPrefabAsset)
+                    {
+                        return false;
+                    }
                 }
-                return !t.m_GameObject.m_IsPrefabAsset;
+                return true;
             }
         }
 
@@ -196,7 +194,8 @@ namespace UnityEngine
 
         internal static bool CanMakeUp(Type type)
         {
-            return typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface && !type.ContainsGenericParameters;
+            return typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface && !type.ContainsGenericParameters
+                && type != typeof(Component) && type != typeof(Behaviour) && type != typeof(MonoBehaviour) && !typeof(Transform).IsAssignableFrom(type);
         }
 
         public T GetComponent<T>() => (T)(object)FindOrMakeComponent(typeof(T));
@@ -400,36 +399,6 @@ namespace UnityEngine
             return result.ToArray();
         }
 
-        // ---- Messages ------------------------------------------------------------------------
-
-        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-
-        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            bool received = false;
-            foreach (Component c in m_Components.ToArray())
-            {
-                if (c is MonoBehaviour mb && !c.m_Destroyed)
-                {
-                    received |= ScriptMessages.CallByName(mb, methodName, value);
-                }
-            }
-            if (!received && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-            }
-        }
-
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (MonoBehaviour mb in GetComponentsInChildren<MonoBehaviour>(false))
-            {
-                ScriptMessages.CallByName(mb, methodName, parameter);
-            }
-        }
-
         // ---- Static finders ------------------------------------------------------------------
 
         public static GameObject Find(string name)
@@ -510,24 +479,6 @@ namespace UnityEngine
             }
             return result.ToArray();
         }
-
-        public static GameObject CreatePrimitive(PrimitiveType type) => new GameObject(type.ToString());
-    }
-
-    public enum SendMessageOptions
-    {
-        RequireReceiver = 0,
-        DontRequireReceiver = 1,
-    }
-
-    public enum PrimitiveType
-    {
-        Sphere = 0,
-        Capsule = 1,
-        Cylinder = 2,
-        Cube = 3,
-        Plane = 4,
-        Quad = 5,
     }
 
     public class UnityException : Exception
