@@ -4,6 +4,6 @@
 /// </summary>
 public static class BattleOver
 {
-    public const WantedProcessStatus Normal = WantedProcessStatus.During;
+    public const WantedProcessStatus Normal = WantedProcessStatus.Continue;
     public const WantedProcessStatus Lose = WantedProcessStatus.Lose;
 }
