@@ -56,6 +56,22 @@ public class PowerColors
     }
 
     /// <summary>
+    /// Adds each colour of the other set; false when none was new.
+    /// </summary>
+    public bool AddColor(PowerColors powerColors)
+    {
+        bool added = false;
+        foreach (PowerColor color in powerColors.colorList)
+        {
+            if (AddColor(color))
+            {
+                added = true;
+            }
+        }
+        return added;
+    }
+
+    /// <summary>
     /// Replaces every colour with the one given. Returns false when the set already was exactly
     /// that colour.
     /// </summary>
