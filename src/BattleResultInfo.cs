@@ -73,7 +73,7 @@ public class BattleResultInfo
         damageMaker = new DamageMaker(null, null, 0, this);
     }
 
-    public void SetPlayerInfo(PlayerShipController playerShipController, int playerLine, int playerTotal, PowerDataLineContainer powerDataLineContainer)
+    public void SetPlayerInfo(PlayerShipController playerShipController, int playerLine = -1, int playerTotal = 0, PowerDataLineContainer powerDataLineContainer = null)
     {
         this.playerShipController = playerShipController;
         this.playerLine = playerLine;
@@ -103,7 +103,7 @@ public class BattleResultInfo
         }
     }
 
-    public void SetEnemyInfo(EnemyShipController enemyShipController, int enemyLine, int enemyTotal, PowerDataLineContainer powerDataLineContainer)
+    public void SetEnemyInfo(EnemyShipController enemyShipController, int enemyLine = -1, int enemyTotal = 0, PowerDataLineContainer powerDataLineContainer = null)
     {
         this.enemyShipController = enemyShipController;
         this.enemyLine = enemyLine;

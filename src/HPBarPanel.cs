@@ -175,7 +175,7 @@ public class HPBarPanel : BasePanel
 
         // Only ShipController ships get preview totals; for other controllers total stays 0 after
         // the reset above.
-        if (!(shipController is ShipController))
+        if (!(this.shipController is ShipController))
         {
             return;
         }
