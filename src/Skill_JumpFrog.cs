@@ -78,7 +78,7 @@ public class Skill_JumpFrog : ShipUnitSkill, ITurnCaculatePre, ILose, ITurnCacul
 
     public void JumpFrogEffect(ShipUnitController caster, ShipUnitController target)
     {
-        Effect_Base cast = UIManager.Instance().VFXEffect(
+        GameObject cast = UIManager.Instance().VFXEffect(
             "Unit/JumpFrog", caster.transform.position, 3);
         cast.transform.GetComponent<Effect_Follow>().Init(target.transform);
     }

@@ -7,6 +7,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.InputSystem;
+using UnityEngine.InputSystem.UI;
 using UnityEngine.UI;
 using UnityEngine.VFX;
 
@@ -31,7 +32,7 @@ public class UIManager : Singleton<UIManager>
     public Transform worldSpaceRootByCamera;
     /// <summary>Where the battle's power cards are laid out.</summary>
     public RectTransform powerRoot;
-    /// <summary>The player's input actions (keyboard and mouse bindings of the game's actions).</summary>
+    /// <summary>The player's input, holding the game's actions.</summary>
     public PlayerInput input;
 
     private List<Transform> layers = new List<Transform>();
@@ -56,7 +57,6 @@ public class UIManager : Singleton<UIManager>
         canvaScaler = canvasObj.AddComponent<CanvasScaler>();
         canvaScaler.uiScaleMode = CanvasScaler.ScaleMode.ScaleWithScreenSize;
         canvaScaler.referenceResolution = new Vector2(1920, 1080);
-        canvasObj.AddComponent<GraphicRaycaster>();
         canvasObj.AddComponent<CanvasGroup>();
         Object.DontDestroyOnLoad(canvasObj);
         foreach (UI_Layer layer in System.Enum.GetValues(typeof(UI_Layer)))
@@ -69,7 +69,6 @@ public class UIManager : Singleton<UIManager>
         GameObject worldObj = new GameObject("WorldSpaceCanvas");
         worldSpaceCanvas = worldObj.AddComponent<Canvas>();
         worldSpaceCanvas.renderMode = RenderMode.WorldSpace;
-        worldObj.AddComponent<GraphicRaycaster>();
         if (mainCamera != null)
         {
             worldSpaceCanvas.worldCamera = mainCamera;
@@ -82,9 +81,8 @@ public class UIManager : Singleton<UIManager>
 
         GameObject eventObj = new GameObject("EventSystem");
         eventObj.AddComponent<EventSystem>();
+        eventObj.AddComponent<InputSystemUIInputModule>();
         input = eventObj.AddComponent<PlayerInput>();
-        input.actions = CreateInputActions();
-        input.actions.Enable();
         Object.DontDestroyOnLoad(eventObj);
 
         RefreshCanvas();
@@ -100,33 +98,6 @@ public class UIManager : Singleton<UIManager>
         rect.offsetMin = Vector2.zero;
         rect.offsetMax = Vector2.zero;
         return rect;
-    }
-
-    /// <summary>
-    /// The actions the code looks up by name, with keyboard and mouse bindings: "Cancel" (Esc),
-    /// "0".."9" (digit keys, pick a power), "SelectLastPower" (Q), "MouseRollUp"/"MouseRollDown"
-    /// (scroll wheel), "SelectShip" (Tab), "SelectEnemyShip" (E), "RemoveUnit" (Delete) and
-    /// "Player/EnterBattle/EndTurn/Refit" (Enter).
-    /// </summary>
-    private static InputActionAsset CreateInputActions()
-    {
-        InputActionAsset asset = ScriptableObject.CreateInstance<InputActionAsset>();
-        asset.name = "PlayerInput";
-        InputActionMap ui = asset.AddActionMap("UI");
-        ui.AddAction("Cancel", InputActionType.Button, "<Keyboard>/escape");
-        InputActionMap player = asset.AddActionMap("Player");
-        player.AddAction("EnterBattle/EndTurn/Refit", InputActionType.Button, "<Keyboard>/enter");
-        for (int i = 0; i <= 9; i++)
-        {
-            player.AddAction(i.ToString(), InputActionType.Button, "<Keyboard>/" + i);
-        }
-        player.AddAction("SelectLastPower", InputActionType.Button, "<Keyboard>/q");
-        player.AddAction("MouseRollUp", InputActionType.Button, "<Mouse>/scroll/up");
-        player.AddAction("MouseRollDown", InputActionType.Button, "<Mouse>/scroll/down");
-        player.AddAction("SelectShip", InputActionType.Button, "<Keyboard>/tab");
-        player.AddAction("SelectEnemyShip", InputActionType.Button, "<Keyboard>/e");
-        player.AddAction("RemoveUnit", InputActionType.Button, "<Keyboard>/delete");
-        return asset;
     }
 
     #region 面板
