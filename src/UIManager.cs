@@ -115,13 +115,15 @@ public class UIManager : Singleton<UIManager>
 
     /// <summary>
     /// Opens a new instance of the prefab at path even when one is open (several choice panels at
-    /// once); it becomes the one GetPanel answers for path.
+    /// once); it becomes the one GetPanel answers for path. callback runs before Show, afterShow
+    /// once the panel shows.
     /// </summary>
-    public void ShowPanelForceNew<T>(string path, UI_Layer layer = UI_Layer.Middle, UnityAction<T> callback = null, bool isSync = false) where T : BasePanel
+    public void ShowPanelForceNew<T>(string path, UI_Layer layer = UI_Layer.Middle, UnityAction<T> callback = null, UnityAction<T> afterShow = null) where T : BasePanel
     {
         T panel = GetOrCreatePanel<T>(path, layer, true);
         callback?.Invoke(panel);
         panel.Show();
+        afterShow?.Invoke(panel);
     }
 
     /// <summary>As ShowPanel, with before run ahead of Show and after once the panel shows.</summary>
@@ -605,7 +607,7 @@ public class UIManager : Singleton<UIManager>
     /// A number or word (the prefab at path) that rises from pos along dir by distance over time,
     /// fading out over its last fadeTime seconds.
     /// </summary>
-    public GameObject CreateFlow(string text, string path, Vector3 pos, Vector3 dir, float distance, float time, float fadeTime, Ease ease)
+    public GameObject CreateFlow(string text, string path, Vector3 pos, Vector3 dir, float distance = 2.25f, float time = 1.5f, float fadeTime = 0.75f, Ease ease = Ease.OutQuart)
     {
         GameObject flow = Singleton<ResourcesManager>.Instance().Load<GameObject>(path);
         flow.transform.position = pos;
