@@ -23,6 +23,9 @@ namespace UnityEngine
         /// </summary>
         internal bool isPrefabPlaceholder;
 
+        /// <summary>How many field-made children (PrefabWiring) lie between this object and its placeholder root.</summary>
+        internal int wiringDepth;
+
         private string m_Tag = "Untagged";
 
         public GameObject() : this("New Game Object")
@@ -147,6 +150,10 @@ namespace UnityEngine
             c.m_GameObject = this;
             m_Components.Add(c);
             EngineLoop.RegisterComponent(c);
+            if (isPrefabPlaceholder)
+            {
+                PrefabWiring.Fill(c);
+            }
             if (c is MonoBehaviour mb && activeInHierarchy)
             {
                 EngineLoop.AwakeAndEnable(mb);

@@ -143,7 +143,7 @@ namespace UnityEngine
         }
 
         /// <summary>Missing art: a blank object of the asked type, named after the path's last part.</summary>
-        private static Object MakePlaceholder(string name, Type type)
+        internal static Object MakePlaceholder(string name, Type type)
         {
             if (type == typeof(Object) || type == typeof(GameObject))
             {

@@ -443,6 +443,7 @@ namespace UnityEngine
         {
             GameObject child = new GameObject(childName);
             child.isPrefabPlaceholder = true;
+            child.wiringDepth = m_GameObject.wiringDepth;
             child.layer = m_GameObject.layer;
             child.m_Transform.SetParent(this, false);
             return child.m_Transform;
