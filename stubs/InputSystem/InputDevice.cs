@@ -20,7 +20,17 @@ namespace UnityEngine.InputSystem
 
         public bool added
         {
-            get { return InputSystem.devices.Contains(this); }
+            get
+            {
+                foreach (InputDevice d in InputSystem.devices)
+                {
+                    if (d == this)
+                    {
+                        return true;
+                    }
+                }
+                return false;
+            }
         }
 
         public bool enabled
