@@ -1,4 +1,5 @@
 using Tool.Database;
+
 public class ShopItemTreasure : ItemTreasure
 {
     /// <summary>

@@ -23,6 +23,9 @@ namespace UnityEngine
         /// </summary>
         internal bool isPrefabPlaceholder;
 
+        /// <summary>How many field-made children (PrefabWiring) lie between this object and its placeholder root.</summary>
+        internal int wiringDepth;
+
         private string m_Tag = "Untagged";
 
         public GameObject() : this("New Game Object")
@@ -147,6 +150,10 @@ namespace UnityEngine
             c.m_GameObject = this;
             m_Components.Add(c);
             EngineLoop.RegisterComponent(c);
+            if (isPrefabPlaceholder)
+            {
+                PrefabWiring.Fill(c);
+            }
             if (c is MonoBehaviour mb && activeInHierarchy)
             {
                 EngineLoop.AwakeAndEnable(mb);
@@ -194,7 +201,8 @@ namespace UnityEngine
 
         internal static bool CanMakeUp(Type type)
         {
-            return typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface && !type.ContainsGenericParameters;
+            return typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface && !type.ContainsGenericParameters
+                && type != typeof(Component) && type != typeof(Behaviour) && type != typeof(MonoBehaviour) && !typeof(Transform).IsAssignableFrom(type);
         }
 
         public T GetComponent<T>() => (T)(object)FindOrMakeComponent(typeof(T));
