@@ -338,6 +338,16 @@ namespace TMPro
             }
         }
 
+        protected override void OnEnable()
+        {
+            // A clone starts with the state of its original copied: begin unfocused.
+            m_AllowInput = false;
+            m_ShouldActivateNextUpdate = false;
+            m_TypingKeyboard = null;
+            base.OnEnable();
+            UpdateLabel();
+        }
+
         protected override void OnDisable()
         {
             m_AllowInput = false;

@@ -48,8 +48,6 @@ namespace UnityEngine.UI
         [SerializeField]
         private Graphic m_TargetGraphic;
 
-        private bool m_EnableCalled;
-
         /// <summary>Every enabled Selectable (a copy).</summary>
         public static Selectable[] allSelectablesArray
         {
@@ -175,34 +173,23 @@ namespace UnityEngine.UI
 
         protected override void OnEnable()
         {
-            if (m_EnableCalled)
-            {
-                return;
-            }
             base.OnEnable();
             if (!s_Selectables.Contains(this))
             {
                 s_Selectables.Add(this);
             }
-            if (EventSystem.current != null && EventSystem.current.currentSelectedGameObject == gameObject)
-            {
-                hasSelection = true;
-            }
+            // A clone starts with the state of its original copied: begin from rest.
+            isPointerInside = false;
             isPointerDown = false;
+            hasSelection = EventSystem.current != null && EventSystem.current.currentSelectedGameObject == gameObject;
             DoStateTransition(currentSelectionState, true);
-            m_EnableCalled = true;
         }
 
         protected override void OnDisable()
         {
-            if (!m_EnableCalled)
-            {
-                return;
-            }
             s_Selectables.Remove(this);
             InstantClearState();
             base.OnDisable();
-            m_EnableCalled = false;
         }
 
         protected override void OnDestroy()
