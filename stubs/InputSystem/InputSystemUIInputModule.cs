@@ -95,8 +95,9 @@ namespace UnityEngine.InputSystem.UI
 
         private GameObject SelectedForNavigation()
         {
+            // As in Unity, only the current EventSystem's module acts.
             EventSystem system = eventSystem;
-            if (system == null || !system.sendNavigationEvents)
+            if (system == null || system != EventSystem.current || !system.sendNavigationEvents)
             {
                 return null;
             }
@@ -108,8 +109,12 @@ namespace UnityEngine.InputSystem.UI
         {
             Vector2 v = context.ReadValue<Vector2>();
             MoveDirection dir = DetermineMoveDirection(v.x, v.y);
+            if (dir == MoveDirection.None)
+            {
+                return;
+            }
             GameObject selected = SelectedForNavigation();
-            if (dir == MoveDirection.None || selected == null)
+            if (selected == null)
             {
                 return;
             }

@@ -8,8 +8,8 @@ namespace UnityEngine.EventSystems
         {
             get
             {
-                EventSystem own = GetComponent<EventSystem>();
-                return own != null ? own : EventSystem.current;
+                EventSystem[] own = GetComponents<EventSystem>();
+                return own.Length > 0 ? own[0] : EventSystem.current;
             }
         }
 

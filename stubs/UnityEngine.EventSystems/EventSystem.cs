@@ -27,6 +27,9 @@ namespace UnityEngine.EventSystems
 
         private BaseEventData m_DummyData;
 
+        // Made by EventSystem.current because the scene had none; it gives way to one the game makes.
+        private bool m_MadeByStandIn;
+
         /// <summary>
         /// The enabled EventSystem. Stand-in: when none is enabled, one is made on first use (a scene
         /// with UI always holds one in Unity).
@@ -45,13 +48,11 @@ namespace UnityEngine.EventSystems
                 if (m_EventSystems.Count == 0)
                 {
                     GameObject go = new GameObject("EventSystem");
+                    go.SetActive(false);
                     EventSystem system = go.AddComponent<EventSystem>();
+                    system.m_MadeByStandIn = true;
                     go.AddComponent<InputSystemUIInputModule>();
-                    if (!m_EventSystems.Contains(system))
-                    {
-                        // AddComponent on an inactive object (never here) would not enable it.
-                        m_EventSystems.Add(system);
-                    }
+                    go.SetActive(true);
                 }
                 return m_EventSystems[0];
             }
@@ -161,6 +162,27 @@ namespace UnityEngine.EventSystems
         protected override void OnEnable()
         {
             base.OnEnable();
+            if (m_MadeByStandIn)
+            {
+                if (!m_EventSystems.Contains(this))
+                {
+                    m_EventSystems.Add(this);
+                }
+                return;
+            }
+            // The game's own EventSystem replaces one made for want of it, taking its selection.
+            foreach (EventSystem made in m_EventSystems.ToArray())
+            {
+                if (made != null && made.m_MadeByStandIn)
+                {
+                    if (m_CurrentSelected == null)
+                    {
+                        m_CurrentSelected = made.m_CurrentSelected;
+                    }
+                    m_EventSystems.Remove(made);
+                    Destroy(made.gameObject);
+                }
+            }
             if (!m_EventSystems.Contains(this))
             {
                 m_EventSystems.Add(this);
