@@ -112,9 +112,10 @@ namespace Lean.Localization
 
         /// <summary>
         /// The text of the phrase in the current language (or the default one); when there is none,
-        /// the fallback, or the name itself when no fallback is given.
+        /// the fallback, or the name itself when no fallback is given. dontLocalizeEditor only
+        /// matters in the Unity editor.
         /// </summary>
-        public static string GetTranslationText(string name, string fallback = null, bool replaceTokens = true)
+        public static string GetTranslationText(string name, string fallback = null, bool dontLocalizeEditor = false)
         {
             LeanTranslation translation = GetTranslation(name);
             if (translation != null && translation.Data is string text)

@@ -14,9 +14,9 @@ namespace UnityEngine.VFX
 
         public bool pause { get; set; }
 
-        public void SetBool(string name, bool b)
+        public void SetBool(string name, bool value)
         {
-            NamedValues.Set(properties, name, b);
+            NamedValues.Set(properties, name, value);
         }
 
         public bool GetBool(string name)
@@ -24,9 +24,9 @@ namespace UnityEngine.VFX
             return Get(name, false);
         }
 
-        public void SetInt(string name, int i)
+        public void SetInt(string name, int value)
         {
-            NamedValues.Set(properties, name, i);
+            NamedValues.Set(properties, name, value);
         }
 
         public int GetInt(string name)
@@ -34,9 +34,9 @@ namespace UnityEngine.VFX
             return Get(name, 0);
         }
 
-        public void SetFloat(string name, float f)
+        public void SetFloat(string name, float value)
         {
-            NamedValues.Set(properties, name, f);
+            NamedValues.Set(properties, name, value);
         }
 
         public float GetFloat(string name)
@@ -44,9 +44,9 @@ namespace UnityEngine.VFX
             return Get(name, 0f);
         }
 
-        public void SetVector2(string name, Vector2 v)
+        public void SetVector2(string name, Vector2 value)
         {
-            NamedValues.Set(properties, name, v);
+            NamedValues.Set(properties, name, value);
         }
 
         public Vector2 GetVector2(string name)
@@ -54,9 +54,9 @@ namespace UnityEngine.VFX
             return Get(name, new Vector2(0f, 0f));
         }
 
-        public void SetVector3(string name, Vector3 v)
+        public void SetVector3(string name, Vector3 value)
         {
-            NamedValues.Set(properties, name, v);
+            NamedValues.Set(properties, name, value);
         }
 
         public Vector3 GetVector3(string name)
@@ -64,9 +64,9 @@ namespace UnityEngine.VFX
             return Get(name, new Vector3(0f, 0f, 0f));
         }
 
-        public void SetVector4(string name, Vector4 v)
+        public void SetVector4(string name, Vector4 value)
         {
-            NamedValues.Set(properties, name, v);
+            NamedValues.Set(properties, name, value);
         }
 
         public Vector4 GetVector4(string name)
