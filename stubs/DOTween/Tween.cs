@@ -59,30 +59,6 @@ namespace DG.Tweening
         internal virtual void Increment()
         {
         }
-
-        /// <summary>Seconds the tween runs, delay and loops left out.</summary>
-        public float Duration()
-        {
-            return duration;
-        }
-
-        /// <summary>True until the tween is killed.</summary>
-        public bool IsActive()
-        {
-            return active;
-        }
-
-        /// <summary>True while the tween is active and playing.</summary>
-        public bool IsPlaying()
-        {
-            return active && playing && !completed;
-        }
-
-        /// <summary>True once the tween has reached its end.</summary>
-        public bool IsComplete()
-        {
-            return completed;
-        }
     }
 
     /// <summary>A tween that animates one value.</summary>

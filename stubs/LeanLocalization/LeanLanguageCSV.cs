@@ -48,12 +48,6 @@ namespace Lean.Localization
         private readonly List<KeyValuePair<string, string>> entries = new List<KeyValuePair<string, string>>();
         private bool loaded;
 
-        /// <summary>The phrases read from Source (key, text), in file order.</summary>
-        public IReadOnlyList<KeyValuePair<string, string>> Entries
-        {
-            get { return entries; }
-        }
-
         /// <summary>Reads the phrases from Source now.</summary>
         public void LoadFromSource()
         {

@@ -36,19 +36,5 @@ namespace Lean.Localization
 
         /// <summary>Every language registration of this phrase, current language or not.</summary>
         public List<Entry> Entries = new List<Entry>();
-
-        /// <summary>How many registrations of this phrase are in that language.</summary>
-        public int LanguageCount(string language)
-        {
-            int count = 0;
-            foreach (Entry entry in Entries)
-            {
-                if (entry.Language == language)
-                {
-                    count++;
-                }
-            }
-            return count;
-        }
     }
 }

@@ -25,12 +25,7 @@ namespace UnityEngine
             }
         }
 
-        public void ResetTrigger(string name)
-        {
-            triggers.Remove(name);
-        }
-
-        /// <summary>Stand-in only: whether the trigger was set and not reset.</summary>
+        /// <summary>Stand-in only: whether the trigger was set.</summary>
         public bool IsTriggerSet(string name)
         {
             return triggers.Contains(name);
@@ -44,26 +39,6 @@ namespace UnityEngine
         public bool GetBool(string name)
         {
             return NamedValues.Get(parameters, name, false);
-        }
-
-        public void SetFloat(string name, float value)
-        {
-            NamedValues.Set(parameters, name, value);
-        }
-
-        public float GetFloat(string name)
-        {
-            return NamedValues.Get(parameters, name, 0f);
-        }
-
-        public void SetInteger(string name, int value)
-        {
-            NamedValues.Set(parameters, name, value);
-        }
-
-        public int GetInteger(string name)
-        {
-            return NamedValues.Get(parameters, name, 0);
         }
 
         public void Play(string stateName)

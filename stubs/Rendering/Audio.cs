@@ -10,26 +10,8 @@ namespace UnityEngine
         {
         }
 
-        /// <summary>Length in seconds.</summary>
+        /// <summary>Length in seconds (0 for a blank placeholder).</summary>
         public float length { get; private set; }
-
-        public int samples { get; private set; }
-
-        public int channels { get; private set; } = 1;
-
-        public int frequency { get; private set; } = 44100;
-
-        /// <summary>Makes a silent clip of the given length in samples.</summary>
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
-        {
-            AudioClip clip = new AudioClip();
-            clip.name = name;
-            clip.samples = lengthSamples;
-            clip.channels = channels;
-            clip.frequency = frequency;
-            clip.length = frequency > 0 ? (float)lengthSamples / frequency : 0f;
-            return clip;
-        }
     }
 
     /// <summary>Plays clips (here: keeps its settings and whether it is playing).</summary>
@@ -45,12 +27,6 @@ namespace UnityEngine
         public float pitch { get; set; } = 1f;
 
         public bool loop { get; set; }
-
-        public bool mute { get; set; }
-
-        public bool playOnAwake { get; set; } = true;
-
-        public float time { get; set; }
 
         /// <summary>Playing from Play until Stop, or until a non-looping clip's length has passed.</summary>
         public bool isPlaying
@@ -75,33 +51,12 @@ namespace UnityEngine
         {
             playing = false;
         }
-
-        public void Pause()
-        {
-            playing = false;
-        }
-
-        public void UnPause()
-        {
-            playing = true;
-        }
-
-        /// <summary>Plays a clip over whatever plays (nothing is kept here).</summary>
-        public void PlayOneShot(AudioClip clip)
-        {
-        }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale)
-        {
-        }
     }
 
     /// <summary>The ear of the scene; only the master volume is kept.</summary>
     public class AudioListener : Behaviour
     {
         public static float volume { get; set; } = 1f;
-
-        public static bool pause { get; set; }
     }
 }
 

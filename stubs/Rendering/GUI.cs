@@ -56,11 +56,10 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Immediate-mode controls; nothing is drawn.</summary>
+    /// <summary>Immediate-mode controls; nothing is drawn and no control takes focus.</summary>
     public static class GUI
     {
         private static GUISkin skinValue;
-        private static string nextControlName;
 
         public static GUISkin skin
         {
@@ -75,29 +74,19 @@ namespace UnityEngine
             set { skinValue = value; }
         }
 
-        /// <summary>Stand-in only: the control that has keyboard focus (null: none).</summary>
-        public static string focusedControl { get; private set; }
-
+        /// <summary>Names the next control (nothing is drawn, so the name is not kept).</summary>
         public static void SetNextControlName(string name)
         {
-            nextControlName = name;
         }
 
-        /// <summary>Gives keyboard focus to the named control (null: to none).</summary>
+        /// <summary>Gives keyboard focus to the named control (no control exists here).</summary>
         public static void FocusControl(string name)
         {
-            focusedControl = name;
-        }
-
-        public static string GetNameOfFocusedControl()
-        {
-            return focusedControl ?? "";
         }
 
         /// <summary>A one-line text field: no typing reaches it here, so the text comes back as given.</summary>
         public static string TextField(Rect position, string text, GUIStyle style)
         {
-            nextControlName = null;
             return text;
         }
     }
@@ -109,47 +98,18 @@ namespace UnityEngine
         public static string systemCopyBuffer { get; set; } = "";
     }
 
-    public enum EventType
-    {
-        MouseDown = 0,
-        MouseUp = 1,
-        MouseMove = 2,
-        MouseDrag = 3,
-        KeyDown = 4,
-        KeyUp = 5,
-        ScrollWheel = 6,
-        Repaint = 7,
-        Layout = 8,
-        Ignore = 11,
-        Used = 12
-    }
-
     /// <summary>A GUI event (key or mouse).</summary>
     public class Event
     {
         private static Event currentEvent = new Event();
 
-        public Event()
-        {
-            type = EventType.Layout;
-        }
-
-        /// <summary>The event being handled; a blank Layout event (KeyCode.None) unless the host sets one.</summary>
+        /// <summary>The event being handled; a blank event (KeyCode.None) unless the host sets one.</summary>
         public static Event current
         {
             get { return currentEvent; }
             set { currentEvent = value ?? new Event(); }
         }
 
-        public EventType type { get; set; }
-
         public KeyCode keyCode { get; set; }
-
-        public char character { get; set; }
-
-        public void Use()
-        {
-            type = EventType.Used;
-        }
     }
 }

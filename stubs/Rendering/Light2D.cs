@@ -10,9 +10,5 @@ namespace UnityEngine.Rendering.Universal
         public Color color { get; set; } = new Color(1f, 1f, 1f, 1f);
 
         public float intensity { get; set; } = 1f;
-
-        public float pointLightInnerRadius { get; set; }
-
-        public float pointLightOuterRadius { get; set; } = 1f;
     }
 }

@@ -46,22 +46,5 @@ namespace UnityEngine
             }
             return fallback;
         }
-
-        public static bool Has<T>(List<NamedValue> values, string name)
-        {
-            foreach (NamedValue value in values)
-            {
-                if (value.Name == name)
-                {
-                    return value.Value is T;
-                }
-            }
-            return false;
-        }
-
-        public static void Remove(List<NamedValue> values, string name)
-        {
-            values.RemoveAll(v => v.Name == name);
-        }
     }
 }

@@ -5,8 +5,6 @@ namespace UnityEngine
     /// <summary>Base of the 2D colliders.</summary>
     public class Collider2D : Behaviour
     {
-        public bool isTrigger { get; set; }
-
         public Vector2 offset { get; set; }
     }
 
@@ -23,10 +21,6 @@ namespace UnityEngine
 
         public Vector2 point { get; set; }
 
-        public Vector2 normal { get; set; }
-
-        public float distance { get; set; }
-
         public Transform transform
         {
             get { return collider != null ? collider.transform : null; }
@@ -41,17 +35,7 @@ namespace UnityEngine
     /// <summary>2D physics queries: nothing is simulated, so nothing is hit.</summary>
     public static class Physics2D
     {
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction)
-        {
-            return default(RaycastHit2D);
-        }
-
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance)
-        {
-            return default(RaycastHit2D);
-        }
-
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
             return default(RaycastHit2D);
         }

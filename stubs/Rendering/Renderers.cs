@@ -28,14 +28,7 @@ namespace UnityEngine
 
         public bool enabled { get; set; } = true;
 
-        public bool isVisible
-        {
-            get { return enabled && gameObject != null && gameObject.activeInHierarchy; }
-        }
-
         public string sortingLayerName { get; set; } = "Default";
-
-        public int sortingLayerID { get; set; }
 
         public int sortingOrder { get; set; }
 
@@ -46,7 +39,7 @@ namespace UnityEngine
             set { sharedMaterials = new[] { value }; }
         }
 
-        public Material[] sharedMaterials
+        private Material[] sharedMaterials
         {
             get { return (Material[])sharedMaterialList.Clone(); }
             set
@@ -111,10 +104,6 @@ namespace UnityEngine
         public Color color { get; set; } = new Color(1f, 1f, 1f, 1f);
 
         public bool flipX { get; set; }
-
-        public bool flipY { get; set; }
-
-        public Vector2 size { get; set; }
     }
 
     /// <summary>Draws a line through points; keeps the points, widths and colours.</summary>
@@ -151,8 +140,6 @@ namespace UnityEngine
 
         public bool useWorldSpace { get; set; } = true;
 
-        public bool loop { get; set; }
-
         public Vector3 GetPosition(int index)
         {
             return positions[index];
@@ -171,16 +158,6 @@ namespace UnityEngine
             {
                 positions[i] = newPositions[i];
             }
-        }
-
-        public int GetPositions(Vector3[] result)
-        {
-            int count = Math.Min(result.Length, positions.Count);
-            for (int i = 0; i < count; i++)
-            {
-                result[i] = positions[i];
-            }
-            return count;
         }
     }
 }

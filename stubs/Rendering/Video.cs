@@ -7,30 +7,18 @@ namespace UnityEngine.Video
     {
         public VideoClip()
         {
-        }
-
-        public double length { get; private set; }
-    }
+        }    }
 
     /// <summary>Keeps its clip and whether it was told to play.</summary>
     public class VideoPlayer : Behaviour
     {
         public VideoClip clip { get; set; }
 
-        public bool isLooping { get; set; }
-
-        public bool playOnAwake { get; set; } = true;
-
         public bool isPlaying { get; private set; }
 
         public void Play()
         {
             isPlaying = true;
-        }
-
-        public void Pause()
-        {
-            isPlaying = false;
         }
 
         public void Stop()

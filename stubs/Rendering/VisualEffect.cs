@@ -12,8 +12,6 @@ namespace UnityEngine.VFX
 
         public float playRate { get; set; } = 1f;
 
-        public bool pause { get; set; }
-
         public void SetBool(string name, bool value)
         {
             NamedValues.Set(properties, name, value);
@@ -27,11 +25,6 @@ namespace UnityEngine.VFX
         public void SetInt(string name, int value)
         {
             NamedValues.Set(properties, name, value);
-        }
-
-        public int GetInt(string name)
-        {
-            return Get(name, 0);
         }
 
         public void SetFloat(string name, float value)
@@ -72,25 +65,6 @@ namespace UnityEngine.VFX
         public Vector4 GetVector4(string name)
         {
             return Get(name, new Vector4(0f, 0f, 0f, 0f));
-        }
-
-        /// <summary>True once the property was set.</summary>
-        public bool HasFloat(string name)
-        {
-            return NamedValues.Has<float>(properties, name);
-        }
-
-        public void Play()
-        {
-            pause = false;
-        }
-
-        public void Stop()
-        {
-        }
-
-        public void Reinit()
-        {
         }
 
         private T Get<T>(string name, T fallback)

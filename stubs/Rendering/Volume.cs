@@ -25,12 +25,6 @@ namespace UnityEngine.Rendering
             get { return m_Value; }
             set { m_Value = value; }
         }
-
-        public void Override(T x)
-        {
-            overrideState = true;
-            value = x;
-        }
     }
 
     /// <summary>A float parameter.</summary>
@@ -136,12 +130,6 @@ namespace UnityEngine.Rendering
 
         public VolumeProfile sharedProfile;
 
-        public bool isGlobal = true;
-
-        public float weight = 1f;
-
-        public float priority;
-
         /// <summary>The volume's own profile (the shared one, or a new empty one).</summary>
         public VolumeProfile profile
         {
@@ -163,7 +151,6 @@ namespace UnityEngine.Rendering.Universal
     /// <summary>Glow around bright areas.</summary>
     public sealed class Bloom : VolumeComponent
     {
-        public MinFloatParameter threshold = new MinFloatParameter(0.9f, 0f);
         public MinFloatParameter intensity = new MinFloatParameter(0f, 0f);
     }
 

@@ -17,11 +17,6 @@ namespace Steamworks
             return false;
         }
 
-        public static bool IsSteamRunning()
-        {
-            return false;
-        }
-
         /// <summary>Delivers pending callbacks: there are none.</summary>
         public static void RunCallbacks()
         {

@@ -21,21 +21,6 @@ namespace Steamworks
             return new Callback<T>(func);
         }
 
-        public static Callback<T> CreateGameServer(DispatchDelegate func)
-        {
-            return new Callback<T>(func, true);
-        }
-
-        public void Register(DispatchDelegate func)
-        {
-            this.func = func;
-        }
-
-        public void Unregister()
-        {
-            func = null;
-        }
-
         public void Dispose()
         {
             func = null;
@@ -70,19 +55,9 @@ namespace Steamworks
             call = hAPICall;
         }
 
-        public bool IsActive()
-        {
-            return call != SteamAPICall_t.Invalid;
-        }
-
-        public void Cancel()
-        {
-            call = SteamAPICall_t.Invalid;
-        }
-
         public void Dispose()
         {
-            Cancel();
+            call = SteamAPICall_t.Invalid;
             func = null;
         }
     }

@@ -5,7 +5,7 @@ using System;
 namespace Steamworks
 {
     /// <summary>The id of a Workshop item.</summary>
-    public struct PublishedFileId_t : IEquatable<PublishedFileId_t>, IComparable<PublishedFileId_t>
+    public struct PublishedFileId_t : IEquatable<PublishedFileId_t>
     {
         public static readonly PublishedFileId_t Invalid = new PublishedFileId_t(0);
 
@@ -36,11 +36,6 @@ namespace Steamworks
             return m_PublishedFileId == other.m_PublishedFileId;
         }
 
-        public int CompareTo(PublishedFileId_t other)
-        {
-            return m_PublishedFileId.CompareTo(other.m_PublishedFileId);
-        }
-
         public static bool operator ==(PublishedFileId_t x, PublishedFileId_t y)
         {
             return x.m_PublishedFileId == y.m_PublishedFileId;
@@ -49,16 +44,6 @@ namespace Steamworks
         public static bool operator !=(PublishedFileId_t x, PublishedFileId_t y)
         {
             return !(x == y);
-        }
-
-        public static explicit operator PublishedFileId_t(ulong value)
-        {
-            return new PublishedFileId_t(value);
-        }
-
-        public static explicit operator ulong(PublishedFileId_t that)
-        {
-            return that.m_PublishedFileId;
         }
     }
 
@@ -188,16 +173,6 @@ namespace Steamworks
         public static bool operator !=(AppId_t x, AppId_t y)
         {
             return !(x == y);
-        }
-
-        public static explicit operator AppId_t(uint value)
-        {
-            return new AppId_t(value);
-        }
-
-        public static explicit operator uint(AppId_t that)
-        {
-            return that.m_AppId;
         }
     }
 
