@@ -1,4 +1,4 @@
-using static Tool.Database;
+using Tool.Database;
 
 public class ShopItemTreasure : ItemTreasure
 {

@@ -5,15 +5,12 @@ using DG.Tweening;
 using HarmonyLib;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using PimDeWitte.UnityMainThreadDispatcher;
 using Febucci.UI;
-using Febucci.UI.Core;
-using Febucci.UI.Effects;
-using Febucci.UI.Core.Parsing;
 using System.Linq;
 using TMPro;
 using Steamworks;
 using Welnovel.Utils;
+using Utils;
 using Welnovel;
 
 /// <summary>
