@@ -10,14 +10,17 @@ namespace UnityEngine
     /// <summary>Base of the components that draw something.</summary>
     public class Renderer : Component
     {
-        private Material[] sharedMaterialList;
-        private Material[] instancedMaterials;
+        private Material[] materialList;
+
+        // True once materialList holds this renderer's own materials (copies made on a read of
+        // `material`, or materials assigned through it).
+        private bool ownMaterials;
 
         public Renderer()
         {
             Material defaultMaterial = new Material();
             defaultMaterial.name = DefaultMaterialName;
-            sharedMaterialList = new[] { defaultMaterial };
+            materialList = new[] { defaultMaterial };
         }
 
         /// <summary>The name of the material a new renderer starts with.</summary>
@@ -32,20 +35,14 @@ namespace UnityEngine
 
         public int sortingOrder { get; set; }
 
-        /// <summary>The first shared material (shared with every renderer that uses it).</summary>
+        /// <summary>The first material as assigned (shared with every renderer that uses it).</summary>
         public Material sharedMaterial
         {
-            get { return sharedMaterialList.Length > 0 ? sharedMaterialList[0] : null; }
-            set { sharedMaterials = new[] { value }; }
-        }
-
-        private Material[] sharedMaterials
-        {
-            get { return (Material[])sharedMaterialList.Clone(); }
+            get { return materialList.Length > 0 ? materialList[0] : null; }
             set
             {
-                sharedMaterialList = value == null ? new Material[0] : (Material[])value.Clone();
-                instancedMaterials = null;
+                materialList = new[] { value };
+                ownMaterials = false;
             }
         }
 
@@ -65,28 +62,28 @@ namespace UnityEngine
         {
             get
             {
-                if (instancedMaterials == null)
+                if (!ownMaterials)
                 {
-                    Material[] copies = new Material[sharedMaterialList.Length];
+                    Material[] copies = new Material[materialList.Length];
                     for (int i = 0; i < copies.Length; i++)
                     {
-                        Material source = sharedMaterialList[i];
+                        Material source = materialList[i];
                         if (source != null)
                         {
                             copies[i] = new Material(source);
                             copies[i].name = source.name + " (Instance)";
                         }
                     }
-                    sharedMaterialList = copies;
-                    instancedMaterials = copies;
+                    materialList = copies;
+                    ownMaterials = true;
                 }
-                return (Material[])instancedMaterials.Clone();
+                return (Material[])materialList.Clone();
             }
             set
             {
                 // An assigned material is used as it is (not copied again), as Unity does.
-                sharedMaterials = value;
-                instancedMaterials = sharedMaterialList;
+                materialList = value == null ? new Material[0] : (Material[])value.Clone();
+                ownMaterials = true;
             }
         }
     }
