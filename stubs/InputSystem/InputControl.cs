@@ -288,16 +288,3 @@ namespace UnityEngine.InputSystem.LowLevel
         public Vector2 delta;
     }
 }
-
-namespace UnityEngine.InputSystem.Layouts
-{
-    /// <summary>Marks a field or property of a device as one of its controls (layout data only).</summary>
-    [System.AttributeUsage(System.AttributeTargets.Field | System.AttributeTargets.Property, AllowMultiple = true)]
-    public sealed class InputControlAttribute : System.Attribute
-    {
-        public string name { get; set; }
-        public string layout { get; set; }
-        public string displayName { get; set; }
-        public string shortDisplayName { get; set; }
-    }
-}
