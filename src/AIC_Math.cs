@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Effect;
 using System.Collections.Generic;
 using Tool.Database;
 using UnityEngine;

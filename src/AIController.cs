@@ -1,11 +1,8 @@
 using DG.Tweening;
-using Effect;
-using ShipUnit.Skill;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
 using Utils;
-using static GameData;
 
 /// <summary>
 /// Base for enemy ship AI: holds the ship's attack and power sequence and shows its pilot's yell

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using StageScripts;
 using Tool.Database;
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,7 +9,6 @@ using System.IO;
 using System.Collections.Generic;
 using Febucci.UI;
 using Utils;
-using x_Tools;
 
 /// <summary>
 /// Launcher panel: shows start, continue or give-up for the current save slot, clears saves whose

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.VFX;
 using UnityEngine.Events;
-using ShipUnit.Skill;
 
 /// <summary>
 /// Fog enemy: hides and disables the player's units under any open mist from the Skill_Mist units.

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using DG.Tweening;
 using Tool.Database;
-using UI.Common;
 using UnityEngine;
 using Utils;
 

@@ -9,7 +9,6 @@ using Febucci.UI;
 using System.Linq;
 using TMPro;
 using Steamworks;
-using Welnovel.Utils;
 
 /// <summary>
 /// Skill that repeats each extra-power load on its own unit once more, skipping the copies it made

@@ -7,8 +7,6 @@ using UnityEngine.Events;
 using Febucci.UI;
 using TMPro;
 using Steamworks;
-using Welnovel.Utils;
-using Welnovel;
 
 /// <summary>
 /// Skill that adds extra power of args[0] to its own unit whenever a same-side unit whose skill is

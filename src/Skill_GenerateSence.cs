@@ -6,7 +6,6 @@ using UnityEngine.Events;
 using Febucci.UI;
 using TMPro;
 using Steamworks;
-using Welnovel.Utils;
 /// <summary>
 /// Skill that adds extra power of args[0] when power containing purple is created during the
 /// player's turn.

@@ -6,8 +6,6 @@ using UnityEngine.Events;
 using Febucci.UI;
 using TMPro;
 using Steamworks;
-using Welnovel.Utils;
-using Welnovel;
 
 
 /// <summary>

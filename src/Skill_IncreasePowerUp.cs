@@ -6,8 +6,6 @@ using UnityEngine.Events;
 using Febucci.UI;
 using TMPro;
 using Steamworks;
-using Welnovel.Utils;
-using Welnovel;
 
 /// <summary>
 /// Skill that loads extra power equal to each load on its own unit that is at least the highest

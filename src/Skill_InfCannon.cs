@@ -7,8 +7,6 @@ using Febucci.UI;
 using System.Linq;
 using TMPro;
 using Steamworks;
-using Welnovel.Utils;
-using Welnovel;
 
 /// <summary>
 /// Skill that gives its unit extra power of args[0] when a same-side unit loads the last power left

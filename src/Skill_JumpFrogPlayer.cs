@@ -9,9 +9,7 @@ using Febucci.UI;
 using System.Linq;
 using TMPro;
 using Steamworks;
-using Welnovel.Utils;
 using Utils;
-using Welnovel;
 
 /// <summary>
 /// Skill where a frontmost unit that loses hands double its added power to a random cannon on the

@@ -7,8 +7,6 @@ using UnityEngine.Events;
 using Febucci.UI;
 using TMPro;
 using Steamworks;
-using Welnovel.Utils;
-using Welnovel;
 
 /// <summary>
 /// Skill that clones its unit into an empty cell when moved there, paying one exchange; the preview

@@ -7,8 +7,6 @@ using UnityEngine.Events;
 using Febucci.UI;
 using TMPro;
 using Steamworks;
-using Welnovel.Utils;
-using Welnovel;
 
 /// <summary>
 /// Skill that adds extra power of args[0] when a same-side unit loads with no empty slot left.

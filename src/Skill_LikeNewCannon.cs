@@ -9,7 +9,6 @@ using Febucci.UI;
 using System.Linq;
 using TMPro;
 using Steamworks;
-using Welnovel;
 
 /// <summary>
 /// Skill that tracks which powers its cannon has loaded and gives a repeat power value as extra

@@ -9,7 +9,6 @@ using Febucci.UI;
 using System.Linq;
 using TMPro;
 using Steamworks;
-using Welnovel;
 
 /// <summary>
 /// Skill giving added power of args[0] for each power value its cannon loads for the first time,

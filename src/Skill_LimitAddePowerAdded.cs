@@ -6,7 +6,6 @@ using UnityEngine.Events;
 using Febucci.UI;
 using TMPro;
 using Steamworks;
-using Welnovel;
 
 /// <summary>
 /// Skill that loads 1 added power into its unit after each player turn's pre phase.

@@ -1,5 +1,4 @@
 using Lean.Localization;
-using Save;
 using System;
 using System.Collections.Generic;
 using System.Linq;
