@@ -239,7 +239,7 @@ public class Skill_IgnoreDevice : ShipUnitSkill, IPowerLoaded, IBattleClear, ICl
 			{
 				unitSlot.slotVisual.background.enabled = false;
 			}
-			SpriteRenderer[] shadows = shipUnitController.shipUnitVisual.shipUnitMod.shadows;
+			List<SpriteRenderer> shadows = shipUnitController.shipUnitVisual.shipUnitMod.shadows;
 			foreach (SpriteRenderer shadow in shadows)
 			{
 				shadow.gameObject.SetActive(false);
@@ -258,7 +258,7 @@ public class Skill_IgnoreDevice : ShipUnitSkill, IPowerLoaded, IBattleClear, ICl
 			{
 				unitSlot.slotVisual.background.enabled = true;
 			}
-			SpriteRenderer[] shadows = shipUnitController.shipUnitVisual.shipUnitMod.shadows;
+			List<SpriteRenderer> shadows = shipUnitController.shipUnitVisual.shipUnitMod.shadows;
 			foreach (SpriteRenderer shadow in shadows)
 			{
 				shadow.gameObject.SetActive(true);
