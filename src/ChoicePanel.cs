@@ -84,15 +84,15 @@ public class ChoicePanel : BasePanel
         RewardBaseCell cell;
         if (item is ItemUnit)
         {
-            cell = Singleton<ResourcesManager>.Instance().Load<GameObject>(FilePath.itemCell).GetComponent<RewardUnitCell>();
+            cell = Singleton<ResourcesManager>.Instance().Load<GameObject>(FilePath.itemCell).AddComponent<RewardUnitCell>();
         }
         else if (item is ItemTalent)
         {
-            cell = Singleton<ResourcesManager>.Instance().Load<GameObject>(FilePath.itemTalentCell).GetComponent<RewardTalentCell>();
+            cell = Singleton<ResourcesManager>.Instance().Load<GameObject>(FilePath.itemTalentCell).AddComponent<RewardTalentCell>();
         }
         else
         {
-            cell = Singleton<ResourcesManager>.Instance().Load<GameObject>(FilePath.itemTreasureCell).GetComponent<RewardTreasureCell>();
+            cell = Singleton<ResourcesManager>.Instance().Load<GameObject>(FilePath.itemTreasureCell).AddComponent<RewardTreasureCell>();
         }
         cell.transform.SetParent(content, false);
         cell.transform.localScale = Vector3.one;
