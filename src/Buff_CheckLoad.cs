@@ -1,0 +1,28 @@
+using UnityEngine;
+
+/// <summary>
+/// 
+/// </summary>
+public class Buff_CheckLoad : Buff
+{
+    public override void Init(ShipUnitController shipUnitController)
+    {
+        base.Init(shipUnitController);
+        keyWordString = "KeyWord/CheckLoad";
+        showNum = false;
+        CreateExhibitController();
+    }
+
+    public override void InitPreview(ShipUnitController shipUnitController)
+    {
+        base.InitPreview(shipUnitController);
+        keyWordString = "KeyWord/CheckLoad";
+        showNum = false;
+        CreateExhibitController();
+    }
+
+    public override void CreateExhibitController()
+    {
+        CreateExhibitControllerHandle(Singleton<ResourcesManager>.Instance().Load<Sprite>(FilePath.spriteCommon + "buff_check_load"));
+    }
+}

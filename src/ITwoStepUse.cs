@@ -1,0 +1,6 @@
+/// <summary>
+/// An IUse skill whose click first asks for a target (ITwoStepClick).
+/// </summary>
+public interface ITwoStepUse : IUse
+{
+}
