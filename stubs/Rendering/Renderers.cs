@@ -10,14 +10,17 @@ namespace UnityEngine
     /// <summary>Base of the components that draw something.</summary>
     public class Renderer : Component
     {
-        private Material[] sharedMaterialList;
-        private Material[] instancedMaterials;
+        private Material[] materialList;
+
+        // True once materialList holds this renderer's own materials (copies made on a read of
+        // `material`, or materials assigned through it).
+        private bool ownMaterials;
 
         public Renderer()
         {
             Material defaultMaterial = new Material();
             defaultMaterial.name = DefaultMaterialName;
-            sharedMaterialList = new[] { defaultMaterial };
+            materialList = new[] { defaultMaterial };
         }
 
         /// <summary>The name of the material a new renderer starts with.</summary>
@@ -28,31 +31,18 @@ namespace UnityEngine
 
         public bool enabled { get; set; } = true;
 
-        public bool isVisible
-        {
-            get { return enabled && gameObject != null && gameObject.activeInHierarchy; }
-        }
-
         public string sortingLayerName { get; set; } = "Default";
-
-        public int sortingLayerID { get; set; }
 
         public int sortingOrder { get; set; }
 
-        /// <summary>The first shared material (shared with every renderer that uses it).</summary>
+        /// <summary>The first material as assigned (shared with every renderer that uses it).</summary>
         public Material sharedMaterial
         {
-            get { return sharedMaterialList.Length > 0 ? sharedMaterialList[0] : null; }
-            set { sharedMaterials = new[] { value }; }
-        }
-
-        public Material[] sharedMaterials
-        {
-            get { return (Material[])sharedMaterialList.Clone(); }
+            get { return materialList.Length > 0 ? materialList[0] : null; }
             set
             {
-                sharedMaterialList = value == null ? new Material[0] : (Material[])value.Clone();
-                instancedMaterials = null;
+                materialList = new[] { value };
+                ownMaterials = false;
             }
         }
 
@@ -72,28 +62,28 @@ namespace UnityEngine
         {
             get
             {
-                if (instancedMaterials == null)
+                if (!ownMaterials)
                 {
-                    Material[] copies = new Material[sharedMaterialList.Length];
+                    Material[] copies = new Material[materialList.Length];
                     for (int i = 0; i < copies.Length; i++)
                     {
-                        Material source = sharedMaterialList[i];
+                        Material source = materialList[i];
                         if (source != null)
                         {
                             copies[i] = new Material(source);
                             copies[i].name = source.name + " (Instance)";
                         }
                     }
-                    sharedMaterialList = copies;
-                    instancedMaterials = copies;
+                    materialList = copies;
+                    ownMaterials = true;
                 }
-                return (Material[])instancedMaterials.Clone();
+                return (Material[])materialList.Clone();
             }
             set
             {
                 // An assigned material is used as it is (not copied again), as Unity does.
-                sharedMaterials = value;
-                instancedMaterials = sharedMaterialList;
+                materialList = value == null ? new Material[0] : (Material[])value.Clone();
+                ownMaterials = true;
             }
         }
     }
@@ -111,10 +101,6 @@ namespace UnityEngine
         public Color color { get; set; } = new Color(1f, 1f, 1f, 1f);
 
         public bool flipX { get; set; }
-
-        public bool flipY { get; set; }
-
-        public Vector2 size { get; set; }
     }
 
     /// <summary>Draws a line through points; keeps the points, widths and colours.</summary>
@@ -151,8 +137,6 @@ namespace UnityEngine
 
         public bool useWorldSpace { get; set; } = true;
 
-        public bool loop { get; set; }
-
         public Vector3 GetPosition(int index)
         {
             return positions[index];
@@ -171,16 +155,6 @@ namespace UnityEngine
             {
                 positions[i] = newPositions[i];
             }
-        }
-
-        public int GetPositions(Vector3[] result)
-        {
-            int count = Math.Min(result.Length, positions.Count);
-            for (int i = 0; i < count; i++)
-            {
-                result[i] = positions[i];
-            }
-            return count;
         }
     }
 }
