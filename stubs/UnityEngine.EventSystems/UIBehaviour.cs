@@ -29,5 +29,11 @@ namespace UnityEngine.EventSystems
         {
             return isActiveAndEnabled;
         }
+
+        /// <summary>Whether the component has been destroyed.</summary>
+        public bool IsDestroyed()
+        {
+            return this == null;
+        }
     }
 }
