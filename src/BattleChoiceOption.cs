@@ -333,7 +333,7 @@ public class BattleChoiceOption
         {
             // Empty means a cell that is in use and holds no unit; cells marked NotUsing are left
             // out.
-            if (shipCell.shipCellStatus != ShipCellStatus.NotUsing&& shipCell.shipUnitController == null)
+            if (shipCell.shipCellStatus != ShipCellStatus.None&& shipCell.shipUnitController == null)
             {
                 shipCells.Add(shipCell);
             }
@@ -350,7 +350,7 @@ public class BattleChoiceOption
         //取整艘船可用的coor
         enemy.shipData.grid.TraversalGridContent((shipCell) =>
         {
-            if (shipCell.shipCellStatus != ShipCellStatus.NotUsing && shipCell.shipUnitController == null)
+            if (shipCell.shipCellStatus != ShipCellStatus.None && shipCell.shipUnitController == null)
             {
                 shipCells.Add(shipCell);
             }

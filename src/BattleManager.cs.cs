@@ -849,7 +849,7 @@ public class BattleManager : Singleton<BattleManager>
 	/// Both ships are checked before either result is acted on, so a turn where both die takes the
 	/// loss branch, because the player is tested first.
 	/// </summary>
-	public bool DeadCheck(int playerHitSide, int enemyHitSide)
+	public bool DeadCheck(int playerHitSide = 0, int enemyHitSide = 0)
 	{
 		playerShip.DeadCheck(playerHitSide);
 		enemyShip.DeadCheck(enemyHitSide);

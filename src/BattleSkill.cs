@@ -1233,7 +1233,7 @@ public class BattleSkill
 		List<ShipCell> shipCells = new List<ShipCell>();
 		shipData.grid.TraversalGridContent((shipCell) =>
 		{
-			if (shipCell.shipCellStatus != ShipCell.ShipCellStatus.none && shipCell.shipUnitController == null)
+			if (shipCell.shipCellStatus != ShipCellStatus.None && shipCell.shipUnitController == null)
 			{
 				shipCells.Add(shipCell);
 			}
@@ -1445,7 +1445,7 @@ public class BattleSkill
 			shipData.grid.TraversalGridContent((shipCell) =>
 			{
 				//普通单元格
-				if (shipCell != null && shipCell.shipCellStatus != ShipCell.ShipCellStatus.none)
+				if (shipCell != null && shipCell.shipCellStatus != ShipCellStatus.None)
 				{
 					if (shipCell.coor.x > hasUnitCol)
 					{
@@ -1459,7 +1459,7 @@ public class BattleSkill
 			}
 			shipData.grid.TraversalGridContent((shipCell) =>
 			{
-				if (shipCell != null && shipCell.shipCellStatus != ShipCell.ShipCellStatus.none)
+				if (shipCell != null && shipCell.shipCellStatus != ShipCellStatus.None)
 				{
 					if (shipCell.coor.x == hasUnitCol)
 					{
@@ -1474,7 +1474,7 @@ public class BattleSkill
 			int hasUnitCol = 10;
 			shipData.grid.TraversalGridContent((shipCell) =>
 			{
-				if (shipCell != null && shipCell.shipCellStatus != ShipCell.ShipCellStatus.none)
+				if (shipCell != null && shipCell.shipCellStatus != ShipCellStatus.None)
 				{
 					if (shipCell.coor.x < hasUnitCol)
 					{
@@ -1492,7 +1492,7 @@ public class BattleSkill
 				{
 					if (shipCell.coor.x == hasUnitCol)
 					{
-						if (shipCell.shipCellStatus != ShipCell.ShipCellStatus.none)
+						if (shipCell.shipCellStatus != ShipCellStatus.None)
 						{
 							shipCells.Add(shipCell);
 						}
@@ -2204,7 +2204,7 @@ public class BattleSkill
 	protected ShipCell GetShipCell(int x, int y)
 	{
 		ShipCell shipCell = shipData.grid.GetContent(x, y);
-		if (shipCell != null && shipCell.shipCellStatus != ShipCell.ShipCellStatus.none)
+		if (shipCell != null && shipCell.shipCellStatus != ShipCellStatus.None)
 		{
 			return shipCell;
 		}
@@ -2222,7 +2222,7 @@ public class BattleSkill
 		foreach (ShipCell item in shipCells)
 		{
 			// No null check is made here, so listeners to selectDirCells must not add null cells.
-			if (item.shipUnitController == null && item.shipCellStatus != ShipCell.ShipCellStatus.none)
+			if (item.shipUnitController == null && item.shipCellStatus != ShipCellStatus.None)
 			{
 				count++;
 			}
@@ -2402,7 +2402,7 @@ public class BattleSkill
 		foreach (var item in resultStatus_Action_Dic)
 		{
 			item.Key(battleResultInfo.damageMaker);
-			if (item.Value == ResultStatus.None)
+			if (item.Value == ResultStatus.lose)
 			{
 				if (Define.defineValue.loseTwice)
 				{
@@ -2448,7 +2448,7 @@ public class BattleSkill
 				{
 					count++;
 				}
-				if (item.Key == ResultStatus.None && Define.defineValue.loseTwice && isPlayer)
+				if (item.Key == ResultStatus.lose && Define.defineValue.loseTwice && isPlayer)
 				{
 					count++;
 				}

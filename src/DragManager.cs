@@ -205,7 +205,7 @@ public class DragManager : Singleton<DragManager>
             Singleton<EventCenter>.Instance().EventTrigger<object, UnitData>(EventName.dragEnd, shipCell, null);
     }
 
-    public void OnDragEnd(BaseEventData baseEventData)
+    public void OnDragEnd(BaseEventData baseEventData = null)
     {
         isDragging = false;
 

@@ -329,7 +329,7 @@ public class ItemCell : BasePanel {
         OnDeselecting();
     }
 
-    public void Select(BaseEventData baseEvent) {
+    public void Select(BaseEventData baseEvent = null) {
         // Select/Deselect drive the hover state only on touchscreens. Pointer enter and exit cover
         // other devices.
         if (UIControllerManager.Instance().lastDevice is not Touchscreen) {
@@ -339,7 +339,7 @@ public class ItemCell : BasePanel {
         HoverOn();
     }
 
-    public void Deselect(BaseEventData baseEvent) {
+    public void Deselect(BaseEventData baseEvent = null) {
         if (UIControllerManager.Instance().lastDevice is not Touchscreen) {
             return;
         }

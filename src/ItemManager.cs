@@ -29,7 +29,7 @@ public class ItemManager : Singleton<ItemManager> {
         }
     }
 
-    public void AddItem(int unitID, int unitLv) {
+    public void AddItem(int unitID, int unitLv = 1) {
         var data = UnitData.GetDataShipUnit(unitID, unitLv);
         if (data != null) {
             AddItem(new ItemUnit(data, ItemType.ShipUnit));

@@ -117,7 +117,7 @@ public class LauncherPanelForShow : BasePanel
         {
             newGameText.TranslationName = "Launcher/Save";
         }
-        Singleton<TutorialManager>.Instance().IsTutorialOver(FilePath.tutorial_Re, null, null);
+        Singleton<TutorialManager>.Instance().IsTutorialOver(FilePath.tutorial_Re);
     }
     public override void Hide()
     {
@@ -600,7 +600,7 @@ public class LauncherPanelForShow : BasePanel
             shipCell.unitData = null;
         });
 
-        equiptedUnits.ListRemoveAction((unit) =>
+        equiptedUnits.ListRemoveByAction((unit) =>
         {
             // An entry with x of 0 marks an empty slot and is skipped.
             if(unit.x == 0)

@@ -50,7 +50,7 @@ public class OC_CopyRandomUnit : OptionContent
     public override void Do()
     {
         // A clone is added so the original stays as it is and the two are separate items.
-        var unit = unitData.Clone();
+        var unit = (UnitData)unitData.Clone();
         ItemManager.Instance().AddItem(unit);
         AddNextDesTranslatedRalace(LeanLocalization.GetTranslationText(unitData.GetData().Name),RareColor.GetColorByRare(unitData.GetData().Rare));
     }

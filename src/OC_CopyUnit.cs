@@ -40,7 +40,7 @@ public class OC_CopyUnit : OptionContent
     {
         foreach (var unitData in unitDatas)
         {
-            var o = unitData.Clone();
+            var o = (UnitData)unitData.Clone();
             ItemManager.Instance().AddItem(o);
         }
     }

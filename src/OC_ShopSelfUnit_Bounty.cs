@@ -23,7 +23,7 @@ public class OC_ShopSelfUnit_Bounty : OptionContent
 		// touch the originals.
 		foreach (var item in UnitData.GetPlayerUnits().RandomValues(4, "Shop(Self)"))
 		{
-			list.Add(item.Clone());
+			list.Add((UnitData)item.Clone());
 		}
 		return list;
     }

@@ -122,7 +122,7 @@ public class PlayerShipController : ShipController
     /// </summary>
     void PowerActionOver(DynamicValue<int> stats, PowerController powerController, DragStatus dragStatus)
     {
-        if (dragStatus == DragStatus.drop && loadUnit != null && Singleton<UIControllerManager>.Instance().lastDevice is not UnityEngine.InputSystem.Touchscreen)
+        if (dragStatus == DragStatus.notDragging && loadUnit != null && Singleton<UIControllerManager>.Instance().lastDevice is not UnityEngine.InputSystem.Touchscreen)
             loadUnit.StartPreview();
     }
 

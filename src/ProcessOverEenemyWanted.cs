@@ -35,7 +35,7 @@ public class ProcessOverEenemyWanted : MonoBehaviour
         _background = background.sprite;
     }
 
-    public void Init(bool ani, DataEnemyShip dataEnemy)
+    public void Init(bool ani, DataEnemyShip dataEnemy = null)
     {
         wanted_Ani = ani;
         wanted_check.SetActive(false);

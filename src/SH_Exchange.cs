@@ -19,7 +19,7 @@ public class SH_Exchange : ShipSkill, IProcessInited
             //判断是否有其他技能插槽
             if (panel.currentShipSlot != null)
             {
-                Destroy(panel.currentShipSlot);
+                UnityEngine.Object.Destroy(panel.currentShipSlot);
             }
             //说明是第一个技能插槽
             panel.exchangeSlot = Singleton<ResourcesManager>.Instance().Load<GameObject>(FilePath.bannerPanelExchangeSlot, panel.slotBase).GetComponent<BannerPanelExchangeSlot>();

@@ -32,7 +32,7 @@ public class SH_Paint : ShipSkill, IProcessInited
             //判断是否有其他技能插槽
             if (panel.currentShipSlot != null)
             {
-                Destroy(panel.currentShipSlot);
+                UnityEngine.Object.Destroy(panel.currentShipSlot);
             }
             //说明是第一个技能插槽
             panel.colorSlot = Singleton<ResourcesManager>.Instance().Load<GameObject>(FilePath.bannerPanelColorSlotListSlot, panel.slotBase).GetComponent<BannerPanelColorSlotListSlot>();

@@ -17,7 +17,7 @@ public class SH_Shield : ShipSkill, IProcessInited
             //判断是否有其他技能插槽
             if (panel.currentShipSlot != null)
             {
-                Destroy(panel.currentShipSlot);
+                UnityEngine.Object.Destroy(panel.currentShipSlot);
             }
             //说明是第一个技能插槽
             panel.shieldSlot = Singleton<ResourcesManager>.Instance().Load<GameObject>(FilePath.bannerPanelShieldSlot, panel.slotBase).GetComponent<BannerPanelShieldSlot>();

@@ -738,7 +738,7 @@ public class ShipData : IData
 		}
 		this.grid.TraversalGridContent(delegate (ShipCell shipCell)
 		{
-			if (shipCell.shipCellStatus != ShipCellStatus.NotActive && shipCell.shipUnitController == null)
+			if (shipCell.shipCellStatus != ShipCellStatus.None && shipCell.shipUnitController == null)
 			{
 				shipCells.Add(shipCell);
 			}

@@ -219,7 +219,7 @@ public class ShipUnitMod : MonoBehaviour
     public void SetShadowAndPos(ShadowDir shadowDir)
     {
         // A None direction is placed like Center.
-        if (shadowDir == ShadowDir.None)
+        if (shadowDir == ShadowDir.Null)
             shadowDir = ShadowDir.Center;
 
         // A "Shadow" child moves all shadows as one. Without it, each shadow is placed on its own.

@@ -909,7 +909,7 @@ public class ShipUnitSkill : BattleSkill, ICloneable
         ShipUnitControllersAction(GetDirUnitsByTag(shipUnitTag, dirs), action);
     }
 
-    protected void GetAroundUnitsAction(Action<ShipUnitController> action, ShipUnitTag shipUnitTag)
+    protected void GetAroundUnitsAction(Action<ShipUnitController> action, ShipUnitTag shipUnitTag = ShipUnitTag.NoLimit)
     {
         ShipUnitControllersAction(GetDirUnitsByTag(shipUnitTag, Vector2Int.down
                                       , Vector2Int.left, Vector2Int.right, Vector2Int.up), action);

@@ -64,7 +64,7 @@ public class ShopUnitCell : ShopBaseCell
         // Passing null lets ItemCell clear itself for an empty slot.
         if (item != null)
             itemCell.Refresh(item as ItemUnit);
-        else itemCell.Refresh(null);
+        else itemCell.Refresh();
     }
 
     public override void OnPointEnter()

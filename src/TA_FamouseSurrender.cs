@@ -13,7 +13,7 @@ public class TA_FamouseSurrender : TalentSkill, IBattleStartPreBefore, IProcessI
     public void OnBattleStartPreBefore()
     {
         // Only Normal enemies surrender, and using it spends the area's charge.
-        if ((Singleton<BattleManager>.Instance().enemyShip.shipData as EnemyShipData).enemyType == EnemyType.Normal)
+        if ((Singleton<BattleManager>.Instance().enemyShip.shipData as EnemyShipData).enemyType == EnemyType.Nomal)
         {
             if (count.Value == 1)
             {

@@ -202,5 +202,13 @@ namespace Mods
             asset.name = modID + "." + Path.GetFileNameWithoutExtension(file);
             return asset;
         }
+
+        /// <summary>
+        /// Puts the object under the parent, keeping its local position.
+        /// </summary>
+        public static void SetParent(this GameObject child, GameObject parent)
+        {
+            child.transform.SetParent(parent.transform, false);
+        }
     }
 }

@@ -314,6 +314,14 @@ namespace Utils
         }
 
         /// <summary>
+        /// True when the value is one of the given values.
+        /// </summary>
+        public static bool ContainsIn<T>(this T value, params T[] values)
+        {
+            return Array.IndexOf(values, value) >= 0;
+        }
+
+        /// <summary>
         /// Removes null entries, destroyed Unity objects included.
         /// </summary>
         public static void RemoveNull<T>(List<T> list)
