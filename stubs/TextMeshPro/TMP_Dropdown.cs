@@ -1,7 +1,7 @@
 // Stand-in for TextMesh Pro's dropdown (TMPro.TMP_Dropdown): a list of options and the chosen index.
 // A click or submit opens the list as TMP does: a child "Dropdown List" holding one toggle "Item i:
-// text" a option (with a TextMeshProUGUI label), the chosen one on and selected; clicking an item
-// chooses it (onValueChanged) and closes the list; cancel closes it.
+// text" an option (with a TextMeshProUGUI label), the chosen one on and selected; clicking an item
+// chooses it (onValueChanged) and closes the list; cancel (on the dropdown or an item) closes it.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -71,6 +71,32 @@ namespace TMPro
         [Serializable]
         public class DropdownEvent : UnityEvent<int>
         {
+        }
+
+        /// <summary>One item of the open list: pointing at it selects it; cancel closes the list.</summary>
+        public class DropdownItem : MonoBehaviour, IPointerEnterHandler, ICancelHandler
+        {
+            internal TMP_Dropdown m_Dropdown;
+
+            public TMP_Text text;
+
+            public Toggle toggle;
+
+            public virtual void OnPointerEnter(PointerEventData eventData)
+            {
+                if (EventSystem.current != null)
+                {
+                    EventSystem.current.SetSelectedGameObject(gameObject);
+                }
+            }
+
+            public virtual void OnCancel(BaseEventData eventData)
+            {
+                if (m_Dropdown != null)
+                {
+                    m_Dropdown.Hide();
+                }
+            }
         }
 
         [SerializeField]
@@ -230,7 +256,7 @@ namespace TMPro
             Hide();
         }
 
-        /// <summary>Opens the list: one toggle a option, the chosen one on and selected.</summary>
+        /// <summary>Opens the list: one toggle an option, the chosen one on and selected.</summary>
         public void Show()
         {
             if (!IsActive() || !IsInteractable() || m_Dropdown != null)
@@ -240,17 +266,24 @@ namespace TMPro
             m_Dropdown = new GameObject("Dropdown List");
             m_Dropdown.transform.SetParent(transform, false);
             Toggle chosen = null;
+            List<Toggle> items = new List<Toggle>();
             for (int i = 0; i < options.Count; i++)
             {
                 OptionData data = options[i];
                 GameObject item = new GameObject("Item " + i + ": " + (data.text ?? ""));
                 item.transform.SetParent(m_Dropdown.transform, false);
+                // Items are laid out downwards, one line each.
+                item.transform.localPosition = new Vector3(0f, -20f * i, 0f);
                 GameObject label = new GameObject("Item Label");
                 label.transform.SetParent(item.transform, false);
                 TextMeshProUGUI text = label.AddComponent<TextMeshProUGUI>();
                 text.text = data.text ?? "";
                 Toggle toggle = item.AddComponent<Toggle>();
                 toggle.targetGraphic = text;
+                DropdownItem dropdownItem = item.AddComponent<DropdownItem>();
+                dropdownItem.m_Dropdown = this;
+                dropdownItem.text = text;
+                dropdownItem.toggle = toggle;
                 toggle.SetIsOnWithoutNotify(i == m_Value);
                 if (i == m_Value)
                 {
@@ -258,6 +291,16 @@ namespace TMPro
                 }
                 Toggle captured = toggle;
                 toggle.onValueChanged.AddListener(x => OnSelectItem(captured));
+                items.Add(toggle);
+            }
+            // Up and down move between the items (TMP sets explicit navigation among them).
+            for (int i = 0; i < items.Count; i++)
+            {
+                Navigation nav = new Navigation();
+                nav.mode = Navigation.Mode.Explicit;
+                nav.selectOnUp = i > 0 ? items[i - 1] : null;
+                nav.selectOnDown = i < items.Count - 1 ? items[i + 1] : null;
+                items[i].navigation = nav;
             }
             if (chosen != null && EventSystem.current != null)
             {
