@@ -56,19 +56,6 @@ namespace TMPro
         }
 
         [Serializable]
-        public class OptionDataList
-        {
-            [SerializeField]
-            private List<OptionData> m_Options = new List<OptionData>();
-
-            public List<OptionData> options
-            {
-                get { return m_Options; }
-                set { m_Options = value; }
-            }
-        }
-
-        [Serializable]
         public class DropdownEvent : UnityEvent<int>
         {
         }
@@ -103,13 +90,10 @@ namespace TMPro
         private TMP_Text m_CaptionText;
 
         [SerializeField]
-        private Image m_CaptionImage;
-
-        [SerializeField]
         private int m_Value;
 
         [SerializeField]
-        private OptionDataList m_Options = new OptionDataList();
+        private List<OptionData> m_Options = new List<OptionData>();
 
         [SerializeField]
         private DropdownEvent m_OnValueChanged = new DropdownEvent();
@@ -126,22 +110,13 @@ namespace TMPro
             }
         }
 
-        public Image captionImage
-        {
-            get { return m_CaptionImage; }
-            set
-            {
-                m_CaptionImage = value;
-                RefreshShownValue();
-            }
-        }
 
         public List<OptionData> options
         {
-            get { return m_Options.options; }
+            get { return m_Options; }
             set
             {
-                m_Options.options = value;
+                m_Options = value;
                 RefreshShownValue();
             }
         }
@@ -177,11 +152,6 @@ namespace TMPro
             }
         }
 
-        /// <summary>Whether the list is open.</summary>
-        public bool IsExpanded
-        {
-            get { return m_Dropdown != null; }
-        }
 
         /// <summary>Shows the chosen option on the caption.</summary>
         public void RefreshShownValue()
@@ -190,11 +160,6 @@ namespace TMPro
             if (m_CaptionText != null)
             {
                 m_CaptionText.text = data.text ?? "";
-            }
-            if (m_CaptionImage != null)
-            {
-                m_CaptionImage.sprite = data.image;
-                m_CaptionImage.enabled = data.image != null;
             }
         }
 

@@ -40,9 +40,6 @@ namespace TMPro
         protected TMP_Text m_TextComponent;
 
         [SerializeField]
-        protected Graphic m_Placeholder;
-
-        [SerializeField]
         protected string m_Text = "";
 
         [SerializeField]
@@ -53,9 +50,6 @@ namespace TMPro
 
         [SerializeField]
         private LineType m_LineType = LineType.SingleLine;
-
-        [SerializeField]
-        private bool m_ReadOnly;
 
         [SerializeField]
         private SubmitEvent m_OnEndEdit = new SubmitEvent();
@@ -87,11 +81,6 @@ namespace TMPro
             }
         }
 
-        public Graphic placeholder
-        {
-            get { return m_Placeholder; }
-            set { m_Placeholder = value; }
-        }
 
         public string text
         {
@@ -131,16 +120,7 @@ namespace TMPro
             set { m_LineType = value; }
         }
 
-        public bool multiLine
-        {
-            get { return m_LineType != LineType.SingleLine; }
-        }
 
-        public bool readOnly
-        {
-            get { return m_ReadOnly; }
-            set { m_ReadOnly = value; }
-        }
 
         /// <summary>Whether the field takes typing now (from the end of the frame it was selected in).</summary>
         public bool isFocused
@@ -207,10 +187,6 @@ namespace TMPro
             {
                 m_TextComponent.text = m_Text;
             }
-            if (m_Placeholder != null)
-            {
-                m_Placeholder.enabled = string.IsNullOrEmpty(m_Text);
-            }
         }
 
         /// <summary>Focuses the field at the end of this frame (TMP activates it in LateUpdate).</summary>
@@ -275,7 +251,7 @@ namespace TMPro
 
         private void OnTextInput(char c)
         {
-            if (!m_AllowInput || m_ReadOnly || !IsInteractable())
+            if (!m_AllowInput || !IsInteractable())
             {
                 return;
             }
@@ -318,7 +294,7 @@ namespace TMPro
             {
                 return;
             }
-            if (keyboard.FindKey("backspace").wasPressedThisFrame && !m_ReadOnly && m_Text.Length > 0)
+            if (keyboard.FindKey("backspace").wasPressedThisFrame && m_Text.Length > 0)
             {
                 SetText(m_Text.Substring(0, m_Text.Length - 1), true);
             }

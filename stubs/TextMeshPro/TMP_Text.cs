@@ -1,6 +1,5 @@
 // Stand-in for TextMesh Pro's text components (TMPro.TMP_Text, TextMeshProUGUI, TextMeshPro): the
-// text and its styling held as values. Nothing is drawn or measured by a font; preferredWidth and
-// preferredHeight are a rough estimate from the visible characters and the font size.
+// text and its styling held as values; nothing is drawn or measured.
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
@@ -12,9 +11,6 @@ namespace TMPro
     {
         [SerializeField]
         protected string m_text = "";
-
-        [SerializeField]
-        protected TMP_FontAsset m_fontAsset;
 
         [SerializeField]
         protected Material m_sharedMaterial;
@@ -35,9 +31,6 @@ namespace TMPro
         protected float m_lineSpacing;
 
         [SerializeField]
-        protected bool m_enableVertexGradient;
-
-        [SerializeField]
         protected VertexGradient m_fontColorGradient = new VertexGradient(Color.white);
 
         public virtual string text
@@ -50,8 +43,6 @@ namespace TMPro
                     return;
                 }
                 m_text = value;
-                SetVerticesDirty();
-                SetLayoutDirty();
             }
         }
 
@@ -60,11 +51,6 @@ namespace TMPro
             text = sourceText;
         }
 
-        public TMP_FontAsset font
-        {
-            get { return m_fontAsset; }
-            set { m_fontAsset = value; }
-        }
 
         /// <summary>The font's material shared by every text of the font.</summary>
         public virtual Material fontSharedMaterial
@@ -103,11 +89,6 @@ namespace TMPro
             set { m_lineSpacing = value; }
         }
 
-        public bool enableVertexGradient
-        {
-            get { return m_enableVertexGradient; }
-            set { m_enableVertexGradient = value; }
-        }
 
         public VertexGradient colorGradient
         {
@@ -118,38 +99,6 @@ namespace TMPro
         /// <summary>Rebuilds the text's mesh in TMP; nothing to build here.</summary>
         public void ForceMeshUpdate(bool ignoreActiveState = false, bool forceTextReparsing = false)
         {
-        }
-
-        /// <summary>Estimate: widest line's characters times 0.5 em plus the character spacing.</summary>
-        public virtual float preferredWidth
-        {
-            get
-            {
-                float widest = 0f;
-                foreach (string line in StripTags(m_text).Split('\n'))
-                {
-                    float w = line.Length * (m_fontSize * 0.5f + m_characterSpacing * m_fontSize * 0.01f);
-                    if (w > widest)
-                    {
-                        widest = w;
-                    }
-                }
-                return widest;
-            }
-        }
-
-        /// <summary>Estimate: lines times the font size (plus the line spacing).</summary>
-        public virtual float preferredHeight
-        {
-            get
-            {
-                if (string.IsNullOrEmpty(m_text))
-                {
-                    return 0f;
-                }
-                int lines = StripTags(m_text).Split('\n').Length;
-                return lines * m_fontSize * (1.2f + m_lineSpacing * 0.01f);
-            }
         }
 
         /// <summary>Drops &lt;...&gt; tags (rich text) from a string.</summary>
@@ -218,7 +167,6 @@ namespace TMPro
     /// <summary>Base of TMP's assets (fonts, sprite sheets).</summary>
     public abstract class TMP_Asset : ScriptableObject
     {
-        public Material material;
     }
 
     /// <summary>A TMP font; the fallbacks are searched for characters the font lacks.</summary>

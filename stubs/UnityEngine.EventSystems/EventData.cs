@@ -78,13 +78,6 @@ namespace UnityEngine.EventSystems
             Middle = 2,
         }
 
-        public enum FramePressState
-        {
-            Pressed,
-            Released,
-            PressedAndReleased,
-            NotChanged,
-        }
 
         public List<GameObject> hovered = new List<GameObject>();
 
@@ -139,15 +132,7 @@ namespace UnityEngine.EventSystems
 
         public InputButton button { get; set; }
 
-        public bool IsPointerMoving()
-        {
-            return delta.sqrMagnitude > 0f;
-        }
 
-        public bool IsScrolling()
-        {
-            return scrollDelta.sqrMagnitude > 0f;
-        }
 
         public override string ToString()
         {

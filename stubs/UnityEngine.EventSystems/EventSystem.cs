@@ -13,9 +13,6 @@ namespace UnityEngine.EventSystems
         private static readonly List<EventSystem> m_EventSystems = new List<EventSystem>();
 
         [SerializeField]
-        private GameObject m_FirstSelected;
-
-        [SerializeField]
         private bool m_sendNavigationEvents = true;
 
         [SerializeField]
@@ -79,11 +76,6 @@ namespace UnityEngine.EventSystems
             set { m_DragThreshold = value; }
         }
 
-        public GameObject firstSelectedGameObject
-        {
-            get { return m_FirstSelected; }
-            set { m_FirstSelected = value; }
-        }
 
         public GameObject currentSelectedGameObject
         {
@@ -148,16 +140,6 @@ namespace UnityEngine.EventSystems
             SetSelectedGameObject(selected, baseEventDataCache);
         }
 
-        /// <summary>Whether the pointer is over a UI object (the one PointerSimulator last moved onto).</summary>
-        public bool IsPointerOverGameObject()
-        {
-            return PointerSimulator.hoveredObject != null;
-        }
-
-        public bool IsPointerOverGameObject(int pointerId)
-        {
-            return IsPointerOverGameObject();
-        }
 
         protected override void OnEnable()
         {
@@ -195,14 +177,6 @@ namespace UnityEngine.EventSystems
             base.OnDisable();
         }
 
-        protected override void Start()
-        {
-            base.Start();
-            if (m_FirstSelected != null && m_CurrentSelected == null)
-            {
-                SetSelectedGameObject(m_FirstSelected);
-            }
-        }
 
         public override string ToString()
         {

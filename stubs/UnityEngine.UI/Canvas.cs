@@ -25,10 +25,6 @@ namespace UnityEngine
 
         public Camera worldCamera { get; set; }
 
-        public float planeDistance { get; set; } = 100f;
-
-        public bool overrideSorting { get; set; }
-
         public int sortingOrder { get; set; }
 
         public string sortingLayerName
@@ -37,40 +33,6 @@ namespace UnityEngine
             set { m_SortingLayerName = string.IsNullOrEmpty(value) ? "Default" : value; }
         }
 
-        public float scaleFactor { get; set; } = 1f;
-
-        public bool isRootCanvas
-        {
-            get
-            {
-                Transform parent = transform.parent;
-                return parent == null || parent.GetComponentInParent<Canvas>() == null;
-            }
-        }
-
-        /// <summary>The top canvas this one sits in (itself if it is a root).</summary>
-        public Canvas rootCanvas
-        {
-            get
-            {
-                Canvas root = this;
-                Transform t = transform.parent;
-                while (t != null)
-                {
-                    Canvas[] canvases = t.GetComponents<Canvas>();
-                    if (canvases.Length > 0)
-                    {
-                        root = canvases[0];
-                    }
-                    t = t.parent;
-                }
-                return root;
-            }
-        }
-
-        public static void ForceUpdateCanvases()
-        {
-        }
     }
 
     public sealed class CanvasGroup : Behaviour
@@ -87,6 +49,7 @@ namespace UnityEngine
 
         public bool blocksRaycasts { get; set; } = true;
 
+        /// <summary>When set, the groups above this one do not count.</summary>
         public bool ignoreParentGroups { get; set; }
     }
 }
@@ -102,21 +65,12 @@ namespace UnityEngine.UI
             ConstantPhysicalSize,
         }
 
-        public enum ScreenMatchMode
-        {
-            MatchWidthOrHeight = 0,
-            Expand = 1,
-            Shrink = 2,
-        }
 
         [SerializeField]
         private ScaleMode m_UiScaleMode = ScaleMode.ConstantPixelSize;
 
         [SerializeField]
         private Vector2 m_ReferenceResolution = new Vector2(800f, 600f);
-
-        [SerializeField]
-        private ScreenMatchMode m_ScreenMatchMode = ScreenMatchMode.MatchWidthOrHeight;
 
         [SerializeField]
         private float m_MatchWidthOrHeight;
@@ -133,11 +87,6 @@ namespace UnityEngine.UI
             set { m_ReferenceResolution = value; }
         }
 
-        public ScreenMatchMode screenMatchMode
-        {
-            get { return m_ScreenMatchMode; }
-            set { m_ScreenMatchMode = value; }
-        }
 
         public float matchWidthOrHeight
         {

@@ -1,6 +1,5 @@
 // Stand-in for Unity UI's Graphic and MaskableGraphic (UnityEngine.UI): the base of what draws on a
-// canvas. Nothing is drawn here: colour, material and raycastTarget are held as values; the
-// cross-fades Selectable asks for are no-ops.
+// canvas. Nothing is drawn here: colour, material and raycastTarget are held as values.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -26,7 +25,6 @@ namespace UnityEngine.UI
                     return;
                 }
                 m_Color = value;
-                SetVerticesDirty();
             }
         }
 
@@ -37,15 +35,10 @@ namespace UnityEngine.UI
             set { m_RaycastTarget = value; }
         }
 
-        public virtual Material defaultMaterial
-        {
-            get { return null; }
-        }
-
-        /// <summary>The material set on the graphic (null: the default UI material).</summary>
+        /// <summary>The material set on the graphic (null: Unity's default UI material).</summary>
         public virtual Material material
         {
-            get { return m_Material != null ? m_Material : defaultMaterial; }
+            get { return m_Material; }
             set
             {
                 if (m_Material == value)
@@ -53,71 +46,19 @@ namespace UnityEngine.UI
                     return;
                 }
                 m_Material = value;
-                SetMaterialDirty();
             }
         }
 
-        public virtual Material materialForRendering
-        {
-            get { return material; }
-        }
 
         public RectTransform rectTransform
         {
             get { return transform as RectTransform; }
         }
 
-        /// <summary>The nearest Canvas up the hierarchy.</summary>
-        public Canvas canvas
-        {
-            get { return GetComponentInParent<Canvas>(); }
-        }
 
-        public virtual void SetAllDirty()
-        {
-            SetLayoutDirty();
-            SetVerticesDirty();
-            SetMaterialDirty();
-        }
-
-        public virtual void SetLayoutDirty()
-        {
-        }
-
-        public virtual void SetVerticesDirty()
-        {
-        }
-
-        public virtual void SetMaterialDirty()
-        {
-        }
-
-        public virtual void SetNativeSize()
-        {
-        }
-
-        public virtual void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha)
-        {
-        }
-
-        public virtual void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha, bool useRGB)
-        {
-        }
-
-        public virtual void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale)
-        {
-        }
     }
 
     public abstract class MaskableGraphic : Graphic
     {
-        [SerializeField]
-        private bool m_Maskable = true;
-
-        public bool maskable
-        {
-            get { return m_Maskable; }
-            set { m_Maskable = value; }
-        }
     }
 }

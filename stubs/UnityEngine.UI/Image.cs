@@ -19,12 +19,7 @@ namespace UnityEngine.UI
         private Type m_Type = Type.Simple;
 
         [SerializeField]
-        private bool m_PreserveAspect;
-
-        [SerializeField]
         private float m_FillAmount = 1f;
-
-        private Sprite m_OverrideSprite;
 
         public Sprite sprite
         {
@@ -36,16 +31,9 @@ namespace UnityEngine.UI
                     return;
                 }
                 m_Sprite = value;
-                SetAllDirty();
             }
         }
 
-        /// <summary>A sprite shown instead of sprite (Selectable's sprite swap sets it); null: sprite.</summary>
-        public Sprite overrideSprite
-        {
-            get { return m_OverrideSprite != null ? m_OverrideSprite : sprite; }
-            set { m_OverrideSprite = value; }
-        }
 
         public Type type
         {
@@ -53,11 +41,6 @@ namespace UnityEngine.UI
             set { m_Type = value; }
         }
 
-        public bool preserveAspect
-        {
-            get { return m_PreserveAspect; }
-            set { m_PreserveAspect = value; }
-        }
 
         /// <summary>How much of a Filled image shows, 0 to 1 (clamped).</summary>
         public float fillAmount

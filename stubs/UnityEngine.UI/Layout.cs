@@ -1,7 +1,6 @@
 // Stand-in for Unity UI's auto layout components (UnityEngine.UI): LayoutGroup and its horizontal,
-// vertical and grid forms, RectOffset, LayoutElement, ContentSizeFitter and LayoutRebuilder. Their
-// settings are held as values; nothing is laid out (no renderer, no text metrics), so a rebuild is a
-// no-op.
+// vertical and grid forms, RectOffset, LayoutElement and LayoutRebuilder. Their settings are held as
+// values; nothing is laid out (no renderer, no text metrics), so a rebuild is a no-op.
 using System;
 using UnityEngine.EventSystems;
 
@@ -57,21 +56,6 @@ namespace UnityEngine.UI
             get { return m_Bottom; }
             set { m_Bottom = value; }
         }
-
-        public int horizontal
-        {
-            get { return m_Left + m_Right; }
-        }
-
-        public int vertical
-        {
-            get { return m_Top + m_Bottom; }
-        }
-
-        public override string ToString()
-        {
-            return "RectOffset (l:" + left + " r:" + right + " t:" + top + " b:" + bottom + ")";
-        }
     }
 
     public abstract class LayoutGroup : UIBehaviour
@@ -93,22 +77,6 @@ namespace UnityEngine.UI
             get { return m_ChildAlignment; }
             set { m_ChildAlignment = value; }
         }
-
-        public virtual void CalculateLayoutInputHorizontal()
-        {
-        }
-
-        public virtual void CalculateLayoutInputVertical()
-        {
-        }
-
-        public virtual void SetLayoutHorizontal()
-        {
-        }
-
-        public virtual void SetLayoutVertical()
-        {
-        }
     }
 
     public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
@@ -116,46 +84,10 @@ namespace UnityEngine.UI
         [SerializeField]
         protected float m_Spacing;
 
-        [SerializeField]
-        protected bool m_ChildForceExpandWidth = true;
-
-        [SerializeField]
-        protected bool m_ChildForceExpandHeight = true;
-
-        [SerializeField]
-        protected bool m_ChildControlWidth = true;
-
-        [SerializeField]
-        protected bool m_ChildControlHeight = true;
-
         public float spacing
         {
             get { return m_Spacing; }
             set { m_Spacing = value; }
-        }
-
-        public bool childForceExpandWidth
-        {
-            get { return m_ChildForceExpandWidth; }
-            set { m_ChildForceExpandWidth = value; }
-        }
-
-        public bool childForceExpandHeight
-        {
-            get { return m_ChildForceExpandHeight; }
-            set { m_ChildForceExpandHeight = value; }
-        }
-
-        public bool childControlWidth
-        {
-            get { return m_ChildControlWidth; }
-            set { m_ChildControlWidth = value; }
-        }
-
-        public bool childControlHeight
-        {
-            get { return m_ChildControlHeight; }
-            set { m_ChildControlHeight = value; }
         }
     }
 
@@ -169,33 +101,6 @@ namespace UnityEngine.UI
 
     public class GridLayoutGroup : LayoutGroup
     {
-        public enum Corner
-        {
-            UpperLeft = 0,
-            UpperRight = 1,
-            LowerLeft = 2,
-            LowerRight = 3,
-        }
-
-        public enum Axis
-        {
-            Horizontal = 0,
-            Vertical = 1,
-        }
-
-        public enum Constraint
-        {
-            Flexible = 0,
-            FixedColumnCount = 1,
-            FixedRowCount = 2,
-        }
-
-        [SerializeField]
-        protected Corner m_StartCorner = Corner.UpperLeft;
-
-        [SerializeField]
-        protected Axis m_StartAxis = Axis.Horizontal;
-
         [SerializeField]
         protected Vector2 m_CellSize = new Vector2(100f, 100f);
 
@@ -203,22 +108,7 @@ namespace UnityEngine.UI
         protected Vector2 m_Spacing = Vector2.zero;
 
         [SerializeField]
-        protected Constraint m_Constraint = Constraint.Flexible;
-
-        [SerializeField]
         protected int m_ConstraintCount = 2;
-
-        public Corner startCorner
-        {
-            get { return m_StartCorner; }
-            set { m_StartCorner = value; }
-        }
-
-        public Axis startAxis
-        {
-            get { return m_StartAxis; }
-            set { m_StartAxis = value; }
-        }
 
         public Vector2 cellSize
         {
@@ -230,12 +120,6 @@ namespace UnityEngine.UI
         {
             get { return m_Spacing; }
             set { m_Spacing = value; }
-        }
-
-        public Constraint constraint
-        {
-            get { return m_Constraint; }
-            set { m_Constraint = value; }
         }
 
         /// <summary>Columns or rows of a fixed constraint; at least 1.</summary>
@@ -255,22 +139,7 @@ namespace UnityEngine.UI
         private float m_MinWidth = -1f;
 
         [SerializeField]
-        private float m_MinHeight = -1f;
-
-        [SerializeField]
         private float m_PreferredWidth = -1f;
-
-        [SerializeField]
-        private float m_PreferredHeight = -1f;
-
-        [SerializeField]
-        private float m_FlexibleWidth = -1f;
-
-        [SerializeField]
-        private float m_FlexibleHeight = -1f;
-
-        [SerializeField]
-        private int m_LayoutPriority = 1;
 
         public virtual bool ignoreLayout
         {
@@ -278,82 +147,18 @@ namespace UnityEngine.UI
             set { m_IgnoreLayout = value; }
         }
 
+        /// <summary>-1: not set.</summary>
         public virtual float minWidth
         {
             get { return m_MinWidth; }
             set { m_MinWidth = value; }
         }
 
-        public virtual float minHeight
-        {
-            get { return m_MinHeight; }
-            set { m_MinHeight = value; }
-        }
-
+        /// <summary>-1: not set.</summary>
         public virtual float preferredWidth
         {
             get { return m_PreferredWidth; }
             set { m_PreferredWidth = value; }
-        }
-
-        public virtual float preferredHeight
-        {
-            get { return m_PreferredHeight; }
-            set { m_PreferredHeight = value; }
-        }
-
-        public virtual float flexibleWidth
-        {
-            get { return m_FlexibleWidth; }
-            set { m_FlexibleWidth = value; }
-        }
-
-        public virtual float flexibleHeight
-        {
-            get { return m_FlexibleHeight; }
-            set { m_FlexibleHeight = value; }
-        }
-
-        public virtual int layoutPriority
-        {
-            get { return m_LayoutPriority; }
-            set { m_LayoutPriority = value; }
-        }
-    }
-
-    public class ContentSizeFitter : UIBehaviour
-    {
-        public enum FitMode
-        {
-            Unconstrained,
-            MinSize,
-            PreferredSize,
-        }
-
-        [SerializeField]
-        protected FitMode m_HorizontalFit = FitMode.Unconstrained;
-
-        [SerializeField]
-        protected FitMode m_VerticalFit = FitMode.Unconstrained;
-
-        public FitMode horizontalFit
-        {
-            get { return m_HorizontalFit; }
-            set { m_HorizontalFit = value; }
-        }
-
-        public FitMode verticalFit
-        {
-            get { return m_VerticalFit; }
-            set { m_VerticalFit = value; }
-        }
-
-        public virtual void SetLayoutHorizontal()
-        {
-        }
-
-        public virtual void SetLayoutVertical()
-        {
         }
     }
 
@@ -361,10 +166,6 @@ namespace UnityEngine.UI
     {
         /// <summary>Lays the rect out at once in Unity; a no-op here (nothing is laid out).</summary>
         public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot)
-        {
-        }
-
-        public static void MarkLayoutForRebuild(RectTransform rect)
         {
         }
     }

@@ -21,9 +21,6 @@ namespace UnityEngine.UI
         private Mode m_Mode;
 
         [SerializeField]
-        private bool m_WrapAround;
-
-        [SerializeField]
         private Selectable m_SelectOnUp;
 
         [SerializeField]
@@ -41,11 +38,6 @@ namespace UnityEngine.UI
             set { m_Mode = value; }
         }
 
-        public bool wrapAround
-        {
-            get { return m_WrapAround; }
-            set { m_WrapAround = value; }
-        }
 
         public Selectable selectOnUp
         {
@@ -77,14 +69,13 @@ namespace UnityEngine.UI
             {
                 Navigation n = new Navigation();
                 n.m_Mode = Mode.Automatic;
-                n.m_WrapAround = false;
                 return n;
             }
         }
 
         public bool Equals(Navigation other)
         {
-            return mode == other.mode && wrapAround == other.wrapAround
+            return mode == other.mode
                 && selectOnUp == other.selectOnUp && selectOnDown == other.selectOnDown
                 && selectOnLeft == other.selectOnLeft && selectOnRight == other.selectOnRight;
         }

@@ -1,5 +1,5 @@
-// Stand-in for Unity UI's Scrollbar (UnityEngine.UI): a value from 0 to 1 (in steps if asked),
-// raising onValueChanged when it changes.
+// Stand-in for Unity UI's Scrollbar (UnityEngine.UI): a value from 0 to 1, raising onValueChanged
+// when it changes.
 using System;
 using UnityEngine.Events;
 
@@ -7,78 +7,26 @@ namespace UnityEngine.UI
 {
     public class Scrollbar : Selectable
     {
-        public enum Direction
-        {
-            LeftToRight,
-            RightToLeft,
-            BottomToTop,
-            TopToBottom,
-        }
-
         [Serializable]
         public class ScrollEvent : UnityEvent<float>
         {
         }
 
         [SerializeField]
-        private RectTransform m_HandleRect;
-
-        [SerializeField]
-        private Direction m_Direction = Direction.LeftToRight;
-
-        [SerializeField]
         private float m_Value;
-
-        [SerializeField]
-        private float m_Size = 0.2f;
-
-        [SerializeField]
-        private int m_NumberOfSteps;
 
         [SerializeField]
         private ScrollEvent m_OnValueChanged = new ScrollEvent();
 
-        public RectTransform handleRect
-        {
-            get { return m_HandleRect; }
-            set { m_HandleRect = value; }
-        }
-
-        public Direction direction
-        {
-            get { return m_Direction; }
-            set { m_Direction = value; }
-        }
-
         public float value
         {
-            get
-            {
-                float val = m_Value;
-                if (m_NumberOfSteps > 1)
-                {
-                    val = Mathf.Round(val * (m_NumberOfSteps - 1)) / (m_NumberOfSteps - 1);
-                }
-                return val;
-            }
+            get { return m_Value; }
             set { Set(value, true); }
         }
 
         public virtual void SetValueWithoutNotify(float input)
         {
             Set(input, false);
-        }
-
-        public float size
-        {
-            get { return m_Size; }
-            set { m_Size = Mathf.Clamp01(value); }
-        }
-
-        public int numberOfSteps
-        {
-            get { return m_NumberOfSteps; }
-            set { m_NumberOfSteps = value; }
         }
 
         public ScrollEvent onValueChanged
@@ -89,15 +37,15 @@ namespace UnityEngine.UI
 
         private void Set(float input, bool sendCallback)
         {
-            float currentValue = m_Value;
-            m_Value = Mathf.Clamp01(input);
-            if (currentValue == value)
+            float newValue = Mathf.Clamp01(input);
+            if (m_Value == newValue)
             {
                 return;
             }
+            m_Value = newValue;
             if (sendCallback)
             {
-                m_OnValueChanged.Invoke(value);
+                m_OnValueChanged.Invoke(m_Value);
             }
         }
     }

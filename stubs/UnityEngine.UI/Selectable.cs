@@ -54,10 +54,6 @@ namespace UnityEngine.UI
             get { return s_Selectables.ToArray(); }
         }
 
-        public static int allSelectableCount
-        {
-            get { return s_Selectables.Count; }
-        }
 
         public Navigation navigation
         {
@@ -240,23 +236,7 @@ namespace UnityEngine.UI
         {
         }
 
-        protected bool IsHighlighted()
-        {
-            if (!IsActive() || !IsInteractable())
-            {
-                return false;
-            }
-            return isPointerInside && !isPointerDown && !hasSelection;
-        }
 
-        protected bool IsPressed()
-        {
-            if (!IsActive() || !IsInteractable())
-            {
-                return false;
-            }
-            return isPointerDown;
-        }
 
         private void EvaluateAndTransitionToSelectionState()
         {

@@ -1,6 +1,6 @@
-// Stand-in for Unity UI's Slider (UnityEngine.UI): a value between minValue and maxValue (whole
-// numbers if asked), raising onValueChanged when it changes; a move left/right (or up/down) on a
-// selected slider steps it by a tenth of the range (1 for whole numbers), as in Unity. The fill
+// Stand-in for Unity UI's Slider (UnityEngine.UI), left to right: a value between minValue and
+// maxValue (whole numbers if asked), raising onValueChanged when it changes; a move left or right on
+// a selected slider steps it by a tenth of the range (1 for whole numbers), as in Unity. The fill
 // rect's anchors follow the value. Pointer dragging needs layout and is left out.
 using System;
 using UnityEngine.Events;
@@ -10,14 +10,6 @@ namespace UnityEngine.UI
 {
     public class Slider : Selectable
     {
-        public enum Direction
-        {
-            LeftToRight,
-            RightToLeft,
-            BottomToTop,
-            TopToBottom,
-        }
-
         [Serializable]
         public class SliderEvent : UnityEvent<float>
         {
@@ -25,12 +17,6 @@ namespace UnityEngine.UI
 
         [SerializeField]
         private RectTransform m_FillRect;
-
-        [SerializeField]
-        private RectTransform m_HandleRect;
-
-        [SerializeField]
-        private Direction m_Direction = Direction.LeftToRight;
 
         [SerializeField]
         private float m_MinValue;
@@ -57,25 +43,7 @@ namespace UnityEngine.UI
             }
         }
 
-        public RectTransform handleRect
-        {
-            get { return m_HandleRect; }
-            set
-            {
-                m_HandleRect = value;
-                UpdateVisuals();
-            }
-        }
 
-        public Direction direction
-        {
-            get { return m_Direction; }
-            set
-            {
-                m_Direction = value;
-                UpdateVisuals();
-            }
-        }
 
         /// <summary>Setting it clamps the value again (raising onValueChanged if that changes it).</summary>
         public float minValue
@@ -190,43 +158,14 @@ namespace UnityEngine.UI
             UpdateVisuals();
         }
 
-        private bool horizontal
-        {
-            get { return m_Direction == Direction.LeftToRight || m_Direction == Direction.RightToLeft; }
-        }
 
-        private bool reverseValue
-        {
-            get { return m_Direction == Direction.RightToLeft || m_Direction == Direction.TopToBottom; }
-        }
-
-        /// <summary>The fill and handle anchors follow the value, as Unity lays them out.</summary>
+        /// <summary>The fill's right edge follows the value, as Unity lays it out.</summary>
         private void UpdateVisuals()
         {
-            int axis = horizontal ? 0 : 1;
-            float n = normalizedValue;
             if (m_FillRect != null)
             {
-                Vector2 anchorMin = Vector2.zero;
-                Vector2 anchorMax = Vector2.one;
-                if (reverseValue)
-                {
-                    anchorMin[axis] = 1f - n;
-                }
-                else
-                {
-                    anchorMax[axis] = n;
-                }
-                m_FillRect.anchorMin = anchorMin;
-                m_FillRect.anchorMax = anchorMax;
-            }
-            if (m_HandleRect != null)
-            {
-                Vector2 anchorMin = Vector2.zero;
-                Vector2 anchorMax = Vector2.one;
-                anchorMin[axis] = anchorMax[axis] = reverseValue ? 1f - n : n;
-                m_HandleRect.anchorMin = anchorMin;
-                m_HandleRect.anchorMax = anchorMax;
+                m_FillRect.anchorMin = Vector2.zero;
+                m_FillRect.anchorMax = new Vector2(normalizedValue, 1f);
             }
         }
 
@@ -240,9 +179,9 @@ namespace UnityEngine.UI
             switch (eventData.moveDir)
             {
                 case MoveDirection.Left:
-                    if (horizontal && FindSelectableOnLeft() == null)
+                    if (FindSelectableOnLeft() == null)
                     {
-                        Set(reverseValue ? value + stepSize : value - stepSize, true);
+                        Set(value - stepSize, true);
                     }
                     else
                     {
@@ -250,42 +189,25 @@ namespace UnityEngine.UI
                     }
                     break;
                 case MoveDirection.Right:
-                    if (horizontal && FindSelectableOnRight() == null)
+                    if (FindSelectableOnRight() == null)
                     {
-                        Set(reverseValue ? value - stepSize : value + stepSize, true);
+                        Set(value + stepSize, true);
                     }
                     else
                     {
                         base.OnMove(eventData);
                     }
                     break;
-                case MoveDirection.Up:
-                    if (!horizontal && FindSelectableOnUp() == null)
-                    {
-                        Set(reverseValue ? value - stepSize : value + stepSize, true);
-                    }
-                    else
-                    {
-                        base.OnMove(eventData);
-                    }
-                    break;
-                case MoveDirection.Down:
-                    if (!horizontal && FindSelectableOnDown() == null)
-                    {
-                        Set(reverseValue ? value + stepSize : value - stepSize, true);
-                    }
-                    else
-                    {
-                        base.OnMove(eventData);
-                    }
+                default:
+                    base.OnMove(eventData);
                     break;
             }
         }
 
-        // With automatic navigation the slider's own axis moves the value, not the selection.
+        // With automatic navigation left and right move the value, not the selection.
         public override Selectable FindSelectableOnLeft()
         {
-            if (navigation.mode == Navigation.Mode.Automatic && horizontal)
+            if (navigation.mode == Navigation.Mode.Automatic)
             {
                 return null;
             }
@@ -294,29 +216,11 @@ namespace UnityEngine.UI
 
         public override Selectable FindSelectableOnRight()
         {
-            if (navigation.mode == Navigation.Mode.Automatic && horizontal)
+            if (navigation.mode == Navigation.Mode.Automatic)
             {
                 return null;
             }
             return base.FindSelectableOnRight();
-        }
-
-        public override Selectable FindSelectableOnUp()
-        {
-            if (navigation.mode == Navigation.Mode.Automatic && !horizontal)
-            {
-                return null;
-            }
-            return base.FindSelectableOnUp();
-        }
-
-        public override Selectable FindSelectableOnDown()
-        {
-            if (navigation.mode == Navigation.Mode.Automatic && !horizontal)
-            {
-                return null;
-            }
-            return base.FindSelectableOnDown();
         }
     }
 }

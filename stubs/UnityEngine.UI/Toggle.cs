@@ -1,8 +1,6 @@
-// Stand-in for Unity UI's Toggle and ToggleGroup (UnityEngine.UI): a click or submit on an active,
-// interactable toggle flips isOn and raises onValueChanged; in a group, turning one on turns the
-// others off.
+// Stand-in for Unity UI's Toggle (UnityEngine.UI): a left click or a submit on an active, interactable
+// toggle flips isOn and raises onValueChanged; SetIsOnWithoutNotify sets it silently.
 using System;
-using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -10,38 +8,15 @@ namespace UnityEngine.UI
 {
     public class Toggle : Selectable, IPointerClickHandler, ISubmitHandler
     {
-        public enum ToggleTransition
-        {
-            None,
-            Fade,
-        }
-
         [Serializable]
         public class ToggleEvent : UnityEvent<bool>
         {
         }
 
-        public ToggleTransition toggleTransition = ToggleTransition.Fade;
-
-        /// <summary>The checkmark graphic (shown by isOn in Unity; not drawn here).</summary>
-        public Graphic graphic;
-
-        [SerializeField]
-        private ToggleGroup m_Group;
-
         public ToggleEvent onValueChanged = new ToggleEvent();
 
         [SerializeField]
         private bool m_IsOn;
-
-        public ToggleGroup group
-        {
-            get { return m_Group; }
-            set
-            {
-                SetToggleGroup(value, true);
-            }
-        }
 
         public bool isOn
         {
@@ -55,38 +30,6 @@ namespace UnityEngine.UI
             Set(value, false);
         }
 
-        protected override void OnEnable()
-        {
-            base.OnEnable();
-            SetToggleGroup(m_Group, false);
-        }
-
-        protected override void OnDisable()
-        {
-            SetToggleGroup(null, false);
-            base.OnDisable();
-        }
-
-        private void SetToggleGroup(ToggleGroup newGroup, bool setMemberValue)
-        {
-            if (m_Group != null)
-            {
-                m_Group.UnregisterToggle(this);
-            }
-            if (setMemberValue)
-            {
-                m_Group = newGroup;
-            }
-            if (newGroup != null && IsActive())
-            {
-                newGroup.RegisterToggle(this);
-            }
-            if (newGroup != null && isOn && IsActive())
-            {
-                newGroup.NotifyToggleOn(this);
-            }
-        }
-
         private void Set(bool value, bool sendCallback)
         {
             if (m_IsOn == value)
@@ -94,14 +37,6 @@ namespace UnityEngine.UI
                 return;
             }
             m_IsOn = value;
-            if (m_Group != null && m_Group.isActiveAndEnabled && IsActive())
-            {
-                if (m_IsOn || (!m_Group.AnyTogglesOn() && !m_Group.allowSwitchOff))
-                {
-                    m_IsOn = true;
-                    m_Group.NotifyToggleOn(this, sendCallback);
-                }
-            }
             if (sendCallback)
             {
                 onValueChanged.Invoke(m_IsOn);
@@ -129,81 +64,6 @@ namespace UnityEngine.UI
         public virtual void OnSubmit(BaseEventData eventData)
         {
             InternalToggle();
-        }
-    }
-
-    public class ToggleGroup : UIBehaviour
-    {
-        [SerializeField]
-        private bool m_AllowSwitchOff;
-
-        protected List<Toggle> m_Toggles = new List<Toggle>();
-
-        public bool allowSwitchOff
-        {
-            get { return m_AllowSwitchOff; }
-            set { m_AllowSwitchOff = value; }
-        }
-
-        /// <summary>Turns the other toggles of the group off.</summary>
-        public void NotifyToggleOn(Toggle toggle, bool sendCallback = true)
-        {
-            foreach (Toggle t in m_Toggles.ToArray())
-            {
-                if (t == toggle)
-                {
-                    continue;
-                }
-                if (sendCallback)
-                {
-                    t.isOn = false;
-                }
-                else
-                {
-                    t.SetIsOnWithoutNotify(false);
-                }
-            }
-        }
-
-        public void UnregisterToggle(Toggle toggle)
-        {
-            m_Toggles.Remove(toggle);
-        }
-
-        public void RegisterToggle(Toggle toggle)
-        {
-            if (!m_Toggles.Contains(toggle))
-            {
-                m_Toggles.Add(toggle);
-            }
-        }
-
-        public bool AnyTogglesOn()
-        {
-            return m_Toggles.Find(x => x.isOn) != null;
-        }
-
-        public IEnumerable<Toggle> ActiveToggles()
-        {
-            return m_Toggles.FindAll(x => x.isOn);
-        }
-
-        public void SetAllTogglesOff(bool sendCallback = true)
-        {
-            bool oldAllowSwitchOff = m_AllowSwitchOff;
-            m_AllowSwitchOff = true;
-            foreach (Toggle t in m_Toggles.ToArray())
-            {
-                if (sendCallback)
-                {
-                    t.isOn = false;
-                }
-                else
-                {
-                    t.SetIsOnWithoutNotify(false);
-                }
-            }
-            m_AllowSwitchOff = oldAllowSwitchOff;
         }
     }
 }
