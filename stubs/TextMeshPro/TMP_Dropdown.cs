@@ -110,7 +110,6 @@ namespace TMPro
             }
         }
 
-
         public List<OptionData> options
         {
             get { return m_Options; }
@@ -151,7 +150,6 @@ namespace TMPro
                 m_OnValueChanged.Invoke(m_Value);
             }
         }
-
 
         /// <summary>Shows the chosen option on the caption.</summary>
         public void RefreshShownValue()

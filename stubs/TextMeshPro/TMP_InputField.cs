@@ -81,7 +81,6 @@ namespace TMPro
             }
         }
 
-
         public string text
         {
             get { return m_Text; }
@@ -119,8 +118,6 @@ namespace TMPro
             get { return m_LineType; }
             set { m_LineType = value; }
         }
-
-
 
         /// <summary>Whether the field takes typing now (from the end of the frame it was selected in).</summary>
         public bool isFocused

@@ -51,7 +51,6 @@ namespace TMPro
             text = sourceText;
         }
 
-
         /// <summary>The font's material shared by every text of the font.</summary>
         public virtual Material fontSharedMaterial
         {
@@ -88,7 +87,6 @@ namespace TMPro
             get { return m_lineSpacing; }
             set { m_lineSpacing = value; }
         }
-
 
         public VertexGradient colorGradient
         {

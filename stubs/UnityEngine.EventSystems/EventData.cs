@@ -78,7 +78,6 @@ namespace UnityEngine.EventSystems
             Middle = 2,
         }
 
-
         public List<GameObject> hovered = new List<GameObject>();
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem)
@@ -131,8 +130,6 @@ namespace UnityEngine.EventSystems
         public bool dragging { get; set; }
 
         public InputButton button { get; set; }
-
-
 
         public override string ToString()
         {

@@ -76,7 +76,6 @@ namespace UnityEngine.EventSystems
             set { m_DragThreshold = value; }
         }
 
-
         public GameObject currentSelectedGameObject
         {
             get { return m_CurrentSelected; }
@@ -140,7 +139,6 @@ namespace UnityEngine.EventSystems
             SetSelectedGameObject(selected, baseEventDataCache);
         }
 
-
         protected override void OnEnable()
         {
             base.OnEnable();
@@ -176,7 +174,6 @@ namespace UnityEngine.EventSystems
             m_EventSystems.Remove(this);
             base.OnDisable();
         }
-
 
         public override string ToString()
         {

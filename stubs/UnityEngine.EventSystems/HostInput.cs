@@ -74,7 +74,6 @@ namespace UnityEngine.EventSystems
             public string kind;
             public string text;
             public Selectable selectable;
-            public int order;
         }
 
         /// <summary>
@@ -135,7 +134,7 @@ namespace UnityEngine.EventSystems
                 // Fully transparent: nothing under it can be seen.
                 return;
             }
-            Entry entry = new Entry { go = go, path = path, order = entries.Count };
+            Entry entry = new Entry { go = go, path = path };
             Describe(entry, usedLabels);
             entries.Add(entry);
             for (int i = 0; i < t.childCount; i++)

@@ -32,7 +32,6 @@ namespace UnityEngine
             get { return m_SortingLayerName; }
             set { m_SortingLayerName = string.IsNullOrEmpty(value) ? "Default" : value; }
         }
-
     }
 
     public sealed class CanvasGroup : Behaviour
@@ -65,7 +64,6 @@ namespace UnityEngine.UI
             ConstantPhysicalSize,
         }
 
-
         [SerializeField]
         private ScaleMode m_UiScaleMode = ScaleMode.ConstantPixelSize;
 
@@ -86,7 +84,6 @@ namespace UnityEngine.UI
             get { return m_ReferenceResolution; }
             set { m_ReferenceResolution = value; }
         }
-
 
         public float matchWidthOrHeight
         {

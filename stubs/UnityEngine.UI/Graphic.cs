@@ -49,13 +49,10 @@ namespace UnityEngine.UI
             }
         }
 
-
         public RectTransform rectTransform
         {
             get { return transform as RectTransform; }
         }
-
-
     }
 
     public abstract class MaskableGraphic : Graphic

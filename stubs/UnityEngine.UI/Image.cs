@@ -34,13 +34,11 @@ namespace UnityEngine.UI
             }
         }
 
-
         public Type type
         {
             get { return m_Type; }
             set { m_Type = value; }
         }
-
 
         /// <summary>How much of a Filled image shows, 0 to 1 (clamped).</summary>
         public float fillAmount

@@ -38,7 +38,6 @@ namespace UnityEngine.UI
             set { m_Mode = value; }
         }
 
-
         public Selectable selectOnUp
         {
             get { return m_SelectOnUp; }

@@ -54,7 +54,6 @@ namespace UnityEngine.UI
             get { return s_Selectables.ToArray(); }
         }
 
-
         public Navigation navigation
         {
             get { return m_Navigation; }
@@ -235,8 +234,6 @@ namespace UnityEngine.UI
         protected virtual void DoStateTransition(SelectionState state, bool instant)
         {
         }
-
-
 
         private void EvaluateAndTransitionToSelectionState()
         {

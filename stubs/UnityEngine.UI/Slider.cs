@@ -43,8 +43,6 @@ namespace UnityEngine.UI
             }
         }
 
-
-
         /// <summary>Setting it clamps the value again (raising onValueChanged if that changes it).</summary>
         public float minValue
         {
@@ -157,7 +155,6 @@ namespace UnityEngine.UI
             Set(m_Value, false);
             UpdateVisuals();
         }
-
 
         /// <summary>The fill's right edge follows the value, as Unity lays it out.</summary>
         private void UpdateVisuals()
