@@ -18,14 +18,7 @@ namespace UnityEngine.UI
         public virtual Color color
         {
             get { return m_Color; }
-            set
-            {
-                if (m_Color == value)
-                {
-                    return;
-                }
-                m_Color = value;
-            }
+            set { m_Color = value; }
         }
 
         /// <summary>Whether the graphic takes pointer hits (a blocked one lets the pointer through).</summary>
@@ -39,14 +32,7 @@ namespace UnityEngine.UI
         public virtual Material material
         {
             get { return m_Material; }
-            set
-            {
-                if (m_Material == value)
-                {
-                    return;
-                }
-                m_Material = value;
-            }
+            set { m_Material = value; }
         }
 
         public RectTransform rectTransform
