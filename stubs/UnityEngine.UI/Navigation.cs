@@ -21,9 +21,6 @@ namespace UnityEngine.UI
         private Mode m_Mode;
 
         [SerializeField]
-        private bool m_WrapAround;
-
-        [SerializeField]
         private Selectable m_SelectOnUp;
 
         [SerializeField]
@@ -39,12 +36,6 @@ namespace UnityEngine.UI
         {
             get { return m_Mode; }
             set { m_Mode = value; }
-        }
-
-        public bool wrapAround
-        {
-            get { return m_WrapAround; }
-            set { m_WrapAround = value; }
         }
 
         public Selectable selectOnUp
@@ -77,14 +68,13 @@ namespace UnityEngine.UI
             {
                 Navigation n = new Navigation();
                 n.m_Mode = Mode.Automatic;
-                n.m_WrapAround = false;
                 return n;
             }
         }
 
         public bool Equals(Navigation other)
         {
-            return mode == other.mode && wrapAround == other.wrapAround
+            return mode == other.mode
                 && selectOnUp == other.selectOnUp && selectOnDown == other.selectOnDown
                 && selectOnLeft == other.selectOnLeft && selectOnRight == other.selectOnRight;
         }

@@ -54,11 +54,6 @@ namespace UnityEngine.UI
             get { return s_Selectables.ToArray(); }
         }
 
-        public static int allSelectableCount
-        {
-            get { return s_Selectables.Count; }
-        }
-
         public Navigation navigation
         {
             get { return m_Navigation; }
@@ -238,24 +233,6 @@ namespace UnityEngine.UI
         /// <summary>Shows a state (tint, sprite or animation in Unity; nothing is drawn here).</summary>
         protected virtual void DoStateTransition(SelectionState state, bool instant)
         {
-        }
-
-        protected bool IsHighlighted()
-        {
-            if (!IsActive() || !IsInteractable())
-            {
-                return false;
-            }
-            return isPointerInside && !isPointerDown && !hasSelection;
-        }
-
-        protected bool IsPressed()
-        {
-            if (!IsActive() || !IsInteractable())
-            {
-                return false;
-            }
-            return isPointerDown;
         }
 
         private void EvaluateAndTransitionToSelectionState()
