@@ -120,7 +120,7 @@ public class BattleEventPanel : BasePanel
 
     public static string FormatDescription(string des,DataBattleEvent dataBattleEvent)
     {
-        object[] args = System.Collections.ArrayList.Adapter(dataBattleEvent.Args).ToArray(typeof(object));
+        object[] args = (object[])System.Collections.ArrayList.Adapter(dataBattleEvent.Args).ToArray(typeof(object));
         try
         {
             // Args become separate format arguments rather than one array argument. For example,

@@ -17,7 +17,7 @@ public class SaveDataPilot
     {
     }
 
-    public SaveDataPilot(int ID, bool unlock, string modID = null, string nameInMod = null)
+    public SaveDataPilot(int ID, bool unlock = true, string modID = null, string nameInMod = null)
     {
         this.ID = ID;
         this.unlock = unlock;

@@ -86,7 +86,7 @@ public class TA_Resonate : TalentSkill, ILoadPowerPre, ICreatedPower, IPowerPoin
 					if (shipCenterUnit.shipUnitTag == ShipUnitTag.Cannon)
 					{
 						// Two copies with val 3 add 6 extra power to each centre cannon.
-						shipCenterUnit.LoadPower(new PowerData(PowerDataType.PowerExtra, val * enables.Count), isCheckBlock: false);
+						shipCenterUnit.LoadPower(new PowerData(PowerDataType.PowerExtra, val * enables.Count));
 					}
 				}
 				Blinks();

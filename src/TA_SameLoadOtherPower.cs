@@ -36,7 +36,7 @@ public class TA_SameLoadOtherPower : TalentSkill, IPowerLoaded, IPowerLoadedAfte
 		{
 			powerDatas.Add(powerData);
 			// The extra load is PowerExtra and isCheckBlock is false.
-			powerData.shipUnitController.LoadPower(new PowerData(PowerDataType.PowerExtra, args[0]), isCheckBlock: false);
+			powerData.shipUnitController.LoadPower(new PowerData(PowerDataType.PowerExtra, args[0]));
 		}
 	}
 
@@ -81,7 +81,7 @@ public class TA_SameLoadOtherPower : TalentSkill, IPowerLoaded, IPowerLoadedAfte
 		}
 		if (check)
 		{
-			powerData.shipUnitController.LoadPower(new PowerData(PowerDataType.PowerExtra, args[0]), isCheckBlock: false);
+			powerData.shipUnitController.LoadPower(new PowerData(PowerDataType.PowerExtra, args[0]));
 		}
 	}
 

@@ -44,7 +44,7 @@ public class TA_SameUnitPowerAdded : TalentSkill, IBattleStartPreBefore, IBattle
 		}
 		foreach (ShipUnitController shipCannon in GetShipCannons())
 		{
-			shipCannon.LoadPower(new PowerData(PowerDataType.PowerAdded, pair), isCheckBlock: false);
+			shipCannon.LoadPower(new PowerData(PowerDataType.PowerAdded, pair));
 		}
 		Blink();
 	}

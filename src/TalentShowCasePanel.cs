@@ -1,5 +1,6 @@
 using Lean.Localization;
 using System.Collections.Generic;
+using System.Linq;
 using Tool.Database;
 using UnityEngine;
 using Utils;

@@ -1269,7 +1269,7 @@ public class WantedManager : Singleton<WantedManager>
 
     }
 
-    public void ShowTreasureChiocesAndSave(ChoiceProcess choiceProcess, Action<Item> clickCallback, Action<bool> endCallback, bool backIsCancel = false)
+    public void ShowTreasureChiocesAndSave(ChoiceProcess choiceProcess, Action<Item> clickCallback = null, Action<bool> endCallback = null, bool backIsCancel = false)
     {
 
         Singleton<UIManager>.Instance().ShowPanelForceNew<ChoicePanel>(FilePath.choicePanel, UI_Layer.Top, (panel) =>

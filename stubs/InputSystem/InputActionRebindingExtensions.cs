@@ -1,6 +1,7 @@
 // Stand-in for the Unity Input System's InputActionRebindingExtensions (UnityEngine.InputSystem):
-// overriding a binding's path and showing a binding as text. (The interactive rebinding operation is
-// left out: no caller.)
+// overriding a binding's path, showing a binding as text, and the interactive rebinding operation,
+// which takes the next key pressed on the keyboard.
+using System;
 using System.Collections.Generic;
 using System.Text;
 
@@ -8,6 +9,84 @@ namespace UnityEngine.InputSystem
 {
     public static class InputActionRebindingExtensions
     {
+        /// <summary>Waits for a key: the next key pressed becomes the override of the action's keyboard binding.</summary>
+        public sealed class RebindingOperation : IDisposable
+        {
+            /// <summary>The started operation the keyboard's next press goes to.</summary>
+            internal static RebindingOperation s_Waiting;
+
+            private readonly InputAction m_Action;
+            private Action<RebindingOperation> m_OnComplete;
+            private Action<RebindingOperation> m_OnCancel;
+
+            internal RebindingOperation(InputAction action)
+            {
+                m_Action = action;
+            }
+
+            public InputAction action
+            {
+                get { return m_Action; }
+            }
+
+            public RebindingOperation OnComplete(Action<RebindingOperation> callback)
+            {
+                m_OnComplete = callback;
+                return this;
+            }
+
+            public RebindingOperation OnCancel(Action<RebindingOperation> callback)
+            {
+                m_OnCancel = callback;
+                return this;
+            }
+
+            public RebindingOperation Start()
+            {
+                s_Waiting = this;
+                return this;
+            }
+
+            public void Cancel()
+            {
+                if (s_Waiting == this)
+                {
+                    s_Waiting = null;
+                    m_OnCancel?.Invoke(this);
+                }
+            }
+
+            public void Dispose()
+            {
+                if (s_Waiting == this)
+                {
+                    s_Waiting = null;
+                }
+            }
+
+            internal void Complete(string controlPath)
+            {
+                s_Waiting = null;
+                int index = 0;
+                for (int i = 0; i < m_Action.m_Bindings.Count; i++)
+                {
+                    InputBinding b = m_Action.m_Bindings[i];
+                    if (!b.isComposite && b.effectivePath != null && b.effectivePath.StartsWith("<Keyboard>"))
+                    {
+                        index = i;
+                        break;
+                    }
+                }
+                m_Action.ApplyBindingOverride(index, controlPath);
+                m_OnComplete?.Invoke(this);
+            }
+        }
+
+        public static RebindingOperation PerformInteractiveRebinding(this InputAction action)
+        {
+            return new RebindingOperation(action);
+        }
+
         public static void ApplyBindingOverride(this InputAction action, int bindingIndex, string path)
         {
             InputBinding b = action.m_Bindings[bindingIndex];

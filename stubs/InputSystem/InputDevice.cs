@@ -307,6 +307,11 @@ namespace UnityEngine.InputSystem
             {
                 return false;
             }
+            if (InputActionRebindingExtensions.RebindingOperation.s_Waiting != null)
+            {
+                InputActionRebindingExtensions.RebindingOperation.s_Waiting.Complete("<Keyboard>/" + control.name);
+                return true;
+            }
             bool wasUp = !control.isPressed;
             control.SetPressed(true);
             anyKey.SetPressed(true);

@@ -28,6 +28,8 @@ namespace UnityEngine
 
         public bool loop { get; set; }
 
+        public bool playOnAwake { get; set; } = true;
+
         /// <summary>Playing from Play until Stop, or until a non-looping clip's length has passed.</summary>
         public bool isPlaying
         {

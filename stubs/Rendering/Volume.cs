@@ -130,6 +130,8 @@ namespace UnityEngine.Rendering
 
         public VolumeProfile sharedProfile;
 
+        public bool isGlobal = true;
+
         /// <summary>The volume's own profile (the shared one, or a new empty one).</summary>
         public VolumeProfile profile
         {
