@@ -768,7 +768,7 @@ public class LauncherPanel : BasePanel
             shipCell.shipCellStatus = ShipCellStatus.Empty;
             shipCell.unitData = null;
         });
-        equiptedUnits.ListRemoveByAction((unit) =>
+        equiptedUnits.ListRemoveAction((unit) =>
         {
             // An entry whose x is 0 leaves its cell empty, so "0-0" can hold a slot open in the
             // equipped list.

@@ -600,7 +600,7 @@ public class LauncherPanelForShow : BasePanel
             shipCell.unitData = null;
         });
 
-        equiptedUnits.ListRemoveByAction((unit) =>
+        equiptedUnits.ListRemoveAction((unit) =>
         {
             // An entry with x of 0 marks an empty slot and is skipped.
             if(unit.x == 0)

@@ -19,7 +19,7 @@ public class TA_GetOneLoseOne : TalentSkill
         var wanted = Singleton<WantedManager>.Instance().wantedProcess.currentWanted;
         // Against Normal enemies the unit choices are swapped for rarity-2 treasure choices, each
         // taken out of the pool.
-        if (wanted.enemyData.EnemyType == EnemyType.Nomal)
+        if (wanted.enemyData.EnemyType == (int)EnemyType.Nomal)
         {
             if (wanted.unitChoiceIDs.Count > 0)
             {

@@ -314,6 +314,17 @@ namespace Utils
         }
 
         /// <summary>
+        /// Runs the action on each element of a copy of the list, so the action may remove elements.
+        /// </summary>
+        public static void ListRemoveAction<T>(this List<T> list, Action<T> action)
+        {
+            foreach (T item in new List<T>(list))
+            {
+                action(item);
+            }
+        }
+
+        /// <summary>
         /// True when the value is one of the given values.
         /// </summary>
         public static bool ContainsIn<T>(this T value, params T[] values)
