@@ -145,9 +145,9 @@ public class ItemTipsPanel : BasePanel
 
     /// <summary>
     /// Sets the panel beside the target at pos, on the side the tips open to: offset times half
-    /// the target's size away from its centre (at pos itself without a target rect).
+    /// the target's size away from its centre (at pos itself without a target rect, or with none given).
     /// </summary>
-    public void SetPos(Vector3 pos, RectTransform targetRect, float offset = 1f)
+    public void SetPos(Vector3 pos, RectTransform targetRect = null, float offset = 1f)
     {
         Vector3 half = Vector3.zero;
         if (targetRect != null)
