@@ -78,14 +78,6 @@ namespace UnityEngine.EventSystems
             Middle = 2,
         }
 
-        public enum FramePressState
-        {
-            Pressed,
-            Released,
-            PressedAndReleased,
-            NotChanged,
-        }
-
         public List<GameObject> hovered = new List<GameObject>();
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem)
@@ -138,16 +130,6 @@ namespace UnityEngine.EventSystems
         public bool dragging { get; set; }
 
         public InputButton button { get; set; }
-
-        public bool IsPointerMoving()
-        {
-            return delta.sqrMagnitude > 0f;
-        }
-
-        public bool IsScrolling()
-        {
-            return scrollDelta.sqrMagnitude > 0f;
-        }
 
         public override string ToString()
         {

@@ -13,9 +13,6 @@ namespace UnityEngine.EventSystems
         private static readonly List<EventSystem> m_EventSystems = new List<EventSystem>();
 
         [SerializeField]
-        private GameObject m_FirstSelected;
-
-        [SerializeField]
         private bool m_sendNavigationEvents = true;
 
         [SerializeField]
@@ -77,12 +74,6 @@ namespace UnityEngine.EventSystems
         {
             get { return m_DragThreshold; }
             set { m_DragThreshold = value; }
-        }
-
-        public GameObject firstSelectedGameObject
-        {
-            get { return m_FirstSelected; }
-            set { m_FirstSelected = value; }
         }
 
         public GameObject currentSelectedGameObject
@@ -148,17 +139,6 @@ namespace UnityEngine.EventSystems
             SetSelectedGameObject(selected, baseEventDataCache);
         }
 
-        /// <summary>Whether the pointer is over a UI object (the one PointerSimulator last moved onto).</summary>
-        public bool IsPointerOverGameObject()
-        {
-            return PointerSimulator.hoveredObject != null;
-        }
-
-        public bool IsPointerOverGameObject(int pointerId)
-        {
-            return IsPointerOverGameObject();
-        }
-
         protected override void OnEnable()
         {
             base.OnEnable();
@@ -193,15 +173,6 @@ namespace UnityEngine.EventSystems
         {
             m_EventSystems.Remove(this);
             base.OnDisable();
-        }
-
-        protected override void Start()
-        {
-            base.Start();
-            if (m_FirstSelected != null && m_CurrentSelected == null)
-            {
-                SetSelectedGameObject(m_FirstSelected);
-            }
         }
 
         public override string ToString()
