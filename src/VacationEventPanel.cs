@@ -229,7 +229,7 @@ public class VacationEventPanel : BasePanel
                 {
                     Singleton<UIManager>.Instance().ShowPanel<CheckConfirmPanel>(FilePath.checkConfirmPanel, UI_Layer.Overlay, (panel) =>
                     {
-                        panel.Init(LeanLocalization.GetTranslationText("VacationEventPanel/StillHaveDays"), Continue, isWarn: true);
+                        panel.Init(LeanLocalization.GetTranslationText("VacationEventPanel/StillHaveDays"), Continue);
                     });
                     return;
                 }

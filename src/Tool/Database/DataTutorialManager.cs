@@ -21,5 +21,10 @@ namespace Tool.Database
         {
             return datas.Find(d => d.LinkKeywordID == keywordID);
         }
+
+        public List<DataTutorial> GetDataList()
+        {
+            return new List<DataTutorial>(datas);
+        }
     }
 }
