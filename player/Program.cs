@@ -5,7 +5,9 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 namespace Player
 {
@@ -44,15 +46,28 @@ namespace Player
             string line;
             while (!Application.quitRequested && (line = Console.ReadLine()) != null)
             {
-                string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                string[] words = Words(line);
                 if (words.Length == 0)
                 {
                     continue;
                 }
+                bool done = true;
                 switch (words[0])
                 {
                     case "quit":
                         return 0;
+                    case "show":
+                        Console.WriteLine(HostInput.Show());
+                        continue;
+                    case "click":
+                        done = words.Length == 2 && HostInput.Click(words[1]);
+                        break;
+                    case "drag":
+                        done = words.Length == 3 && HostInput.Drag(words[1], words[2]);
+                        break;
+                    case "key":
+                        done = words.Length == 2 && HostInput.Key(words[1]);
+                        break;
                     case "wait":
                         float seconds;
                         if (words.Length < 2 || !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
@@ -66,9 +81,41 @@ namespace Player
                         Console.WriteLine("commands: show, click NAME, drag FROM TO, key NAME, wait SECONDS, quit");
                         continue;
                 }
+                if (!done)
+                {
+                    Console.WriteLine("nothing there: " + line.Trim());
+                }
                 EngineLoop.RunSeconds(1);
             }
             return 0;
+        }
+
+        /// <summary>
+        /// The command and its arguments. An argument with spaces is written in double quotes; the
+        /// argument of click and key may also be the rest of the line.
+        /// </summary>
+        private static string[] Words(string line)
+        {
+            List<string> words = new List<string>();
+            int i = 0;
+            line = line.Trim();
+            while (i < line.Length)
+            {
+                if (line[i] == ' ')
+                {
+                    i++;
+                    continue;
+                }
+                bool restOfLine = words.Count == 1 && (words[0] == "click" || words[0] == "key") && line[i] != '"';
+                int end = line[i] == '"' ? line.IndexOf('"', i + 1) : (restOfLine ? line.Length : line.IndexOf(' ', i));
+                if (end < 0)
+                {
+                    end = line.Length;
+                }
+                words.Add(line[i] == '"' ? line.Substring(i + 1, end - i - 1) : line.Substring(i, end - i));
+                i = end + 1;
+            }
+            return words.ToArray();
         }
     }
 }
