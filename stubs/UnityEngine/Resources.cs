@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine.Resources): loads the game's data from a folder (the
-// nearest src/Resources by default): text files as TextAsset, path.json as a ScriptableObject;
-// everything else is missing art and comes back as a blank placeholder of the asked type.
+// nearest src/Resources by default): text files as TextAsset, path.json as a ScriptableObject,
+// path.prefab.json as a prefab's plain view (PrefabView); everything else is missing art and comes
+// back as a blank placeholder of the asked type.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -100,6 +101,15 @@ namespace UnityEngine
                     TextAsset asset = new TextAsset(File.ReadAllBytes(file));
                     asset.name = lastPart;
                     return asset;
+                }
+            }
+            if (type == typeof(GameObject) || type == typeof(Object) || typeof(Component).IsAssignableFrom(type))
+            {
+                string view = FindFile(path, new[] { ".prefab.json" });
+                if (view != null)
+                {
+                    GameObject go = PrefabView.Build(lastPart, File.ReadAllText(view));
+                    return typeof(Component).IsAssignableFrom(type) ? go.GetComponent(type) : go;
                 }
             }
             if (typeof(ScriptableObject).IsAssignableFrom(type) && !type.IsAbstract)
