@@ -1,10 +1,4 @@
-using System;
-using System.IO;
-using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
-
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Tests
 {
@@ -13,22 +7,18 @@ namespace Tests
         [Fact]
         public void TheGameStartsToTheMainMenuWithItsButtonsWired()
         {
-            string data = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N"));
-            Assert.NotNull(Player.Program.OpenScene0(data));
-            EngineLoop.RunSeconds(3);
+            PlayerSession game = new PlayerSession().Run("wait 2", "show", "click Exit", "show");
 
-            Assert.True(UIManager.Instance().GetPanelActiveStatus<LauncherPanel>(FilePath.launcherPanel));
-            string menu = HostInput.Show();
+            string[] screens = game.output.Split("\n\n");
             foreach (string button in new[] { "New Game", "Setting", "Mod", "Exit" })
             {
-                Assert.Contains("/" + button + " | Button", menu);
+                Assert.Contains("LauncherPanel/ButtonLayOut/" + button + " | Button", screens[0]);
             }
             // With no save yet there is nothing to continue.
-            Assert.DoesNotContain("/Continue | Button", menu);
-
-            Assert.True(HostInput.Click("Exit"));
-            EngineLoop.RunFrames(5);
-            Assert.True(Application.quitRequested);
+            Assert.DoesNotContain("/Continue | Button", screens[0]);
+            // Exit quits: the player ends before the last command.
+            Assert.Equal(0, game.exitCode);
+            Assert.Single(game.output.Split("LauncherPanel/ButtonLayOut/Exit")[1..]);
         }
     }
 }
