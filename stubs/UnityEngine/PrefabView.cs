@@ -27,13 +27,6 @@ namespace UnityEngine
             {
                 go.m_ActiveSelf = (bool)node["active"];
             }
-            if (node["components"] is JArray components)
-            {
-                foreach (JToken entry in components)
-                {
-                    AddComponent(go, entry);
-                }
-            }
             if (node["children"] is JArray children)
             {
                 foreach (JObject childNode in children)
@@ -42,6 +35,13 @@ namespace UnityEngine
                     child.m_Transform.SetParent(go.m_Transform, false);
                     child.isPrefabPlaceholder = true;
                     Fill(child, childNode);
+                }
+            }
+            if (node["components"] is JArray components)
+            {
+                foreach (JToken entry in components)
+                {
+                    AddComponent(go, entry);
                 }
             }
         }
