@@ -240,7 +240,7 @@ public class WantedProcess
             else
             {
                 string stateSeed = "MathTide_Normal_" + key + "_" + game_seed;
-                state_dic[key] = stateSeed.GetHashCode();
+                state_dic[key] = stateSeed.GetStableHashCode();
             }
             return state_dic[key];
         }
@@ -266,7 +266,7 @@ public class WantedProcess
                 int phaseIndex = Singleton<WantedManager>.Instance().wantedProcess.wantedPhases.currentSmallPhase + 100 * Singleton<WantedManager>.Instance().wantedProcess.wantedPhases.currentBigPhase;
                 stateSeed = string.Format("MathTide_Battle_{0}_{1}_{2}", key, game_seed, phaseIndex);
             }
-            BattleTempData.battle_states[key] = stateSeed.GetHashCode();
+            BattleTempData.battle_states[key] = stateSeed.GetStableHashCode();
         }
         return BattleTempData.battle_states[key];
     }

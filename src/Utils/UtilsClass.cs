@@ -752,6 +752,21 @@ namespace Utils
         #region Text
 
         /// <summary>
+        /// The string hash the engine's runtime gives (h = 31 * h + c over the characters): the same
+        /// in every process, unlike string.GetHashCode on .NET, which is seeded per process. Keyed
+        /// states start from it, so a seed replays the same run in any session.
+        /// </summary>
+        public static int GetStableHashCode(this string text)
+        {
+            int h = 0;
+            foreach (char c in text)
+            {
+                h = unchecked(31 * h + c);
+            }
+            return h;
+        }
+
+        /// <summary>
         /// The text between the first start and the next end after it, or "" when either is missing.
         /// </summary>
         public static string Substring(string text, string start, string end)
