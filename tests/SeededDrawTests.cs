@@ -95,5 +95,24 @@ namespace Tests
                 Assert.Null(UtilsClass.CaculateWeight(new Dictionary<string, int> { { "x", 0 } }, "w"));
             }
         }
+
+        [Fact]
+        public void APilotSeedReadsBackAsThePilotAndRefusesATypo()
+        {
+            // The seed field of a new run: ship, pilot, seed and random talents in 8 characters.
+            Pilot pilot = new Pilot(10002, new List<int> { 10001 }, 40, 77);
+            string seed = UtilsClass.PilotToSeedFormat(pilot);
+            Assert.Equal(8, seed.Length);
+
+            Pilot back = UtilsClass.PilotFromSeedFormat(seed);
+            Assert.Equal(10002, back.ID);
+            Assert.Equal(77, back.shipID);
+            Assert.Equal(4, back.seed);
+            Assert.Equal(new[] { 10001 }, back.randomTalentIDs);
+
+            // One character changed no longer passes the check character.
+            char other = seed[1] == '0' ? '1' : '0';
+            Assert.Null(UtilsClass.PilotFromSeedFormat(seed.Substring(0, 1) + other + seed.Substring(2)));
+        }
     }
 }
