@@ -958,7 +958,7 @@ public class ShipSelectPanel : BasePanel
             ids.Add(DataPilotManager.Instance().GetDataByID(pilot.ID).Talent);
             // Each talent's skill class is created by type name through reflection. An unknown
             // type name makes CreateInstance throw.
-            List<TalentSkill> skills = ids.Select(tid => Activator.CreateInstance(HarmonyLib.AccessTools.TypeByName(DataTalentManager.Instance().GetDataByID(tid).SkillPath)) as TalentSkill).ToList();
+            List<TalentSkill> skills = ids.Select(tid => Activator.CreateInstance(HarmonyLib.AccessTools.TypeByName(FilePath.GetNameWithPath(DataTalentManager.Instance().GetDataByID(tid).SkillPath))) as TalentSkill).ToList();
             skills.ForEach(sk => refreshOnDeselect |= sk.OnShipShow(shipData));
             skills.ForEach(sk => refreshOnDeselect |= sk.OnShipShowAfter(shipData));
         }
