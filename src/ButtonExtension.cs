@@ -6,9 +6,10 @@ using UnityEngine.UI;
 /// <summary>
 /// The game's button. Pointer enter/exit and select/deselect take listeners in code
 /// (AddPointEnter, AddOnSelect…), raised whether or not the button is interactable so hover tips
-/// still show on a locked button. Clicks go to onClick as on any Button. Each state change also
-/// tints the text of a ButtonExtensionProperty on the button and the enabled
-/// ButtonExtraImageProperty images under it.
+/// still show on a locked button. Clicks go to onClick as on any Button; a press also tells every
+/// listener of EventName.buttonClick which button it was (cores and held cells pick up and drop
+/// on it). Each state change also tints the text of a ButtonExtensionProperty on the button and
+/// the enabled ButtonExtraImageProperty images under it.
 /// </summary>
 public class ButtonExtension : Button
 {
@@ -71,6 +72,12 @@ public class ButtonExtension : Button
     public void AddOnDeselect(UnityAction action)
     {
         deselect.AddListener(action);
+    }
+
+    public override void OnPointerDown(PointerEventData eventData)
+    {
+        base.OnPointerDown(eventData);
+        Singleton<EventCenter>.Instance().EventTrigger(EventName.buttonClick, this);
     }
 
     public override void OnPointerEnter(PointerEventData eventData)

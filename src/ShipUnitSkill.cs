@@ -408,7 +408,12 @@ public class ShipUnitSkill : BattleSkill, ICloneable
     /// </summary>
     ~ShipUnitSkill()
     {
-        RemoveListener();
+        // A skill never given a unit (the serializer's default for a unit's skill field, replaced
+        // by AddSkill) added no listeners; .NET, unlike Unity, ends the process on its throw.
+        if (shipUnitController != null)
+        {
+            RemoveListener();
+        }
     }
 
     // 白色飘动/文本飘动。

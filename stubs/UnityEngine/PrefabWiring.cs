@@ -16,14 +16,14 @@ namespace UnityEngine
         /// <summary>How many field-made children deep the wiring goes; stops cycles between types.</summary>
         private const int maxDepth = 3;
 
-        internal static void Fill(Component component)
+        internal static void Fill(Component component, ICollection<string> given = null)
         {
             GameObject go = component.gameObject;
             for (Type t = component.GetType(); t != null && t.Assembly != typeof(PrefabWiring).Assembly; t = t.BaseType)
             {
                 foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!IsSerialized(field) || field.GetValue(component) != null)
+                    if (!IsSerialized(field) || field.GetValue(component) != null || (given != null && given.Contains(field.Name)))
                     {
                         continue;
                     }
