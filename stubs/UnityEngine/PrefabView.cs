@@ -3,12 +3,12 @@
 // children, the components each holds and the values the prefab gives them. The result is still a
 // placeholder of the missing prefab, so what the file leaves out is made up on demand as for any
 // missing art. Format: {"name", "active", "components": ["Type" or {"type": "Type", member: value}],
-// "children": [...]}. Children are built before their parent's components, as all of a prefab's
-// objects exist before its components run; a member holding objects (a component, GameObject or
-// Transform, or an array or list of them) takes paths from the view's root ("" is the root), one
-// holding an asset takes the asset's name (missing art: a placeholder of that name); a member the
-// view gives (null too) is not made up.
+// "children": [...]}. A member that holds objects (a GameObject, a component, or a list or array of
+// them) takes paths from the prefab's root ("" for the root), as a prefab refers to its own parts,
+// or null for none. What the view leaves unset is wired as for any placeholder once the whole view
+// is built.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using Newtonsoft.Json.Linq;
@@ -21,16 +21,42 @@ namespace UnityEngine
         {
             JObject node = JObject.Parse(json);
             GameObject root = new GameObject((string)node["name"] ?? name, true);
-            root.isPrefabPlaceholder = true;
-            Fill(root, node, root);
+            List<Action<GameObject>> references = new List<Action<GameObject>>();
+            Dictionary<Component, HashSet<string>> given = new Dictionary<Component, HashSet<string>>();
+            Fill(root, node, references, given);
+            foreach (Action<GameObject> reference in references)
+            {
+                reference(root);
+            }
+            Transform[] parts = root.GetComponentsInChildren<Transform>(true);
+            foreach (Transform part in parts)
+            {
+                part.gameObject.isPrefabPlaceholder = true;
+            }
+            foreach (Transform part in parts)
+            {
+                foreach (Component component in part.GetComponents<Component>())
+                {
+                    HashSet<string> members;
+                    given.TryGetValue(component, out members);
+                    PrefabWiring.Fill(component, members);
+                }
+            }
             return root;
         }
 
-        private static void Fill(GameObject go, JObject node, GameObject root)
+        private static void Fill(GameObject go, JObject node, List<Action<GameObject>> references, Dictionary<Component, HashSet<string>> given)
         {
             if (node["active"] != null)
             {
                 go.m_ActiveSelf = (bool)node["active"];
+            }
+            if (node["components"] is JArray components)
+            {
+                foreach (JToken entry in components)
+                {
+                    AddComponent(go, entry, references, given);
+                }
             }
             if (node["children"] is JArray children)
             {
@@ -38,20 +64,12 @@ namespace UnityEngine
                 {
                     GameObject child = new GameObject((string)childNode["name"] ?? "GameObject");
                     child.m_Transform.SetParent(go.m_Transform, false);
-                    child.isPrefabPlaceholder = true;
-                    Fill(child, childNode, root);
-                }
-            }
-            if (node["components"] is JArray components)
-            {
-                foreach (JToken entry in components)
-                {
-                    AddComponent(go, entry, root);
+                    Fill(child, childNode, references, given);
                 }
             }
         }
 
-        private static void AddComponent(GameObject go, JToken entry, GameObject root)
+        private static void AddComponent(GameObject go, JToken entry, List<Action<GameObject>> references, Dictionary<Component, HashSet<string>> given)
         {
             JObject values = entry as JObject;
             string typeName = values != null ? (string)values["type"] : (string)entry;
@@ -61,65 +79,96 @@ namespace UnityEngine
                 Debug.LogWarning("Prefab view: no component type " + typeName);
                 return;
             }
-            go.isPrefabPlaceholder = false;
             Component component = go.FindComponent(type) ?? go.AddComponent(type);
-            go.isPrefabPlaceholder = true;
-            List<string> given = new List<string>();
-            foreach (JProperty value in values != null ? values.Properties() : new JProperty[0])
+            if (values == null)
+            {
+                return;
+            }
+            given[component] = new HashSet<string>();
+            foreach (JProperty value in values.Properties())
             {
                 if (value.Name == "type")
                 {
                     continue;
                 }
-                given.Add(value.Name);
+                given[component].Add(value.Name);
                 MemberInfo[] members = type.GetMember(value.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                if (members.Length > 0 && members[0] is FieldInfo field)
+                Type memberType = members.Length == 0 ? null : members[0] is FieldInfo f ? f.FieldType : (members[0] as PropertyInfo)?.PropertyType;
+                if (memberType != null && ElementType(memberType) != null && value.Value.Type == JTokenType.Null)
                 {
-                    field.SetValue(component, Value(value.Value, field.FieldType, root));
+                    continue;
+                }
+                if (memberType != null && ElementType(memberType) != null)
+                {
+                    MemberInfo member = members[0];
+                    JToken paths = value.Value;
+                    references.Add((root) => SetMember(member, component, Resolve(root, paths, memberType)));
+                }
+                else if (members.Length > 0 && members[0] is FieldInfo field)
+                {
+                    field.SetValue(component, value.Value.ToObject(field.FieldType));
                 }
                 else if (members.Length > 0 && members[0] is PropertyInfo property)
                 {
-                    property.SetValue(component, Value(value.Value, property.PropertyType, root));
+                    property.SetValue(component, value.Value.ToObject(property.PropertyType));
                 }
                 else
                 {
                     Debug.LogWarning("Prefab view: " + typeName + " has no member " + value.Name);
                 }
             }
-            PrefabWiring.Fill(component, given);
         }
 
-        private static object Value(JToken token, Type type, GameObject root)
+        private static Type ElementType(Type type)
         {
-            Type element = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>) ? type.GetGenericArguments()[0] : null;
-            if (element != null && typeof(Object).IsAssignableFrom(element) && token is JArray paths)
+            Type element = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : type;
+            return typeof(Object).IsAssignableFrom(element) ? element : null;
+        }
+
+        private static object Resolve(GameObject root, JToken paths, Type type)
+        {
+            Type element = ElementType(type);
+            if (paths.Type == JTokenType.String)
             {
-                Array items = Array.CreateInstance(element, paths.Count);
-                for (int i = 0; i < paths.Count; i++)
+                return Find(root, (string)paths, element);
+            }
+            IList list = type.IsArray ? Array.CreateInstance(element, ((JArray)paths).Count) : (IList)Activator.CreateInstance(type);
+            int i = 0;
+            foreach (JToken path in (JArray)paths)
+            {
+                object found = Find(root, (string)path, element);
+                if (type.IsArray)
                 {
-                    items.SetValue(Reference((string)paths[i], element, root), i);
+                    list[i++] = found;
                 }
-                return type.IsArray ? items : Activator.CreateInstance(type, items);
+                else
+                {
+                    list.Add(found);
+                }
             }
-            if (typeof(Object).IsAssignableFrom(type) && token.Type == JTokenType.String)
-            {
-                return Reference((string)token, type, root);
-            }
-            return token.ToObject(type);
+            return list;
         }
 
-        private static Object Reference(string path, Type type, GameObject root)
+        private static Object Find(GameObject root, string path, Type type)
         {
-            if (type != typeof(GameObject) && !typeof(Component).IsAssignableFrom(type))
-            {
-                return Resources.MakePlaceholder(path, type);
-            }
-            Transform t = path.Length == 0 ? root.m_Transform : root.m_Transform.Find(path);
+            Transform found = path == "" ? root.transform : root.transform.Find(path);
             if (type == typeof(GameObject))
             {
-                return t.gameObject;
+                return found.gameObject;
             }
-            return typeof(Transform).IsAssignableFrom(type) ? t : t.gameObject.GetComponent(type);
+            return typeof(Transform).IsAssignableFrom(type) ? found : found.gameObject.GetComponent(type);
+        }
+
+        private static void SetMember(MemberInfo member, object target, object value)
+        {
+            if (member is FieldInfo field)
+            {
+                field.SetValue(target, value);
+            }
+            else
+            {
+                ((PropertyInfo)member).SetValue(target, value);
+            }
         }
 
         private static Type FindType(string typeName)
