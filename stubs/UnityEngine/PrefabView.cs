@@ -51,13 +51,6 @@ namespace UnityEngine
             {
                 go.m_ActiveSelf = (bool)node["active"];
             }
-            if (node["components"] is JArray components)
-            {
-                foreach (JToken entry in components)
-                {
-                    AddComponent(go, entry, references, given);
-                }
-            }
             if (node["children"] is JArray children)
             {
                 foreach (JObject childNode in children)
@@ -65,6 +58,13 @@ namespace UnityEngine
                     GameObject child = new GameObject((string)childNode["name"] ?? "GameObject");
                     child.m_Transform.SetParent(go.m_Transform, false);
                     Fill(child, childNode, references, given);
+                }
+            }
+            if (node["components"] is JArray components)
+            {
+                foreach (JToken entry in components)
+                {
+                    AddComponent(go, entry, references, given);
                 }
             }
         }
