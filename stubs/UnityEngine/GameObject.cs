@@ -129,7 +129,13 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-        public Component AddComponent(Type componentType)
+        public Component AddComponent(Type componentType) => AddComponent(componentType, false);
+
+        /// <summary>
+        /// madeUp: the component is one a placeholder makes up for an ask (the missing prefab held
+        /// it), so it gets the prefab's wiring; one the code adds itself gets none, as in Unity.
+        /// </summary>
+        private Component AddComponent(Type componentType, bool madeUp)
         {
             if (m_Destroyed)
             {
@@ -145,12 +151,12 @@ namespace UnityEngine
                 // Every object has its (Rect)Transform already.
                 return m_Transform;
             }
-            AddRequiredComponents(componentType);
+            AddRequiredComponents(componentType, madeUp);
             Component c = EngineLoop.CreateComponentInstance(componentType);
             c.m_GameObject = this;
             m_Components.Add(c);
             EngineLoop.RegisterComponent(c);
-            if (isPrefabPlaceholder)
+            if (isPrefabPlaceholder && madeUp)
             {
                 PrefabWiring.Fill(c);
             }
@@ -161,7 +167,7 @@ namespace UnityEngine
             return c;
         }
 
-        private void AddRequiredComponents(Type componentType)
+        private void AddRequiredComponents(Type componentType, bool madeUp)
         {
             foreach (object a in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {
@@ -170,7 +176,7 @@ namespace UnityEngine
                 {
                     if (t != null && !t.IsAbstract && !t.IsInterface && FindComponent(t) == null)
                     {
-                        AddComponent(t);
+                        AddComponent(t, madeUp);
                     }
                 }
             }
@@ -194,7 +200,7 @@ namespace UnityEngine
             Component c = FindComponent(type);
             if (c == null && isPrefabPlaceholder && !m_Destroyed && CanMakeUp(type))
             {
-                c = AddComponent(type);
+                c = AddComponent(type, true);
             }
             return c;
         }
@@ -276,7 +282,7 @@ namespace UnityEngine
             Component found = FindInChildren(this, type, includeInactive);
             if (found == null && isPrefabPlaceholder && !m_Destroyed && CanMakeUp(type))
             {
-                found = AddComponent(type);
+                found = AddComponent(type, true);
             }
             return found;
         }

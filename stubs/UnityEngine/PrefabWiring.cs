@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the wiring a missing prefab would have given its components. A
-// component added to a placeholder (missing prefab) gets, before its Awake, what Unity's
+// component a placeholder (missing prefab) makes up for an ask gets, before its Awake, what Unity's
 // serialization gives a prefab's component: every serialized field that would be wired in the
 // prefab and is still null is filled with a placeholder (a child named after the field for a
 // GameObject, Transform or component; a blank asset for a sprite, material or the like), lists and
