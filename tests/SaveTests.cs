@@ -123,14 +123,14 @@ namespace Tests
 
             // Known ships once each (the first entry wins), every table ship present, the starting
             // ship unlocked; an unknown ship is kept aside with its progress.
-            Assert.Equal(2, profile.saveDataShips.Count);
+            Assert.Equal(Tool.Database.DataShipManager.Instance().GetDataList().Count, profile.saveDataShips.Count);
             Assert.Same(kept, profile.GetSaveDataShip(77));
             Assert.True(profile.GetSaveDataShip(7).unlock);
             Assert.Single(profile.saveDataShipsInactive);
             Assert.Equal(999999, profile.saveDataShipsInactive[0].shipID);
             Assert.Null(profile.GetSaveDataShip(999999));
             // One statistics entry per ship.
-            Assert.Equal(2, profile.statisticDatas.Count);
+            Assert.Equal(profile.saveDataShips.Count, profile.statisticDatas.Count);
         }
     }
 }

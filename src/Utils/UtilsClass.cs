@@ -798,23 +798,6 @@ namespace Utils
             return LeanLocalization.GetTranslationText(name);
         }
 
-        /// <summary>
-        /// A hash of the string's characters that is the same in every process, so a seed string
-        /// gives the same draws on every start (string.GetHashCode differs per process on .NET).
-        /// </summary>
-        public static int GetStableHashCode(this string text)
-        {
-            unchecked
-            {
-                int hash = 5381;
-                foreach (char c in text)
-                {
-                    hash = (hash * 33) ^ c;
-                }
-                return hash;
-            }
-        }
-
         #endregion
 
         #region Steam and files
