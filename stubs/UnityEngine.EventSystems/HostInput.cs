@@ -85,13 +85,17 @@ namespace UnityEngine.EventSystems
         public static string Show()
         {
             StringBuilder sb = new StringBuilder();
+            Dictionary<string, int> seen = new Dictionary<string, int>();
             foreach (Entry e in Collect())
             {
                 if (e.kind == null)
                 {
                     continue;
                 }
-                sb.Append(e.path).Append(" | ").Append(e.kind);
+                int count;
+                seen.TryGetValue(e.path, out count);
+                seen[e.path] = ++count;
+                sb.Append(e.path).Append(count > 1 ? "#" + count : "").Append(" | ").Append(e.kind);
                 if (!string.IsNullOrEmpty(e.text))
                 {
                     sb.Append(" | ").Append(e.text);
@@ -407,7 +411,8 @@ namespace UnityEngine.EventSystems
         /// The object a name means: a full path, the end of a path ("Panel/OkButton"), an object name,
         /// or a shown label; matched exactly, then ignoring case. Among several, an interactable
         /// reachable Selectable wins, then a reachable object with a handler of the wanted kind, then
-        /// any reachable one; among equals, the last in hierarchy order (drawn on top).
+        /// any reachable one; among equals, the last in hierarchy order (drawn on top). "name#n" is the
+        /// n-th of the shown objects that share a path (Show numbers the second and later "#2", "#3").
         /// </summary>
         public static GameObject Find(string name)
         {
@@ -427,6 +432,16 @@ namespace UnityEngine.EventSystems
             if (matches.Count == 0)
             {
                 matches = Match(entries, name, StringComparison.OrdinalIgnoreCase);
+            }
+            int hash = name.LastIndexOf('#');
+            int nth;
+            if (matches.Count == 0 && hash > 0 && int.TryParse(name.Substring(hash + 1), out nth) && nth > 0)
+            {
+                // "path#n": the n-th of the objects that share that path, as Show numbers them.
+                string path = name.Substring(0, hash);
+                List<Entry> same = Match(entries, path, StringComparison.Ordinal).FindAll(e => e.kind != null);
+                Entry picked = nth <= same.Count ? same[nth - 1] : null;
+                return picked != null && Rank(picked, want) > 0 ? picked.go : null;
             }
             Entry best = null;
             int bestRank = -1;
