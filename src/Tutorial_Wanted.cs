@@ -1,5 +1,6 @@
 /// <summary>
-/// The first bounty's explanation, shown once the run has begun; any button closes it.
+/// The first bounty's explanation, shown once the run has begun. WantedManager holds the bounty
+/// screens back while this tutorial is unfinished, so closing it opens them.
 /// </summary>
 public class Tutorial_Wanted : TutorialBasePanel
 {
@@ -12,5 +13,6 @@ public class Tutorial_Wanted : TutorialBasePanel
     protected override void OnClick(string btnName)
     {
         Close();
+        Singleton<WantedManager>.Instance().InitPanel();
     }
 }
