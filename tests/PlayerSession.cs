@@ -16,7 +16,7 @@ namespace Tests
         public string output;
         public string errors;
 
-        /// <summary>A fresh data folder, or the given one to go on with a player's earlier data.</summary>
+        /// <summary>A given dataPath runs the game again on an earlier session's data, as after a restart.</summary>
         public PlayerSession(string dataPath = null)
         {
             this.dataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N"));
