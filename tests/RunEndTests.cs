@@ -1,0 +1,42 @@
+using System.IO;
+using Xunit;
+
+namespace Tests
+{
+    public class RunEndTests
+    {
+        [Fact]
+        public void GivingUpARunEndsItAsALossIntoTheHistory()
+        {
+            PlayerSession first = new PlayerSession().Run("wait 2", "click New Game", "click Slot_0", "click Confirm", "wait 2",
+                "click Close", "click Vanguard", "click Start", "wait 8", "click Got it", "wait 2", "quit");
+            string run = Path.Combine(first.dataPath, "Save", "0", "Save", "wantedProcess.json");
+            Assert.True(File.Exists(run));
+
+            PlayerSession game = new PlayerSession(first.dataPath).Run("wait 2", "show", "click Give Up", "show",
+                "click Confirm", "wait 3", "show", "click Continue", "wait 3", "click Back", "wait 2", "show",
+                "click History", "wait 2", "show", "quit");
+
+            string[] screens = game.output.Split("\n\n");
+            // With a run in progress the menu offers to give it up, and asks first.
+            Assert.Contains("LauncherPanel/ButtonLayOut/Cancel | Button | Give Up", screens[0]);
+            Assert.DoesNotContain("/CusMod | Button", screens[0]);
+            Assert.Contains("CheckConfirmPanel/Info | Text | Give up this run? It ends as a loss.", screens[1]);
+            Assert.Contains("CheckConfirmPanel/Confirm | Button | Confirm", screens[1]);
+            // The run ends as a loss with its statistics.
+            Assert.Contains("ProcessOverPanel/First/titleResult | Text | Run Over", screens[2]);
+            Assert.Contains("ProcessOverPanel/First/hunterLVObj/hunterLV | Text | Failed", screens[2]);
+            Assert.Contains("ProcessOverPanel/Statistics/shipTextRow/shipText | Text | Vanguard", screens[2]);
+            Assert.Contains("ProcessOverPanel/Confirm | Button | Continue", screens[2]);
+            // The run is gone from the save and kept in the history.
+            Assert.False(File.Exists(run));
+            Assert.Contains("LauncherPanel/ButtonLayOut/History | Button | History", screens[3]);
+            Assert.DoesNotContain("/Cancel | Button", screens[3]);
+            Assert.Contains("HistoryPanel/content/HistorySlot(Clone)/shipText | Text | Vanguard", screens[4]);
+            Assert.Contains("HistoryPanel/content/HistorySlot(Clone)/resultText | Text | Lose", screens[4]);
+            string manifest = File.ReadAllText(Path.Combine(first.dataPath, "History", "0", "manifest.json"));
+            Assert.Contains("_7_10000_0_Lose", manifest);
+            Assert.Contains("\"is_win\":false", manifest);
+        }
+    }
+}
