@@ -10,11 +10,17 @@ namespace Tests
     /// </summary>
     public sealed class PlayerSession
     {
-        public readonly string dataPath = Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N"));
+        public readonly string dataPath;
 
         public int exitCode;
         public string output;
         public string errors;
+
+        /// <summary>A fresh data folder, or the given one to go on with a player's earlier data.</summary>
+        public PlayerSession(string dataPath = null)
+        {
+            this.dataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N"));
+        }
 
         public PlayerSession Run(params string[] commands)
         {

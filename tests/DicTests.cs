@@ -1,0 +1,67 @@
+using System.IO;
+using System.Text.Json.Nodes;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The encyclopedia behind the main menu's Dic button, which shows once the save's tutorials are
+    /// over: the units and treasures page and the statistics page.
+    /// </summary>
+    public class DicTests
+    {
+        /// <summary>
+        /// A save made through the game, then marked as a player's who did the tutorials and picked
+        /// up treasure 1001 in a run.
+        /// </summary>
+        private static string SaveAfterTheTutorials()
+        {
+            PlayerSession first = new PlayerSession().Run("wait 2", "click New Game", "click Slot_0", "click Confirm", "wait 2", "quit");
+            string file = Path.Combine(first.dataPath, "Save/Data/datas.json");
+            JsonNode pack = JsonNode.Parse(File.ReadAllText(file));
+            JsonNode save = pack["saveDatas"][0];
+            foreach (JsonNode tutorial in save["tutorials"].AsArray())
+            {
+                tutorial["isOver"] = true;
+            }
+            save["treasuresAdded"] = new JsonArray(1001);
+            File.WriteAllText(file, pack.ToJsonString());
+            return first.dataPath;
+        }
+
+        [Fact]
+        public void TheEncyclopediaListsUnlockedUnitsAndTreasuresAndClosesBackToTheMenu()
+        {
+            PlayerSession game = new PlayerSession(SaveAfterTheTutorials()).Run(
+                "wait 3", "click Dic", "wait 1", "click UnitAndTreasure", "wait 1", "show",
+                "click Treasure", "show", "click CloseButton", "wait 1", "show",
+                "click CloseButton", "wait 1", "show");
+
+            string[] screens = game.output.Split("\n\n");
+            Assert.Contains("DicPanel/unitContent/ItemCell(Clone)/ImageButton | Button", screens[0]);
+            Assert.DoesNotContain("treasureContent/", screens[0]);
+            Assert.Contains("DicPanel/treasureContent/ItemTreasureCell(Clone)/ImageButton | Button", screens[1]);
+            Assert.Contains("DicPanel/unlockText | Text | Unlocked 1/10", screens[1]);
+            Assert.Contains("DicBasePanel/UnitAndTreasure | Button", screens[2]);
+            Assert.DoesNotContain("DicPanel/", screens[2]);
+            Assert.Contains("LauncherPanel/ButtonLayOut/Dic | Button", screens[3]);
+            Assert.DoesNotContain("DicBasePanel", screens[3]);
+            Assert.DoesNotContain("Exception", game.errors + game.output);
+        }
+
+        [Fact]
+        public void TheStatisticsPageSumsTheSaveAndItsShips()
+        {
+            PlayerSession game = new PlayerSession(SaveAfterTheTutorials()).Run(
+                "wait 3", "click Dic", "wait 1", "click AchievementAndStatisctics", "wait 1", "show",
+                "click CloseButton", "wait 1", "show");
+
+            string[] screens = game.output.Split("\n\n");
+            Assert.Contains("statisticDicPanel/baseContent/RareTitleForPilot(Clone) | Text | Total", screens[0]);
+            Assert.Contains("StatisticsDicSlot(Clone)/text | Text | Treasures 1/", screens[0]);
+            Assert.Contains("StatisticsDicSlot(Clone)/text | Text | Win 0", screens[0]);
+            Assert.Contains("DicBasePanel/AchievementAndStatisctics | Button", screens[1]);
+            Assert.DoesNotContain("Exception", game.errors + game.output);
+        }
+    }
+}
