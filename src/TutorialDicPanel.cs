@@ -33,7 +33,13 @@ public class TutorialDicPanel : BasePanel
                 slots.Add(slot);
             }
         }
-        if (target == null && slots.Count > 0)
+        // A keyword may have named its tutorial before the slots were built (the callback of
+        // ShowPanel runs ahead of Show); it opens now, else the page already chosen stays.
+        if (target != null)
+        {
+            InvokeSelect();
+        }
+        else if (selectedSlot == null && slots.Count > 0)
         {
             Select(slots[0]);
         }
@@ -48,6 +54,10 @@ public class TutorialDicPanel : BasePanel
     /// <summary>Opens the tutorial Init named and gives its slot the focus.</summary>
     public void InvokeSelect()
     {
+        if (slots.Count == 0)
+        {
+            return;
+        }
         foreach (TutorialSlot slot in slots)
         {
             if (slot.data == target)
