@@ -51,6 +51,14 @@ namespace UnityEngine
 
         // ---- Running frames ------------------------------------------------------------------
 
+        private static readonly EngineSynchronizationContext s_MainContext = new EngineSynchronizationContext();
+
+        static EngineLoop()
+        {
+            // The thread that first touches the engine is its main thread.
+            System.Threading.SynchronizationContext.SetSynchronizationContext(s_MainContext);
+        }
+
         /// <summary>Runs one frame.</summary>
         public static void Step()
         {
@@ -59,6 +67,10 @@ namespace UnityEngine
                 throw new InvalidOperationException("EngineLoop.Step called from inside a frame.");
             }
             s_InStep = true;
+            if (System.Threading.SynchronizationContext.Current != s_MainContext)
+            {
+                System.Threading.SynchronizationContext.SetSynchronizationContext(s_MainContext);
+            }
             try
             {
                 Time.AdvanceFrame(FrameSeconds);
@@ -98,6 +110,7 @@ namespace UnityEngine
                     }
                 }
 
+                s_MainContext.RunPosted();
                 RunCoroutines(false);
                 RunInvokes();
 
