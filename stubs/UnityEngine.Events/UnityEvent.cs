@@ -1,9 +1,11 @@
-// Stand-in for Unity's UnityEngine.Events.UnityEvent family: a list of runtime listeners called in
-// the order they were added. Invoke works on a snapshot, so a listener may add or remove listeners
+// Stand-in for Unity's UnityEngine.Events.UnityEvent family: the persistent calls a prefab gives it
+// (a target object and a method name, kept by Instantiate), then the runtime listeners in the order
+// they were added. Invoke works on a snapshot, so a listener may add or remove listeners
 // while the event runs (the change takes effect on the next Invoke, as in Unity). An exception in a
 // listener goes to the caller, as in Unity (the event system catches and logs it there).
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine.Events
 {
@@ -25,6 +27,74 @@ namespace UnityEngine.Events
                 }
                 return m_Calls;
             }
+        }
+
+        /// <summary>A call set up in the prefab: a method of the target (or of a component of a target GameObject).</summary>
+        [Serializable]
+        internal sealed class PersistentCall
+        {
+            public Object target;
+            public string methodName;
+            public string argument;
+        }
+
+        internal List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
+
+        internal void AddPersistentCall(Object target, string methodName, string argument)
+        {
+            m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName, argument = argument });
+        }
+
+        /// <summary>The prefab's calls with their targets mapped into a clone.</summary>
+        internal void CopyPersistentCalls(UnityEventBase from, Func<Object, Object> map)
+        {
+            foreach (PersistentCall call in from.m_PersistentCalls)
+            {
+                AddPersistentCall(map(call.target), call.methodName, call.argument);
+            }
+        }
+
+        protected void InvokePersistent(params object[] args)
+        {
+            foreach (PersistentCall call in m_PersistentCalls.ToArray())
+            {
+                if (!call.target)
+                {
+                    continue;
+                }
+                object[] receivers = call.target is GameObject go ? go.GetComponents<Component>() : new object[] { call.target };
+                foreach (object receiver in receivers)
+                {
+                    MethodInfo method = FindMethod(receiver.GetType(), call.methodName);
+                    if (method == null)
+                    {
+                        continue;
+                    }
+                    ParameterInfo[] parameters = method.GetParameters();
+                    object[] values = new object[parameters.Length];
+                    if (parameters.Length == 1)
+                    {
+                        values[0] = call.argument != null ? Convert.ChangeType(call.argument, parameters[0].ParameterType) : args.Length > 0 ? args[0] : null;
+                    }
+                    method.Invoke(receiver, values);
+                    break;
+                }
+            }
+        }
+
+        private static MethodInfo FindMethod(Type type, string name)
+        {
+            for (Type t = type; t != null; t = t.BaseType)
+            {
+                foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (m.Name == name && m.GetParameters().Length <= 1)
+                    {
+                        return m;
+                    }
+                }
+            }
+            return null;
         }
 
         protected void AddDelegate(Delegate call)
@@ -77,6 +147,7 @@ namespace UnityEngine.Events
 
         public void Invoke()
         {
+            InvokePersistent();
             foreach (Delegate d in Snapshot())
             {
                 UnityAction a = (UnityAction)d;
@@ -100,6 +171,7 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0)
         {
+            InvokePersistent(arg0);
             foreach (Delegate d in Snapshot())
             {
                 UnityAction<T0> a = (UnityAction<T0>)d;
@@ -123,6 +195,7 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0, T1 arg1)
         {
+            InvokePersistent(arg0, arg1);
             foreach (Delegate d in Snapshot())
             {
                 UnityAction<T0, T1> a = (UnityAction<T0, T1>)d;
@@ -146,6 +219,7 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0, T1 arg1, T2 arg2)
         {
+            InvokePersistent(arg0, arg1, arg2);
             foreach (Delegate d in Snapshot())
             {
                 UnityAction<T0, T1, T2> a = (UnityAction<T0, T1, T2>)d;
@@ -169,6 +243,7 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0, T1 arg1, T2 arg2, T3 arg3)
         {
+            InvokePersistent(arg0, arg1, arg2, arg3);
             foreach (Delegate d in Snapshot())
             {
                 UnityAction<T0, T1, T2, T3> a = (UnityAction<T0, T1, T2, T3>)d;

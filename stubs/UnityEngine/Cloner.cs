@@ -296,7 +296,9 @@ namespace UnityEngine
             {
                 try
                 {
-                    return Activator.CreateInstance(type, true);
+                    UnityEngine.Events.UnityEventBase fresh = (UnityEngine.Events.UnityEventBase)Activator.CreateInstance(type, true);
+                    fresh.CopyPersistentCalls((UnityEngine.Events.UnityEventBase)value, o => (Object)CopyValue(o, map, depth + 1));
+                    return fresh;
                 }
                 catch (MissingMethodException)
                 {

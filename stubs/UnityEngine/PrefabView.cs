@@ -5,8 +5,9 @@
 // missing art. Format: {"name", "active", "components": ["Type" or {"type": "Type", member: value}],
 // "children": [...]}. A member that holds objects (a GameObject, a component, or a list or array of
 // them) takes paths from the prefab's root ("" for the root), as a prefab refers to its own parts,
-// or null for none. What the view leaves unset is wired as for any placeholder once the whole view
-// is built.
+// or null for none. An event member takes the calls the prefab sets up in it (target path, method,
+// argument). What the view leaves unset is wired as for any placeholder once the whole view is
+// built.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -94,6 +95,12 @@ namespace UnityEngine
                 given[component].Add(value.Name);
                 MemberInfo[] members = type.GetMember(value.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                 Type memberType = members.Length == 0 ? null : members[0] is FieldInfo f ? f.FieldType : (members[0] as PropertyInfo)?.PropertyType;
+                if (memberType != null && typeof(UnityEngine.Events.UnityEventBase).IsAssignableFrom(memberType) && value.Value is JArray calls)
+                {
+                    MemberInfo member = members[0];
+                    references.Add((root) => AddCalls(root, (UnityEngine.Events.UnityEventBase)GetMember(member, component), calls));
+                    continue;
+                }
                 if (memberType != null && ElementType(memberType) != null && value.Value.Type == JTokenType.Null)
                 {
                     continue;
@@ -157,6 +164,22 @@ namespace UnityEngine
                 return found.gameObject;
             }
             return typeof(Transform).IsAssignableFrom(type) ? found : found.gameObject.GetComponent(type);
+        }
+
+        /// <summary>An event's persistent calls: [{"target": path, "component": type (optional), "method": name, "argument": value (optional)}].</summary>
+        private static void AddCalls(GameObject root, UnityEngine.Events.UnityEventBase unityEvent, JArray calls)
+        {
+            foreach (JObject call in calls)
+            {
+                string component = (string)call["component"];
+                Object target = Find(root, (string)call["target"] ?? "", component == null ? typeof(GameObject) : FindType(component));
+                unityEvent.AddPersistentCall(target, (string)call["method"], (string)call["argument"]);
+            }
+        }
+
+        private static object GetMember(MemberInfo member, object target)
+        {
+            return member is FieldInfo field ? field.GetValue(target) : ((PropertyInfo)member).GetValue(target);
         }
 
         private static void SetMember(MemberInfo member, object target, object value)
