@@ -71,6 +71,10 @@ namespace UnityEngine
             {
                 System.Threading.SynchronizationContext.SetSynchronizationContext(s_MainContext);
             }
+            if (System.Threading.Timer.ActiveCount > 0)
+            {
+                System.Threading.Thread.Sleep(TimeSpan.FromSeconds(FrameSeconds));
+            }
             try
             {
                 Time.AdvanceFrame(FrameSeconds);
