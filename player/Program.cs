@@ -35,7 +35,10 @@ namespace Player
 
         public static int Main(string[] args)
         {
-            string data = args.Length > 1 && args[0] == "--data" ? args[1] : "player-data";
+            // The game restarts itself (ModPanel) by starting its own program again, with no
+            // arguments: the data folder goes on through the environment.
+            string data = args.Length > 1 && args[0] == "--data" ? args[1] : Environment.GetEnvironmentVariable("PLAYER_DATA") ?? "player-data";
+            Environment.SetEnvironmentVariable("PLAYER_DATA", Path.GetFullPath(data));
             if (OpenScene0(data) == null)
             {
                 EngineLoop.RunSeconds(1);
