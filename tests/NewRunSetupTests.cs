@@ -88,11 +88,13 @@ namespace Tests
         }
 
         [Fact]
-        public void TheRerollSpendsARollAndTheChosenDifficultyAppliesToTheRun()
+        public void ARerollSpendsARollAndOffersTheChosenPilotAndTheChosenDifficultyAppliesToTheRun()
         {
             PlayerSession game = new PlayerSession(SaveAtLevel10()).Run(toTheShip.Concat(new[]
             {
                 "show", "click Up", "click Up", "click Up", "click Up", "show", "click Down", "show",
+                "click SelectPilotButton", "wait 1", "show",
+                "click ShipContentForPilot(Clone)/PilotHead(Clone)/buttonExtension#3", "wait 1",
                 "click RollButton", "show", "click PilotPanel_0/SelectButton", "wait 1", "show",
             }).Concat(startToTheBounty).ToArray());
 
@@ -110,16 +112,24 @@ namespace Tests
             Assert.Contains("ShipSelectPanel/Difficulty/DifficultyNumText | Text | 3", screens[1]);
             Assert.DoesNotContain("ShipSelectPanel/Difficulty/Up | Button", screens[1]);
             Assert.Contains("ShipSelectPanel/Difficulty/DifficultyInfoHighest | Text | Difficulty 2: your ship starts the run damaged.", screens[2]);
-            // A reroll spends a roll; choosing a pilot hides the reroll.
-            Assert.Contains("ShipSelectPanel/RollButton | Button | Roll 2", screens[3]);
-            Assert.Contains("TalentPanel/PilotPanel_0/SelectButton | Button | Selected", screens[4]);
-            Assert.DoesNotContain("RollButton", screens[4]);
+            // Choose Pilot lists the ship's pilots, by the level that unlocks them, after an empty head.
+            Assert.Contains("PilotSelectPanel/baseContent/ShipContentForPilot(Clone)/PilotHeadEmpty(Clone)/buttonExtension | Button", screens[3]);
+            Assert.Contains("PilotSelectPanel/baseContent/ShipContentForPilot(Clone)/PilotHead(Clone)/buttonExtension#3 | Button", screens[3]);
+            Assert.Contains("PilotSelectPanel/unlock | Text | Unlocked 3/3", screens[3]);
+            // A reroll spends a roll and offers the chosen pilot (the third, Cora) first; choosing a
+            // pilot hides the reroll.
+            Assert.DoesNotContain("PilotSelectPanel", screens[4]);
+            Assert.Contains("ShipSelectPanel/RollButton | Button | Roll 2", screens[4]);
+            Assert.Contains("TalentPanel/PilotPanel_0/Name | Text | Cora", screens[4]);
+            Assert.Contains("TalentPanel/PilotPanel_0/SelectButton | Button | Selected", screens[5]);
+            Assert.DoesNotContain("RollButton", screens[5]);
             JsonNode save = JsonNode.Parse(File.ReadAllText(Path.Combine(game.dataPath, "Save/Data/datas.json")))["saveDatas"][0];
             Assert.Equal(2, (int)save["roll"]);
             Assert.Equal(1, (int)save["statisticDatas"][0]["rerollTimes"]);
             // Difficulty 2 starts the run 8 hull down and shows its level on the banner.
-            Assert.Contains("BannerPanel/left/HP/hpText | Text | 22/30", screens[5]);
-            Assert.Contains("BannerPanel/center/Advance/advanceLV | Text | 2", screens[5]);
+            Assert.Contains("BannerPanel/left/HP/hpText | Text | 22/30", screens[6]);
+            Assert.Contains("BannerPanel/center/Advance/advanceLV | Text | 2", screens[6]);
+            Assert.Contains("BannerPanel/bannerHover/headName | Text | Trader - Cora", screens[6]);
             JsonNode advance = Run(game)["processAdvance"];
             Assert.Equal(2, (int)advance["lv"]);
             Assert.True((bool)advance["advance_hurtInStart"]);
