@@ -96,7 +96,8 @@ namespace Tests
                 "click SelectPilotButton", "wait 1", "show",
                 "click ShipContentForPilot(Clone)/PilotHead(Clone)/buttonExtension#3", "wait 1",
                 "click RollButton", "show", "click PilotPanel_0/SelectButton", "wait 1", "show",
-            }).Concat(startToTheBounty).ToArray());
+                "click Start", "wait 5", "show",
+            }).Concat(startToTheBounty.Skip(2)).ToArray());
 
             string[] screens = game.output.Split("\n\n");
             // Three pilots are offered, each with two random talents, and three rolls are left.
@@ -127,9 +128,17 @@ namespace Tests
             Assert.Equal(2, (int)save["roll"]);
             Assert.Equal(1, (int)save["statisticDatas"][0]["rerollTimes"]);
             // Difficulty 2 starts the run 8 hull down and shows its level on the banner.
-            Assert.Contains("BannerPanel/left/HP/hpText | Text | 22/30", screens[6]);
-            Assert.Contains("BannerPanel/center/Advance/advanceLV | Text | 2", screens[6]);
-            Assert.Contains("BannerPanel/bannerHover/headName | Text | Trader - Cora", screens[6]);
+            Assert.Contains("BannerPanel/left/HP/hpText | Text | 22/30", screens[7]);
+            Assert.Contains("BannerPanel/center/Advance/advanceLV | Text | 2", screens[7]);
+            Assert.Contains("BannerPanel/bannerHover/headName | Text | Trader - Cora", screens[7]);
+            // Her talents are the run's: her own and her two random ones on the banner, and her own
+            // (Investor) adds 5 coins to the 12 a run starts with.
+            Assert.Equal(3, screens[7].Split('\n').Count(line => line.Contains("talentBase/TalentSlotResult(Clone)/talentSlot/buttonExtension")));
+            Assert.True(int.Parse(Line(screens[7], "BannerPanel/left/Coin/coinText").Split(" | ")[2]) >= 17);
+            // The pilot greets the run in its own words as it starts.
+            Assert.Contains("MonologuePanel/Monologue(Clone)/pilot | Text | Cora", screens[6]);
+            string greeting = Line(screens[6], "MonologuePanel/Monologue(Clone)/text");
+            Assert.True(greeting.EndsWith("Coins loaded. Let's make a profit.") || greeting.EndsWith("Every bounty has a price. Let's collect."), greeting);
             JsonNode advance = Run(game)["processAdvance"];
             Assert.Equal(2, (int)advance["lv"]);
             Assert.True((bool)advance["advance_hurtInStart"]);
