@@ -411,8 +411,9 @@ namespace UnityEngine.EventSystems
         /// The object a name means: a full path, the end of a path ("Panel/OkButton"), an object name,
         /// or a shown label; matched exactly, then ignoring case. Among several, an interactable
         /// reachable Selectable wins, then a reachable object with a handler of the wanted kind, then
-        /// any reachable one; among equals, the last in hierarchy order (drawn on top). "name#n" is the
-        /// n-th of the shown objects that share a path (Show numbers the second and later "#2", "#3").
+        /// any reachable one; among equals, the last in hierarchy order (drawn on top), but of objects that
+        /// share a path the first, as Show lists it unnumbered. "name#n" is the n-th of the shown
+        /// objects that share a path (Show numbers the second and later "#2", "#3").
         /// </summary>
         public static GameObject Find(string name)
         {
@@ -448,7 +449,7 @@ namespace UnityEngine.EventSystems
             foreach (Entry e in matches)
             {
                 int rank = Rank(e, want);
-                if (rank >= bestRank)
+                if (rank > bestRank || rank == bestRank && best.path != e.path)
                 {
                     bestRank = rank;
                     best = e;

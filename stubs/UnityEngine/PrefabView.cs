@@ -5,8 +5,9 @@
 // missing art. Format: {"name", "active", "components": ["Type" or {"type": "Type", member: value}],
 // "children": [...]}. A member that holds objects (a GameObject, a component, or a list or array of
 // them) takes paths from the prefab's root ("" for the root), as a prefab refers to its own parts,
-// or null for none. What the view leaves unset is wired as for any placeholder once the whole view
-// is built.
+// or null for none; a member that holds an asset (a ScriptableObject, sprite…) takes the asset's
+// name and gets a placeholder of that name. What the view leaves unset is wired as for any
+// placeholder once the whole view is built.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -98,6 +99,11 @@ namespace UnityEngine
                 {
                     continue;
                 }
+                if (memberType != null && IsAsset(memberType) && value.Value.Type == JTokenType.String)
+                {
+                    SetMember(members[0], component, Resources.MakePlaceholder((string)value.Value, memberType));
+                    continue;
+                }
                 if (memberType != null && ElementType(memberType) != null)
                 {
                     MemberInfo member = members[0];
@@ -117,6 +123,11 @@ namespace UnityEngine
                     Debug.LogWarning("Prefab view: " + typeName + " has no member " + value.Name);
                 }
             }
+        }
+
+        private static bool IsAsset(Type type)
+        {
+            return typeof(Object).IsAssignableFrom(type) && type != typeof(Object) && type != typeof(GameObject) && !typeof(Component).IsAssignableFrom(type);
         }
 
         private static Type ElementType(Type type)
