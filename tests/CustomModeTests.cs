@@ -20,7 +20,7 @@ namespace Tests
             File.WriteAllText(datas, Regex.Replace(File.ReadAllText(datas), "\"totalLV\"\\s*:\\s*0", "\"totalLV\":30"));
             game = new PlayerSession(game.dataPath).Run("wait 2", "click CusMod", "wait 1", "show",
                 "click No battle events", "click InitCoinSlider", "key right", "key right",
-                "click EnemyPhaseForCusMod(Clone)/buttonExtension", "click Move left", "click Save Rules", "show",
+                "click EnemyPhaseForCusMod(Clone)/buttonExtension#4", "click Move left", "click Save Rules", "show",
                 "click Start", "wait 2", "click Close", "click Vanguard", "click PilotPanel_0/SelectButton", "show",
                 "click ShipSelectPanel/Start", "wait 8", "click Got it", "wait 3", "show", "quit");
 
