@@ -146,20 +146,20 @@ public class BasePanel : MonoBehaviour
         showTween = DOTween.To(() => canvasGroup.alpha, (value) => canvasGroup.alpha = value, 1f, 0.2f);
     }
 
-    /// <summary>Closes the panel; it stays loaded for the next Show.</summary>
+    /// <summary>Closes the panel at once; it stays loaded for the next Show.</summary>
     public virtual void Hide()
-    {
-        HideImmediately();
-    }
-
-    /// <summary>Closes the panel without what a subclass's Hide adds.</summary>
-    public void HideImmediately()
     {
         show = false;
         showTween?.Kill();
         canvasGroup.alpha = 1;
         gameObject.SetActive(false);
         Singleton<UIControllerManager>.Instance().SignOutSelectableBasePanel(this);
+    }
+
+    /// <summary>Closes the panel now, with what a subclass's Hide adds; Hide here has no closing animation to skip.</summary>
+    public void HideImmediately()
+    {
+        Hide();
     }
 
     /// <summary>Forgets what the panel holds from a run; UIManager.ClearAllPanel calls it.</summary>
