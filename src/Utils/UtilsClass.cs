@@ -752,6 +752,21 @@ namespace Utils
         #region Text
 
         /// <summary>
+        /// The string hash the engine's runtime gives (h = 31 * h + c over the characters): the same
+        /// in every process, unlike string.GetHashCode on .NET, which is seeded per process. Keyed
+        /// states start from it, so a seed replays the same run in any session.
+        /// </summary>
+        public static int GetStableHashCode(this string text)
+        {
+            int h = 0;
+            foreach (char c in text)
+            {
+                h = unchecked(31 * h + c);
+            }
+            return h;
+        }
+
+        /// <summary>
         /// The text between the first start and the next end after it, or "" when either is missing.
         /// </summary>
         public static string Substring(string text, string start, string end)
@@ -783,22 +798,6 @@ namespace Utils
             return LeanLocalization.GetTranslationText(name);
         }
 
-        /// <summary>
-        /// A hash of the string's characters that is the same in every process, so a seed string
-        /// gives the same draws on every start (string.GetHashCode differs per process on .NET).
-        /// </summary>
-        public static int GetStableHashCode(this string text)
-        {
-            unchecked
-            {
-                int hash = 5381;
-                foreach (char c in text)
-                {
-                    hash = (hash * 33) ^ c;
-                }
-                return hash;
-            }
-        }
 
         #endregion
 
