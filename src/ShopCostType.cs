@@ -1,9 +1,10 @@
 /// <summary>
-/// DataTreasure.GainType values of the treasures sold in shops; they follow TreasureGain's values
-/// in the same column.
+/// DataTreasure.GainType values of the treasures a shop may sell. The shops draw from the run's
+/// treasure pool, which holds GainType 0 and 1 only, so these share the first two values of the
+/// column.
 /// </summary>
 public enum ShopCostType
 {
-    Resource = 4,//普通商店
-    BlackMarket = 5,//黑市
+    Resource = 0,//普通商店
+    BlackMarket = 1,//黑市
 }
