@@ -153,8 +153,10 @@ public class InventoryPanel : BasePanel
         upgradeButton.SetActive(false);
     }
 
+    /// <summary>The event is over: the upgrade view may open again, and a bounty event it finished is shown done.</summary>
     public void EventOff()
     {
         upgradeButton.SetActive(true);
+        bountyEventPanel.RefreshBountyEventInventory();
     }
 }
