@@ -12,10 +12,10 @@ namespace Tests
             PlayerSession game = EncounterEventTests.StartRunPastTheTutorials(
                 "click Bounty Shop", "click Browse the goods.", "show",
                 "click UnitCell_0/Image", "click UnitCell_1/Image", "click UnitCell_2/Image", "click UnitCell_3/Image",
-                "wait 2", "show", "click Close", "show");
+                "wait 2", "show", "click ShopPanel/Close", "show");
 
             string[] screens = game.output.Split("\n\n");
-            Assert.Contains("BannerPanel/coinText | Text | 12", screens[0]);
+            Assert.Contains("/coinText | Text | 12\n", screens[0]);
             Assert.DoesNotContain("ItemCell(Clone)", screens[0]);
             // The shelves are drawn from the run's seed; each unit is bought while the coins last.
             int coins = 12;
@@ -34,8 +34,8 @@ namespace Tests
                     Assert.Contains("ShopPanel/UnitCell_" + i + "/Image | Button | " + price + " coins", screens[1]);
                 }
             }
-            Assert.Contains("BannerPanel/coinText | Text | " + coins + "\n", screens[1]);
-            Assert.Equal(bought, Regex.Matches(screens[1], @"InventoryPanel/(Cannon|Support)Content/ItemCell\(Clone\)/ImageButton \| Button").Count);
+            Assert.Contains("/coinText | Text | " + coins + "\n", screens[1]);
+            Assert.Equal(bought, Regex.Matches(screens[1], @"InventoryPanel/(Cannon|Support)Content/ItemCell\(Clone\)/ImageButton(#\d+)? \| Button").Count);
 
             // Leaving the shop ends the bounty event and saves the run with the units in the bag.
             Assert.DoesNotContain("ShopPanel", screens[2]);
