@@ -133,6 +133,11 @@ public class VacationButtonPanel : BasePanel
             }
             PointExit();
             item.times--;
+            // A used-up encounter leaves the map.
+            if (item.finished)
+            {
+                hideController.Hide();
+            }
             Singleton<EventCenter>.Instance().EventTrigger(EventName.eventStart, item);
             EncounterEvent.Event(item.id);
         });
