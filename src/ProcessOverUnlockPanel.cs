@@ -5,7 +5,8 @@ using Tool.Database;
 using UnityEngine.Events;
 
 /// <summary>
-/// Lists what a finished run unlocked (ships, pilots, talents); Close runs the caller's callback.
+/// Lists what a finished run unlocked (ships, pilots, talents) and unlocks the ships, whose
+/// callers only collect them; Close runs the caller's callback.
 /// </summary>
 public class ProcessOverUnlockPanel : BasePanel
 {
@@ -24,6 +25,7 @@ public class ProcessOverUnlockPanel : BasePanel
         List<string> lines = new List<string>();
         foreach (int shipID in unlockShipIDs)
         {
+            Singleton<SaveManager>.Instance().saveDataPack.GetCurrentData().GetSaveDataShip(shipID).unlock = true;
             lines.Add(LeanLocalization.GetTranslationText(DataShipManager.Instance().GetDataByID(shipID).Name));
         }
         foreach (DataPilot dataPilot in dataPilots)
