@@ -65,6 +65,9 @@ namespace Player
                     case "click":
                         done = words.Length == 2 && HostInput.Click(words[1]);
                         break;
+                    case "hover":
+                        done = words.Length == 2 && HostInput.Hover(words[1]);
+                        break;
                     case "drag":
                         done = words.Length == 3 && HostInput.Drag(words[1], words[2]);
                         break;
@@ -81,7 +84,7 @@ namespace Player
                         EngineLoop.RunSeconds(seconds);
                         break;
                     default:
-                        Console.WriteLine("commands: show, click NAME, drag FROM TO, key NAME, wait SECONDS, quit");
+                        Console.WriteLine("commands: show, click NAME, hover NAME, drag FROM TO, key NAME, wait SECONDS, quit");
                         continue;
                 }
                 if (!done)
@@ -95,7 +98,7 @@ namespace Player
 
         /// <summary>
         /// The command and its arguments. An argument with spaces is written in double quotes; the
-        /// argument of click and key may also be the rest of the line.
+        /// argument of click, hover and key may also be the rest of the line.
         /// </summary>
         private static string[] Words(string line)
         {
@@ -109,7 +112,7 @@ namespace Player
                     i++;
                     continue;
                 }
-                bool restOfLine = words.Count == 1 && (words[0] == "click" || words[0] == "key") && line[i] != '"';
+                bool restOfLine = words.Count == 1 && (words[0] == "click" || words[0] == "hover" || words[0] == "key") && line[i] != '"';
                 int end = line[i] == '"' ? line.IndexOf('"', i + 1) : (restOfLine ? line.Length : line.IndexOf(' ', i));
                 if (end < 0)
                 {

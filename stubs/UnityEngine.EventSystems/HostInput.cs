@@ -578,6 +578,22 @@ namespace UnityEngine.EventSystems
         }
 
         /// <summary>
+        /// Moves the pointer onto an object (see Find) and leaves it there, as a person's mouse resting
+        /// on it: enter (and exit from what it left) go to their handlers. False if no reachable
+        /// object has that name.
+        /// </summary>
+        public static bool Hover(string name)
+        {
+            GameObject target = Find(name, 0);
+            if (target == null)
+            {
+                return false;
+            }
+            Enqueue(() => PointerSimulator.MoveTo(Alive(target) ? target : null));
+            return true;
+        }
+
+        /// <summary>
         /// Presses a key for one frame: a keyboard key by Unity's name or a common one ("escape"/"esc",
         /// "enter"/"return", "space", "up", "a", "1", "f1", "&lt;Keyboard&gt;/tab"), performing every enabled
         /// action bound to it; Enter, Escape and the arrows also reach the selected object as submit,
