@@ -5,7 +5,7 @@ using UnityEngine.UI;
 /// <summary>
 /// The bag beside the ship outside battle: a cell for each cannon and each support unit held
 /// (dragged onto the ship to equip), the run's core panel and its bounty events. Its upgrade view
-/// shows the unit under the pointer one level up. While an encounter event runs the upgrade view
+/// shows the unit under the pointer one level up, with its tip. While an encounter event runs the upgrade view
 /// is put away.
 /// </summary>
 public class InventoryPanel : BasePanel
@@ -25,6 +25,7 @@ public class InventoryPanel : BasePanel
     private GameObject upgradeView;
     private GameObject upgradeButton;
     private ItemCell upgradeCell;
+    private ItemTipsPanel upgradeTips;
 
     protected override void Awake()
     {
@@ -37,6 +38,7 @@ public class InventoryPanel : BasePanel
         upgradeView = GetController<Transform>("UpgradeView").gameObject;
         upgradeButton = GetController<Button>("Upgrade").gameObject;
         upgradeCell = GetController<ItemCell>("UpgradeCell");
+        upgradeTips = GetController<ItemTipsPanel>("UpgradeTips");
         upgradeView.SetActive(false);
         Singleton<EventCenter>.Instance().AddEventListener(EventName.refreshInventory, RefreshInventory);
         Singleton<EventCenter>.Instance().AddEventListener<UnitData>(EventName.pointEnter, PointEnter);
@@ -120,6 +122,7 @@ public class InventoryPanel : BasePanel
     {
         currentUnitData = null;
         upgradeCell.gameObject.SetActive(false);
+        upgradeTips.Clear();
     }
 
     private void PointEnter(UnitData unitData)
@@ -131,9 +134,11 @@ public class InventoryPanel : BasePanel
         }
         UnitData upgraded = UnitData.CloneUp(unitData);
         upgradeCell.gameObject.SetActive(upgraded != null);
+        upgradeTips.Clear();
         if (upgraded != null)
         {
             upgradeCell.Refresh(upgraded);
+            upgradeTips.CreateTip(upgraded);
         }
     }
 
