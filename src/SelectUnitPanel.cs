@@ -51,6 +51,33 @@ public class SelectUnitPanel : BaseHandleUnitPanel
         }
     }
 
+    /// <summary>While dragging with nothing shown, the dragged ship cell or inventory cell is previewed.</summary>
+    protected override void Update()
+    {
+        base.Update();
+        if (DragManager.Instance().isDragging && null == currentUnitDataInput)
+        {
+            if (null != ShipUnitVisual.draggingShipCell)
+            {
+                ShowInfoCheck(ShipUnitVisual.draggingShipCell.unitData);
+            }
+            else if (null != ItemCell.draggingItemCell)
+            {
+                ShowInfoCheck(ItemCell.draggingItemCell.unitData);
+            }
+        }
+    }
+
+    /// <summary>A dropped preview gives way to the last pick before the base handling runs.</summary>
+    protected override void DragEnd(object dragObject, UnitData unitData)
+    {
+        if (unitData == currentUnitDataInput)
+        {
+            ShowInfoExit(unitData);
+        }
+        base.DragEnd(dragObject, unitData);
+    }
+
     public override void SeletedCreateTips()
     {
         selectCell.Refresh(currentUnitDataInput);
