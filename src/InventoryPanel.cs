@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// shows the unit under the pointer one level up, with its tip. While an encounter event runs the upgrade view
 /// is put away.
 /// </summary>
-public class InventoryPanel : BasePanel
+public class InventoryPanel : BasePanel, IHideIgnore
 {
     /// <summary>The unit under the pointer, in the bag or on the ship.</summary>
     public static UnitData currentUnitData;
