@@ -51,7 +51,7 @@ namespace Tests
             File.WriteAllText(datas, File.ReadAllText(datas).Replace("\"isOver\":false", "\"isOver\":true").Replace("\"totalLV\":0", "\"totalLV\":1"));
             game.Run("wait 2", "click Continue", "wait 2", "click Vanguard", "click SeedButton", "click SetSeedPanel/Input",
                 "key LOOPTEST00C00000", "click SetSeedPanel/Confirm", "show", "click Start", "wait 5", "quit");
-            Assert.Contains("ShipSelectPanel/SeedButton | Button | Seed: LOOPTEST-00C00000", game.output);
+            Assert.Contains("ShipSelectPanel/SeedButton | Button | Seed LOOPTEST-00C00000", game.output);
             return game;
         }
 
