@@ -1,6 +1,7 @@
 // Stand-in for TextMesh Pro's input field (TMPro.TMP_InputField): a Selectable holding text. Selecting
 // it raises onSelect and focuses it at the end of the frame (isFocused), as TMP does. While focused it
-// takes the characters the keyboard types (Keyboard.onTextInput), Backspace deletes, Enter ends the
+// takes the characters the keyboard types (Keyboard.onTextInput), Backspace deletes (focusing selects
+// all the text, onFocusSelectAll, so the first key replaces it), Enter ends the
 // edit (onSubmit, onEndEdit) and Escape cancels it (the text before the edit comes back, onEndEdit).
 // characterLimit and lineLimit hold; a change of text raises onValueChanged.
 using System;
@@ -66,7 +67,11 @@ namespace TMPro
         [SerializeField]
         private OnChangeEvent m_OnValueChanged = new OnChangeEvent();
 
+        [SerializeField]
+        private bool m_OnFocusSelectAll = true;
+
         private bool m_AllowInput;
+        private bool m_AllSelected;
         private bool m_ShouldActivateNextUpdate;
         private string m_OriginalText = "";
         private Keyboard m_TypingKeyboard;
@@ -111,6 +116,12 @@ namespace TMPro
         {
             get { return m_LineLimit; }
             set { m_LineLimit = Math.Max(0, value); }
+        }
+
+        public bool onFocusSelectAll
+        {
+            get { return m_OnFocusSelectAll; }
+            set { m_OnFocusSelectAll = value; }
         }
 
         public LineType lineType
@@ -211,6 +222,7 @@ namespace TMPro
                 EventSystem.current.SetSelectedGameObject(gameObject);
             }
             m_AllowInput = true;
+            m_AllSelected = m_OnFocusSelectAll;
             m_OriginalText = m_Text;
             HookKeyboard(true);
         }
@@ -267,11 +279,13 @@ namespace TMPro
             {
                 return;
             }
-            if (m_CharacterLimit > 0 && m_Text.Length >= m_CharacterLimit)
+            string kept = m_AllSelected ? "" : m_Text;
+            if (m_CharacterLimit > 0 && kept.Length >= m_CharacterLimit)
             {
                 return;
             }
-            SetText(m_Text + c, true);
+            m_AllSelected = false;
+            SetText(kept + c, true);
         }
 
         private void LateUpdate()
@@ -293,7 +307,8 @@ namespace TMPro
             }
             if (keyboard.FindKey("backspace").wasPressedThisFrame && m_Text.Length > 0)
             {
-                SetText(m_Text.Substring(0, m_Text.Length - 1), true);
+                SetText(m_AllSelected ? "" : m_Text.Substring(0, m_Text.Length - 1), true);
+                m_AllSelected = false;
             }
             if (keyboard.enterKey.wasPressedThisFrame || keyboard.FindKey("numpadEnter").wasPressedThisFrame)
             {
