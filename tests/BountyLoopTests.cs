@@ -5,9 +5,9 @@ namespace Tests
 {
     public class BountyLoopTests
     {
-        private const string cannon = "Ship/7/Name/Body/ShipUnit/11001/Name/buttonExtension";
+        private const string cannon = "Ship/7/Name/Body/ShipUnit/11001/Name/Button";
         private const string cannon2 = cannon + "#2";
-        private const string support = "Ship/7/Name/Body/ShipUnit/12001/Name/buttonExtension";
+        private const string support = "Ship/7/Name/Body/ShipUnit/12001/Name/Button";
 
         private static readonly string[] claimRewardsAndLeave =
         {

@@ -6,7 +6,7 @@ namespace Tests
 {
     public class ClickBuffTests
     {
-        private const string cell = "Ship/88/Name/Body/ShipUnit/12005/Name/buttonExtension";
+        private const string cell = "Ship/88/Name/Body/ShipUnit/12005/Name/Button";
         private const string uses = "Ship/88/Name/Body/ShipUnit/12005/Name/exhibitContent/Exhibit(Clone)/text | Text | ";
 
         private static int WhiteTwos(string screen)

@@ -8,11 +8,11 @@ namespace Tests
         public void AUnitTakenOffTheShipGoesToTheBagAndDraggingItOntoAShipCellEquipsIt()
         {
             PlayerSession game = EncounterEventTests.StartRunPastTheTutorials(
-                "show", "click 12001/Name/buttonExtension", "key delete", "show",
+                "show", "click 12001/Name/Button", "key delete", "show",
                 "drag ItemCell(Clone)/ImageButton Cell(Clone)", "show");
 
             string[] screens = game.output.Split("\n\n");
-            const string refitUnit = "Ship(Clone)/Body/ShipUnit/12001/Name/eventDragTrigger | Target | (drag)";
+            const string refitUnit = "Ship(Clone)/Body/ShipUnit/12001/Name/Button | Button";
             Assert.Contains(refitUnit, screens[0]);
             Assert.DoesNotContain("ItemCell(Clone)", screens[0]);
             // Picked up and removed, the support unit leaves the ship for the bag.

@@ -34,7 +34,7 @@ namespace Tests
         {
             PlayerSession game = EncounterEventTests.StartRunPastTheTutorials(
                 "click Bounty Workshop", "click Upgrade a unit.", "show",
-                "drag 12001/Name/eventDragTrigger Slot_0", "show", "click Confirm", "show");
+                "drag 12001/Name/Button Slot_0", "show", "click Confirm", "show");
 
             string[] screens = game.output.Split("\n\n");
             Assert.Contains("ChangeUnitPanel/Text | Text | Upgrade a unit.", screens[0]);
