@@ -4,9 +4,4 @@
 public class ItemCorePoint : Item
 {
     public int num;
-
-    public ItemCorePoint(int num, ItemType itemType) : base(itemType)
-    {
-        this.num = num;
-    }
 }
