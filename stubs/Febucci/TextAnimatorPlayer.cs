@@ -39,15 +39,5 @@ namespace Febucci.UI
             onTypewriterStart?.Invoke();
             onTextShowed?.Invoke();
         }
-
-        /// <summary>Stops the typewriter: the text is already fully shown here.</summary>
-        public void StopShowingText()
-        {
-        }
-
-        /// <summary>Shows the rest of the text at once: it is already fully shown here.</summary>
-        public void SkipTypewriter()
-        {
-        }
     }
 }

@@ -66,11 +66,6 @@ namespace UnityEngine.InputSystem
             get { return overridePath ?? path; }
         }
 
-        public bool hasOverrides
-        {
-            get { return overridePath != null; }
-        }
-
         public override string ToString()
         {
             return (action != null ? action + ":" : "") + effectivePath;
@@ -110,44 +105,14 @@ namespace UnityEngine.InputSystem
                 get { return m_Phase == InputActionPhase.Started; }
             }
 
-            public bool performed
-            {
-                get { return m_Phase == InputActionPhase.Performed; }
-            }
-
-            public bool canceled
-            {
-                get { return m_Phase == InputActionPhase.Canceled; }
-            }
-
             public double time
             {
                 get { return m_Time; }
             }
 
-            public double startTime
-            {
-                get { return m_StartTime; }
-            }
-
-            public double duration
-            {
-                get { return m_Time - m_StartTime; }
-            }
-
             public TValue ReadValue<TValue>() where TValue : struct
             {
                 return ConvertValue<TValue>(m_Value);
-            }
-
-            public object ReadValueAsObject()
-            {
-                return m_Value;
-            }
-
-            public bool ReadValueAsButton()
-            {
-                return Magnitude(m_Value) >= ButtonControl.pressPoint;
             }
 
             public override string ToString()
@@ -209,12 +174,6 @@ namespace UnityEngine.InputSystem
             get { return m_Type; }
         }
 
-        public string expectedControlType
-        {
-            get { return m_ExpectedControlType; }
-            set { m_ExpectedControlType = value; }
-        }
-
         public Guid id
         {
             get { return m_Id; }
@@ -238,11 +197,6 @@ namespace UnityEngine.InputSystem
         public InputActionPhase phase
         {
             get { return m_Enabled ? m_Phase : InputActionPhase.Disabled; }
-        }
-
-        public bool inProgress
-        {
-            get { return phase == InputActionPhase.Started || phase == InputActionPhase.Performed; }
         }
 
         /// <summary>The control that drove the action's last start or perform (null while waiting).</summary>
@@ -273,12 +227,6 @@ namespace UnityEngine.InputSystem
                 }
                 return all;
             }
-        }
-
-        /// <summary>True in the frame the action performed.</summary>
-        public bool triggered
-        {
-            get { return WasPerformedThisFrame(); }
         }
 
         public void Enable()
@@ -321,31 +269,6 @@ namespace UnityEngine.InputSystem
         public TValue ReadValue<TValue>() where TValue : struct
         {
             return ConvertValue<TValue>(m_Value);
-        }
-
-        public object ReadValueAsObject()
-        {
-            return m_Value;
-        }
-
-        public bool IsPressed()
-        {
-            return m_Pressed;
-        }
-
-        public bool IsInProgress()
-        {
-            return inProgress;
-        }
-
-        public bool WasPressedThisFrame()
-        {
-            return m_PressedFrame == Time.frameCount;
-        }
-
-        public bool WasReleasedThisFrame()
-        {
-            return m_ReleasedFrame == Time.frameCount;
         }
 
         public bool WasPerformedThisFrame()

@@ -40,11 +40,6 @@ namespace UnityEngine.InputSystem
             get { return m_Asset; }
         }
 
-        public IReadOnlyList<InputAction> actions
-        {
-            get { return m_Actions.ToArray(); }
-        }
-
         public IReadOnlyList<InputBinding> bindings
         {
             get
@@ -76,11 +71,6 @@ namespace UnityEngine.InputSystem
                 }
                 return true;
             }
-        }
-
-        public InputAction this[string actionNameOrId]
-        {
-            get { return FindAction(actionNameOrId, true); }
         }
 
         public InputAction FindAction(string actionNameOrId, bool throwIfNotFound = false)
@@ -160,11 +150,6 @@ namespace UnityEngine.InputSystem
         private static InputActionAsset s_StandInDefault;
 
         internal readonly List<InputActionMap> m_ActionMaps = new List<InputActionMap>();
-
-        public IReadOnlyList<InputActionMap> actionMaps
-        {
-            get { return m_ActionMaps.ToArray(); }
-        }
 
         public IReadOnlyList<InputBinding> bindings
         {
@@ -432,11 +417,6 @@ namespace UnityEngine.InputSystem
 
         private InputAction m_Action;
 
-        public InputActionAsset asset
-        {
-            get { return m_Asset; }
-        }
-
         /// <summary>
         /// The action referred to. Stand-in: a reference made as a placeholder for a missing asset
         /// (nothing set) gives an action of its name in the stand-in asset, or a new unbound action.
@@ -474,23 +454,6 @@ namespace UnityEngine.InputSystem
         public void Set(InputActionAsset asset, string mapName, string actionName)
         {
             Set(asset.FindActionMap(mapName, true).FindAction(actionName, true));
-        }
-
-        public static InputActionReference Create(InputAction action)
-        {
-            InputActionReference reference = CreateInstance<InputActionReference>();
-            reference.Set(action);
-            return reference;
-        }
-
-        public static implicit operator InputAction(InputActionReference reference)
-        {
-            return reference?.action;
-        }
-
-        public InputAction ToInputAction()
-        {
-            return action;
         }
 
         public override string ToString()

@@ -94,28 +94,6 @@ namespace UnityEngine.InputSystem
             action.SetBinding(bindingIndex, b);
         }
 
-        public static void ApplyBindingOverride(this InputAction action, string newPath, string group = null, string path = null)
-        {
-            for (int i = 0; i < action.m_Bindings.Count; i++)
-            {
-                InputBinding b = action.m_Bindings[i];
-                if (b.isComposite)
-                {
-                    continue;
-                }
-                if ((group == null || b.groups == group) && (path == null || b.path == path))
-                {
-                    action.ApplyBindingOverride(i, newPath);
-                    return;
-                }
-            }
-        }
-
-        public static void RemoveBindingOverride(this InputAction action, int bindingIndex)
-        {
-            action.ApplyBindingOverride(bindingIndex, (string)null);
-        }
-
         public static void RemoveAllBindingOverrides(this InputAction action)
         {
             for (int i = 0; i < action.m_Bindings.Count; i++)

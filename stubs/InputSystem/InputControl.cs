@@ -11,7 +11,6 @@ namespace UnityEngine.InputSystem
     {
         internal string m_Name;
         internal string m_DisplayName;
-        internal string m_ShortDisplayName;
         internal InputDevice m_Device;
         internal InputControl m_Parent;
         internal readonly List<InputControl> m_Children = new List<InputControl>();
@@ -25,11 +24,6 @@ namespace UnityEngine.InputSystem
         public string displayName
         {
             get { return m_DisplayName ?? m_Name; }
-        }
-
-        public string shortDisplayName
-        {
-            get { return m_ShortDisplayName; }
         }
 
         /// <summary>The control's path, e.g. "/Keyboard/escape".</summary>
@@ -64,12 +58,6 @@ namespace UnityEngine.InputSystem
 
         /// <summary>How far the control is actuated: 0 at rest, 1 for a pressed button.</summary>
         public abstract float EvaluateMagnitude();
-
-        public bool IsActuated(float threshold = 0f)
-        {
-            float magnitude = EvaluateMagnitude();
-            return threshold == 0f ? magnitude > 0f : magnitude >= threshold;
-        }
 
         /// <summary>The path under the device, e.g. "scroll/up" (lowercase, for binding lookups).</summary>
         internal string RelativePath
@@ -283,7 +271,6 @@ namespace UnityEngine.InputSystem.LowLevel
     /// <summary>The state of one touch.</summary>
     public struct TouchState
     {
-        public int touchId;
         public Vector2 position;
         public Vector2 delta;
     }

@@ -13,11 +13,6 @@ namespace UnityEngine.InputSystem
 
         internal int m_DeviceId;
 
-        public int deviceId
-        {
-            get { return m_DeviceId; }
-        }
-
         public bool added
         {
             get
@@ -31,11 +26,6 @@ namespace UnityEngine.InputSystem
                 }
                 return false;
             }
-        }
-
-        public bool enabled
-        {
-            get { return true; }
         }
 
         public IReadOnlyList<InputControl> allControls
@@ -259,17 +249,6 @@ namespace UnityEngine.InputSystem
             get { return m_Keys["enter"]; }
         }
 
-        public KeyControl spaceKey
-        {
-            get { return m_Keys["space"]; }
-        }
-
-        /// <summary>Stand-in: every key, by control name.</summary>
-        public IEnumerable<KeyControl> allKeys
-        {
-            get { return m_Keys.Values; }
-        }
-
         /// <summary>
         /// Stand-in: the key of a name as Unity names the controls ("escape", "enter", "a", "1",
         /// "upArrow") or as a person says it ("esc", "return", "up"), or its path ("&lt;Keyboard&gt;/escape");
@@ -408,28 +387,6 @@ namespace UnityEngine.InputSystem
             Vector2 old = position.ReadValue();
             delta.SetValue(screenPosition - old);
             position.SetValue(screenPosition);
-        }
-
-        /// <summary>Stand-in: a mouse button by name ("left", "right", "middle"), or null.</summary>
-        public ButtonControl FindButton(string name)
-        {
-            switch ((name ?? "").ToLowerInvariant())
-            {
-                case "left":
-                case "leftbutton":
-                case "<mouse>/leftbutton":
-                    return leftButton;
-                case "right":
-                case "rightbutton":
-                case "<mouse>/rightbutton":
-                    return rightButton;
-                case "middle":
-                case "middlebutton":
-                case "<mouse>/middlebutton":
-                    return middleButton;
-                default:
-                    return null;
-            }
         }
 
         /// <summary>Stand-in: puts a button down or up now (the bound actions run).</summary>

@@ -43,23 +43,6 @@ namespace UnityEngine.InputSystem
             }
         }
 
-        public string defaultActionMap
-        {
-            get { return m_DefaultActionMap; }
-            set { m_DefaultActionMap = value; }
-        }
-
-        public InputActionMap currentActionMap
-        {
-            get { return m_CurrentActionMap; }
-            set
-            {
-                m_CurrentActionMap?.Disable();
-                m_CurrentActionMap = value;
-                m_CurrentActionMap?.Enable();
-            }
-        }
-
         public bool inputIsActive
         {
             get { return m_Actions != null && m_Actions.enabled; }
@@ -78,11 +61,6 @@ namespace UnityEngine.InputSystem
         public void DeactivateInput()
         {
             actions.Disable();
-        }
-
-        public void SwitchCurrentActionMap(string mapNameOrId)
-        {
-            currentActionMap = actions.FindActionMap(mapNameOrId, true);
         }
 
         private void OnEnable()

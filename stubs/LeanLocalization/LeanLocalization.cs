@@ -71,13 +71,6 @@ namespace Lean.Localization
         [SerializeField]
         private string currentLanguage;
 
-        /// <summary>The language phrases are shown in.</summary>
-        public string CurrentLanguage
-        {
-            get { return currentLanguage; }
-            set { SetCurrentLanguage(value); }
-        }
-
         /// <summary>Switches this component's language and refreshes everything at once.</summary>
         public void SetCurrentLanguage(string newLanguage)
         {

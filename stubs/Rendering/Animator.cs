@@ -10,8 +10,7 @@ namespace UnityEngine
     /// <summary>Keeps the parameters and the state it was told to play.</summary>
     public class Animator : Behaviour
     {
-        // Lists, not dictionaries: Instantiate copies lists, so a copy keeps its own values.
-        private List<NamedValue> parameters = new List<NamedValue>();
+        // A list, not a set: Instantiate copies lists, so a copy keeps its own values.
         private List<string> triggers = new List<string>();
 
         public float speed { get; set; } = 1f;
@@ -81,22 +80,6 @@ namespace UnityEngine
             {
                 triggers.Add(name);
             }
-        }
-
-        /// <summary>Stand-in only: whether the trigger was set.</summary>
-        public bool IsTriggerSet(string name)
-        {
-            return triggers.Contains(name);
-        }
-
-        public void SetBool(string name, bool value)
-        {
-            NamedValues.Set(parameters, name, value);
-        }
-
-        public bool GetBool(string name)
-        {
-            return NamedValues.Get(parameters, name, false);
         }
 
         public void Play(string stateName)

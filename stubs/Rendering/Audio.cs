@@ -1,6 +1,6 @@
-// Stand-in for the Unity engine (UnityEngine.AudioSource, AudioClip, AudioListener,
-// UnityEngine.Audio.AudioMixer): value holders; no sound is made. A source plays from Play until
-// Stop, or until its clip's length has passed when it does not loop (a blank clip lasts 0 s).
+// Stand-in for the Unity engine (UnityEngine.AudioSource, AudioClip, AudioListener): value holders;
+// no sound is made. A source plays from Play until Stop, or until its clip's length has passed when
+// it does not loop (a blank clip lasts 0 s).
 namespace UnityEngine
 {
     /// <summary>A sound asset; a blank placeholder has no length.</summary>
@@ -59,13 +59,5 @@ namespace UnityEngine
     public class AudioListener : Behaviour
     {
         public static float volume { get; set; } = 1f;
-    }
-}
-
-namespace UnityEngine.Audio
-{
-    /// <summary>A mixer asset; the game only imports its namespace.</summary>
-    public class AudioMixer : Object
-    {
     }
 }

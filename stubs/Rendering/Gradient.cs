@@ -80,12 +80,6 @@ namespace UnityEngine
             }
         }
 
-        public void SetKeys(GradientColorKey[] colorKeys, GradientAlphaKey[] alphaKeys)
-        {
-            this.colorKeys = colorKeys;
-            this.alphaKeys = alphaKeys;
-        }
-
         /// <summary>The colour at time (0..1).</summary>
         public Color Evaluate(float time)
         {

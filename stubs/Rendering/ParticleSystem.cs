@@ -11,10 +11,5 @@ namespace UnityEngine
         {
             isPlaying = true;
         }
-
-        public void Stop()
-        {
-            isPlaying = false;
-        }
     }
 }

@@ -129,10 +129,6 @@ namespace UnityEngine
 
         public float endWidth { get; set; } = 1f;
 
-        public Color startColor { get; set; } = new Color(1f, 1f, 1f, 1f);
-
-        public Color endColor { get; set; } = new Color(1f, 1f, 1f, 1f);
-
         public Gradient colorGradient { get; set; } = new Gradient();
 
         public bool useWorldSpace { get; set; } = true;

@@ -20,10 +20,5 @@ namespace UnityEngine.Video
         {
             isPlaying = true;
         }
-
-        public void Stop()
-        {
-            isPlaying = false;
-        }
     }
 }

@@ -32,11 +32,6 @@ namespace UnityEngine.VFX
             NamedValues.Set(properties, name, value);
         }
 
-        public float GetFloat(string name)
-        {
-            return Get(name, 0f);
-        }
-
         public void SetVector2(string name, Vector2 value)
         {
             NamedValues.Set(properties, name, value);

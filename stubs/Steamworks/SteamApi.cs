@@ -11,12 +11,6 @@ namespace Steamworks
             return false;
         }
 
-        /// <summary>False: the game is not asked to restart through Steam.</summary>
-        public static bool RestartAppIfNecessary(AppId_t unOwnAppID)
-        {
-            return false;
-        }
-
         /// <summary>Delivers pending callbacks: there are none.</summary>
         public static void RunCallbacks()
         {
@@ -106,20 +100,9 @@ namespace Steamworks
             return false;
         }
 
-        public static bool SetStat(string pchName, float fData)
-        {
-            return false;
-        }
-
         public static bool GetStat(string pchName, out int pData)
         {
             pData = 0;
-            return false;
-        }
-
-        public static bool GetStat(string pchName, out float pData)
-        {
-            pData = 0f;
             return false;
         }
 

@@ -275,7 +275,6 @@ namespace Steamworks
     {
         public EResult m_eResult;
         public PublishedFileId_t m_nPublishedFileId;
-        public bool m_bUserNeedsToAcceptWorkshopLegalAgreement;
     }
 
     /// <summary>Result of SteamUGC.DeleteItem.</summary>
@@ -289,7 +288,6 @@ namespace Steamworks
     public struct SubmitItemUpdateResult_t
     {
         public EResult m_eResult;
-        public bool m_bUserNeedsToAcceptWorkshopLegalAgreement;
         public PublishedFileId_t m_nPublishedFileId;
     }
 

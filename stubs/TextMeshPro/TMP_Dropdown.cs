@@ -31,11 +31,6 @@ namespace TMPro
                 m_Text = text;
             }
 
-            public OptionData(Sprite image)
-            {
-                m_Image = image;
-            }
-
             public OptionData(string text, Sprite image)
             {
                 m_Text = text;
@@ -100,16 +95,6 @@ namespace TMPro
 
         private GameObject m_Dropdown;
 
-        public TMP_Text captionText
-        {
-            get { return m_CaptionText; }
-            set
-            {
-                m_CaptionText = value;
-                RefreshShownValue();
-            }
-        }
-
         public List<OptionData> options
         {
             get { return m_Options; }
@@ -159,37 +144,6 @@ namespace TMPro
             {
                 m_CaptionText.text = data.text ?? "";
             }
-        }
-
-        public void AddOptions(List<OptionData> newOptions)
-        {
-            options.AddRange(newOptions);
-            RefreshShownValue();
-        }
-
-        public void AddOptions(List<string> newOptions)
-        {
-            foreach (string s in newOptions)
-            {
-                options.Add(new OptionData(s));
-            }
-            RefreshShownValue();
-        }
-
-        public void AddOptions(List<Sprite> newOptions)
-        {
-            foreach (Sprite s in newOptions)
-            {
-                options.Add(new OptionData(s));
-            }
-            RefreshShownValue();
-        }
-
-        public void ClearOptions()
-        {
-            options.Clear();
-            m_Value = 0;
-            RefreshShownValue();
         }
 
         protected override void Start()

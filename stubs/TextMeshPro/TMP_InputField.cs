@@ -76,16 +76,6 @@ namespace TMPro
         private string m_OriginalText = "";
         private Keyboard m_TypingKeyboard;
 
-        public TMP_Text textComponent
-        {
-            get { return m_TextComponent; }
-            set
-            {
-                m_TextComponent = value;
-                UpdateLabel();
-            }
-        }
-
         public string text
         {
             get { return m_Text; }
@@ -118,46 +108,16 @@ namespace TMPro
             set { m_LineLimit = Math.Max(0, value); }
         }
 
-        public bool onFocusSelectAll
-        {
-            get { return m_OnFocusSelectAll; }
-            set { m_OnFocusSelectAll = value; }
-        }
-
-        public LineType lineType
-        {
-            get { return m_LineType; }
-            set { m_LineType = value; }
-        }
-
         /// <summary>Whether the field takes typing now (from the end of the frame it was selected in).</summary>
         public bool isFocused
         {
             get { return m_AllowInput; }
         }
 
-        public SubmitEvent onEndEdit
-        {
-            get { return m_OnEndEdit; }
-            set { m_OnEndEdit = value; }
-        }
-
-        public SubmitEvent onSubmit
-        {
-            get { return m_OnSubmit; }
-            set { m_OnSubmit = value; }
-        }
-
         public SelectionEvent onSelect
         {
             get { return m_OnSelect; }
             set { m_OnSelect = value; }
-        }
-
-        public SelectionEvent onDeselect
-        {
-            get { return m_OnDeselect; }
-            set { m_OnDeselect = value; }
         }
 
         public OnChangeEvent onValueChanged

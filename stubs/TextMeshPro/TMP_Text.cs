@@ -46,11 +46,6 @@ namespace TMPro
             }
         }
 
-        public void SetText(string sourceText)
-        {
-            text = sourceText;
-        }
-
         /// <summary>The font's material shared by every text of the font.</summary>
         public virtual Material fontSharedMaterial
         {

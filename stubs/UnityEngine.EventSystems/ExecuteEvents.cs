@@ -75,11 +75,6 @@ namespace UnityEngine.EventSystems
             handler.OnScroll(ValidateEventData<PointerEventData>(eventData));
         }
 
-        private static void Execute(IUpdateSelectedHandler handler, BaseEventData eventData)
-        {
-            handler.OnUpdateSelected(eventData);
-        }
-
         private static void Execute(ISelectHandler handler, BaseEventData eventData)
         {
             handler.OnSelect(eventData);
@@ -126,8 +121,6 @@ namespace UnityEngine.EventSystems
         public static EventFunction<IDropHandler> dropHandler { get; } = Execute;
 
         public static EventFunction<IScrollHandler> scrollHandler { get; } = Execute;
-
-        public static EventFunction<IUpdateSelectedHandler> updateSelectedHandler { get; } = Execute;
 
         public static EventFunction<ISelectHandler> selectHandler { get; } = Execute;
 

@@ -25,12 +25,6 @@ namespace UnityEngine.EventSystems
         private static readonly Queue<Action> s_Steps = new Queue<Action>();
         private static bool s_Hooked;
 
-        /// <summary>Steps queued and not yet run (each takes one frame).</summary>
-        public static int pendingSteps
-        {
-            get { return s_Steps.Count; }
-        }
-
         private static void Hook()
         {
             if (s_Hooked)
@@ -406,19 +400,6 @@ namespace UnityEngine.EventSystems
         }
 
         // ---- Finding an object by name -----------------------------------------------------------
-
-        /// <summary>
-        /// The object a name means: a full path, the end of a path ("Panel/OkButton"), an object name,
-        /// or a shown label; matched exactly, then ignoring case. Among several, an interactable
-        /// reachable Selectable wins, then a reachable object with a handler of the wanted kind, then
-        /// any reachable one; among equals, the last in hierarchy order (drawn on top), but of objects that
-        /// share a path the first, as Show lists it unnumbered. "name#n" is the n-th of the shown
-        /// objects that share a path (Show numbers the second and later "#2", "#3").
-        /// </summary>
-        public static GameObject Find(string name)
-        {
-            return Find(name, 0);
-        }
 
         /// <summary>want: 0 click, 1 drag source, 2 drop target.</summary>
         private static GameObject Find(string name, int want)

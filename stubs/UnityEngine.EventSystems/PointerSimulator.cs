@@ -26,12 +26,6 @@ namespace UnityEngine.EventSystems
             get { return s_Data != null ? s_Data.pointerEnter : null; }
         }
 
-        /// <summary>The object being dragged (its drag handler) while a drag runs, or null.</summary>
-        public static GameObject draggedObject
-        {
-            get { return s_Data != null && s_Data.dragging ? s_Data.pointerDrag : null; }
-        }
-
         private static PointerEventData Data
         {
             get

@@ -124,12 +124,6 @@ namespace UnityEngine.Events
         {
             listeners.Clear();
         }
-
-        /// <summary>Stand-in only: how many listeners are registered.</summary>
-        public int ListenerCount
-        {
-            get { return listeners.Count; }
-        }
     }
 
     [Serializable]
@@ -176,78 +170,6 @@ namespace UnityEngine.Events
             {
                 UnityAction<T0> a = (UnityAction<T0>)d;
                 a(arg0);
-            }
-        }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1> call)
-        {
-            AddDelegate(call);
-        }
-
-        public void RemoveListener(UnityAction<T0, T1> call)
-        {
-            RemoveDelegate(call);
-        }
-
-        public void Invoke(T0 arg0, T1 arg1)
-        {
-            InvokePersistent(arg0, arg1);
-            foreach (Delegate d in Snapshot())
-            {
-                UnityAction<T0, T1> a = (UnityAction<T0, T1>)d;
-                a(arg0, arg1);
-            }
-        }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1, T2> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1, T2> call)
-        {
-            AddDelegate(call);
-        }
-
-        public void RemoveListener(UnityAction<T0, T1, T2> call)
-        {
-            RemoveDelegate(call);
-        }
-
-        public void Invoke(T0 arg0, T1 arg1, T2 arg2)
-        {
-            InvokePersistent(arg0, arg1, arg2);
-            foreach (Delegate d in Snapshot())
-            {
-                UnityAction<T0, T1, T2> a = (UnityAction<T0, T1, T2>)d;
-                a(arg0, arg1, arg2);
-            }
-        }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1, T2, T3> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1, T2, T3> call)
-        {
-            AddDelegate(call);
-        }
-
-        public void RemoveListener(UnityAction<T0, T1, T2, T3> call)
-        {
-            RemoveDelegate(call);
-        }
-
-        public void Invoke(T0 arg0, T1 arg1, T2 arg2, T3 arg3)
-        {
-            InvokePersistent(arg0, arg1, arg2, arg3);
-            foreach (Delegate d in Snapshot())
-            {
-                UnityAction<T0, T1, T2, T3> a = (UnityAction<T0, T1, T2, T3>)d;
-                a(arg0, arg1, arg2, arg3);
             }
         }
     }

@@ -25,14 +25,6 @@ namespace UnityEngine.UI
         {
         }
 
-        public RectOffset(int left, int right, int top, int bottom)
-        {
-            m_Left = left;
-            m_Right = right;
-            m_Top = top;
-            m_Bottom = bottom;
-        }
-
         public int left
         {
             get { return m_Left; }
@@ -43,18 +35,6 @@ namespace UnityEngine.UI
         {
             get { return m_Right; }
             set { m_Right = value; }
-        }
-
-        public int top
-        {
-            get { return m_Top; }
-            set { m_Top = value; }
-        }
-
-        public int bottom
-        {
-            get { return m_Bottom; }
-            set { m_Bottom = value; }
         }
     }
 
@@ -81,14 +61,6 @@ namespace UnityEngine.UI
 
     public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
     {
-        [SerializeField]
-        protected float m_Spacing;
-
-        public float spacing
-        {
-            get { return m_Spacing; }
-            set { m_Spacing = value; }
-        }
     }
 
     public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup

@@ -24,17 +24,6 @@ namespace UnityEngine.UI
             set { Set(value, true); }
         }
 
-        public virtual void SetValueWithoutNotify(float input)
-        {
-            Set(input, false);
-        }
-
-        public ScrollEvent onValueChanged
-        {
-            get { return m_OnValueChanged; }
-            set { m_OnValueChanged = value; }
-        }
-
         private void Set(float input, bool sendCallback)
         {
             float newValue = Mathf.Clamp01(input);

@@ -22,74 +22,12 @@ namespace UnityEngine
             this.a = a;
         }
 
-        public Color(float r, float g, float b)
-        {
-            this.r = r;
-            this.g = g;
-            this.b = b;
-            a = 1f;
-        }
-
         public static Color red => new Color(1f, 0f, 0f, 1f);
         public static Color green => new Color(0f, 1f, 0f, 1f);
         public static Color blue => new Color(0f, 0f, 1f, 1f);
         public static Color white => new Color(1f, 1f, 1f, 1f);
         public static Color black => new Color(0f, 0f, 0f, 1f);
-        public static Color yellow => new Color(1f, 0.921568632f, 0.0156862754f, 1f);
-        public static Color cyan => new Color(0f, 1f, 1f, 1f);
-        public static Color magenta => new Color(1f, 0f, 1f, 1f);
         public static Color gray => new Color(0.5f, 0.5f, 0.5f, 1f);
-        public static Color grey => new Color(0.5f, 0.5f, 0.5f, 1f);
-        public static Color clear => new Color(0f, 0f, 0f, 0f);
-
-        public float grayscale => 0.299f * r + 0.587f * g + 0.114f * b;
-
-        public float this[int index]
-        {
-            get
-            {
-                switch (index)
-                {
-                    case 0:
-                        return r;
-                    case 1:
-                        return g;
-                    case 2:
-                        return b;
-                    case 3:
-                        return a;
-                    default:
-                        throw new IndexOutOfRangeException("Invalid Color index(" + index + ")!");
-                }
-            }
-            set
-            {
-                switch (index)
-                {
-                    case 0:
-                        r = value;
-                        break;
-                    case 1:
-                        g = value;
-                        break;
-                    case 2:
-                        b = value;
-                        break;
-                    case 3:
-                        a = value;
-                        break;
-                    default:
-                        throw new IndexOutOfRangeException("Invalid Color index(" + index + ")!");
-                }
-            }
-        }
-
-        public static Color Lerp(Color a, Color b, float t) => LerpUnclamped(a, b, Mathf.Clamp01(t));
-
-        public static Color LerpUnclamped(Color a, Color b, float t)
-        {
-            return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
-        }
 
         public static Color HSVToRGB(float H, float S, float V) => HSVToRGB(H, S, V, true);
 
@@ -158,45 +96,7 @@ namespace UnityEngine
             return result;
         }
 
-        public static void RGBToHSV(Color rgbColor, out float H, out float S, out float V)
-        {
-            float max = Math.Max(rgbColor.r, Math.Max(rgbColor.g, rgbColor.b));
-            float min = Math.Min(rgbColor.r, Math.Min(rgbColor.g, rgbColor.b));
-            float delta = max - min;
-            V = max;
-            S = max > 0f ? delta / max : 0f;
-            if (delta <= 0f)
-            {
-                H = 0f;
-                return;
-            }
-            float h;
-            if (max == rgbColor.r)
-            {
-                h = (rgbColor.g - rgbColor.b) / delta;
-            }
-            else if (max == rgbColor.g)
-            {
-                h = 2f + (rgbColor.b - rgbColor.r) / delta;
-            }
-            else
-            {
-                h = 4f + (rgbColor.r - rgbColor.g) / delta;
-            }
-            h /= 6f;
-            if (h < 0f)
-            {
-                h += 1f;
-            }
-            H = h;
-        }
-
-        public static Color operator +(Color a, Color b) => new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a);
-        public static Color operator -(Color a, Color b) => new Color(a.r - b.r, a.g - b.g, a.b - b.b, a.a - b.a);
-        public static Color operator *(Color a, Color b) => new Color(a.r * b.r, a.g * b.g, a.b * b.b, a.a * b.a);
         public static Color operator *(Color a, float b) => new Color(a.r * b, a.g * b, a.b * b, a.a * b);
-        public static Color operator *(float b, Color a) => new Color(a.r * b, a.g * b, a.b * b, a.a * b);
-        public static Color operator /(Color a, float b) => new Color(a.r / b, a.g / b, a.b / b, a.a / b);
         public static bool operator ==(Color lhs, Color rhs) => (Vector4)lhs == (Vector4)rhs;
         public static bool operator !=(Color lhs, Color rhs) => !(lhs == rhs);
 
@@ -252,45 +152,6 @@ namespace UnityEngine
         {
             Color32 c = color;
             return c.r.ToString("X2") + c.g.ToString("X2") + c.b.ToString("X2");
-        }
-
-        public static string ToHtmlStringRGBA(Color color)
-        {
-            Color32 c = color;
-            return c.r.ToString("X2") + c.g.ToString("X2") + c.b.ToString("X2") + c.a.ToString("X2");
-        }
-
-        public static bool TryParseHtmlString(string htmlString, out Color color)
-        {
-            color = Color.white;
-            if (string.IsNullOrEmpty(htmlString))
-            {
-                return false;
-            }
-            string s = htmlString.StartsWith("#", StringComparison.Ordinal) ? htmlString.Substring(1) : htmlString;
-            if (s.Length == 3 || s.Length == 4)
-            {
-                string expanded = "";
-                foreach (char ch in s)
-                {
-                    expanded += new string(ch, 2);
-                }
-                s = expanded;
-            }
-            if (s.Length != 6 && s.Length != 8)
-            {
-                return false;
-            }
-            if (!uint.TryParse(s, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out uint value))
-            {
-                return false;
-            }
-            if (s.Length == 6)
-            {
-                value = (value << 8) | 0xFF;
-            }
-            color = new Color32((byte)(value >> 24), (byte)(value >> 16), (byte)(value >> 8), (byte)value);
-            return true;
         }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine.Coroutine, YieldInstruction, WaitForSeconds,
-// WaitForSecondsRealtime, WaitForEndOfFrame, WaitForFixedUpdate, WaitUntil, WaitWhile,
-// CustomYieldInstruction, AsyncOperation): what a coroutine can yield; EngineLoop runs them.
+// WaitForSecondsRealtime, WaitForEndOfFrame, CustomYieldInstruction, AsyncOperation): what a
+// coroutine can yield; EngineLoop runs them.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -55,10 +55,6 @@ namespace UnityEngine
     {
     }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
-    }
-
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -106,30 +102,6 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        private readonly Func<bool> m_Predicate;
-
-        public WaitUntil(Func<bool> predicate)
-        {
-            m_Predicate = predicate;
-        }
-
-        public override bool keepWaiting => !m_Predicate();
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> m_Predicate;
-
-        public WaitWhile(Func<bool> predicate)
-        {
-            m_Predicate = predicate;
-        }
-
-        public override bool keepWaiting => m_Predicate();
-    }
-
     /// <summary>Scene loads and unloads finish at once here: done, progress 1.</summary>
     public class AsyncOperation : YieldInstruction
     {
@@ -138,26 +110,6 @@ namespace UnityEngine
         public bool isDone { get; internal set; } = true;
 
         public float progress { get; internal set; } = 1f;
-
-        public int priority { get; set; }
-
-        public bool allowSceneActivation { get; set; } = true;
-
-        public event Action<AsyncOperation> completed
-        {
-            add
-            {
-                if (isDone)
-                {
-                    value?.Invoke(this);
-                }
-                else
-                {
-                    m_Completed += value;
-                }
-            }
-            remove => m_Completed -= value;
-        }
 
         internal void Complete()
         {

@@ -18,31 +18,11 @@ namespace UnityEngine
         /// <summary>Stand-in only: set false to keep log lines off the console (events still fire).</summary>
         public static bool writeToConsole { get; set; } = true;
 
-        public static bool isDebugBuild => true;
-
         public static void Log(object message) => Write(LogType.Log, message, null);
-
-        public static void Log(object message, Object context) => Write(LogType.Log, message, context);
-
-        public static void LogFormat(string format, params object[] args) => Write(LogType.Log, string.Format(format, args), null);
-
-        public static void LogFormat(Object context, string format, params object[] args) => Write(LogType.Log, string.Format(format, args), context);
 
         public static void LogWarning(object message) => Write(LogType.Warning, message, null);
 
-        public static void LogWarning(object message, Object context) => Write(LogType.Warning, message, context);
-
-        public static void LogWarningFormat(string format, params object[] args) => Write(LogType.Warning, string.Format(format, args), null);
-
-        public static void LogWarningFormat(Object context, string format, params object[] args) => Write(LogType.Warning, string.Format(format, args), context);
-
         public static void LogError(object message) => Write(LogType.Error, message, null);
-
-        public static void LogError(object message, Object context) => Write(LogType.Error, message, context);
-
-        public static void LogErrorFormat(string format, params object[] args) => Write(LogType.Error, string.Format(format, args), null);
-
-        public static void LogErrorFormat(Object context, string format, params object[] args) => Write(LogType.Error, string.Format(format, args), context);
 
         public static void LogException(Exception exception) => LogException(exception, null);
 
@@ -50,40 +30,6 @@ namespace UnityEngine
         {
             string text = exception == null ? "Null exception" : exception.GetType().FullName + ": " + exception.Message;
             Emit(LogType.Exception, text, exception?.StackTrace ?? "");
-        }
-
-        public static void LogAssertion(object message) => Write(LogType.Assert, message, null);
-
-        public static void Assert(bool condition)
-        {
-            if (!condition)
-            {
-                Write(LogType.Assert, "Assertion failed", null);
-            }
-        }
-
-        public static void Assert(bool condition, object message)
-        {
-            if (!condition)
-            {
-                Write(LogType.Assert, message, null);
-            }
-        }
-
-        public static void DrawLine(Vector3 start, Vector3 end)
-        {
-        }
-
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f, bool depthTest = true)
-        {
-        }
-
-        public static void DrawRay(Vector3 start, Vector3 dir)
-        {
-        }
-
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f, bool depthTest = true)
-        {
         }
 
         public static void Break()

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: the player loop (not Unity API). One Step() is one frame of 1/60 s:
 // Start for new scripts, FixedUpdate, Update, coroutines and Invoke, LateUpdate, end-of-frame
-// coroutines, then deferred Destroy. The host (player, tests) drives it with Step/RunFrames/RunUntil/
+// coroutines, then deferred Destroy. The host (player, tests) drives it with Step/RunFrames/
 // RunSeconds; other stand-ins hook BeforeUpdate/AfterLateUpdate/Resetting or use a hidden
 // MonoBehaviour on a DontDestroyOnLoad GameObject.
 using System;
@@ -30,9 +30,6 @@ namespace UnityEngine
 
         /// <summary>Raised by Reset() after every object is gone, for other stand-ins to clear their state.</summary>
         public static event Action Resetting;
-
-        /// <summary>True while a frame runs.</summary>
-        public static bool isInFrame => s_InStep;
 
         private sealed class InvokeEntry
         {
@@ -144,20 +141,6 @@ namespace UnityEngine
             {
                 Step();
             }
-        }
-
-        /// <summary>Runs frames until the condition holds (checked before each frame and after the last), at most maxFrames.</summary>
-        public static bool RunUntil(Func<bool> condition, int maxFrames)
-        {
-            for (int i = 0; i < maxFrames; i++)
-            {
-                if (condition())
-                {
-                    return true;
-                }
-                Step();
-            }
-            return condition();
         }
 
         /// <summary>Runs the frames that make up this many unscaled seconds (rounded up).</summary>
@@ -843,18 +826,6 @@ namespace UnityEngine
             }
         }
 
-        internal static bool IsInvoking(MonoBehaviour target, string methodName)
-        {
-            foreach (InvokeEntry e in s_Invokes)
-            {
-                if (!e.cancelled && ReferenceEquals(e.target, target) && (methodName == null || e.method == methodName))
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
         private static void RunInvokes()
         {
             if (s_Invokes.Count == 0)
@@ -890,21 +861,5 @@ namespace UnityEngine
         }
 
         // ---- Application quit ----------------------------------------------------------------
-
-        /// <summary>
-        /// Raises Application.quitting and calls OnApplicationQuit on every live script, as the player
-        /// does when it closes (the host calls it once it stops the loop).
-        /// </summary>
-        public static void SendApplicationQuit()
-        {
-            Application.RaiseQuitting();
-            foreach (MonoBehaviour mb in s_Behaviours.ToArray())
-            {
-                if (!mb.m_Destroyed && mb.m_GameObject.IsInScene)
-                {
-                    ScriptMessages.Call(mb, Message.OnApplicationQuit);
-                }
-            }
-        }
     }
 }

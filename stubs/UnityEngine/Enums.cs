@@ -163,9 +163,5 @@ namespace UnityEngine
             }
             return index;
         }
-
-        public static string IDToName(int id) => id >= 0 && id < s_Names.Count ? s_Names[id] : "<unknown layer>";
-
-        public static int GetLayerValueFromName(string name) => NameToID(name);
     }
 }

@@ -36,17 +36,6 @@ namespace UnityEngine
         {
         }
 
-        public GameObject(string name, params Type[] components) : this(name, false)
-        {
-            if (components != null)
-            {
-                foreach (Type t in components)
-                {
-                    AddComponent(t);
-                }
-            }
-        }
-
         internal GameObject(string name, bool prefabAsset)
         {
             this.name = name;
@@ -215,30 +204,6 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) => FindOrMakeComponent(type);
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in m_Components)
-            {
-                if (!c.m_Destroyed && c.GetType().Name == type)
-                {
-                    return c;
-                }
-            }
-            return null;
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
-        public bool TryGetComponent(Type type, out Component component)
-        {
-            component = GetComponent(type);
-            return component != null;
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> result = new List<T>();
@@ -258,24 +223,9 @@ namespace UnityEngine
             }
         }
 
-        public Component[] GetComponents(Type type)
-        {
-            List<Component> result = new List<Component>();
-            foreach (Component c in m_Components)
-            {
-                if (!c.m_Destroyed && type.IsInstanceOfType(c))
-                {
-                    result.Add(c);
-                }
-            }
-            return result.ToArray();
-        }
-
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
 
         public T GetComponentInChildren<T>(bool includeInactive) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
-
-        public Component GetComponentInChildren(Type type) => GetComponentInChildren(type, false);
 
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
@@ -329,19 +279,10 @@ namespace UnityEngine
             return result.ToArray();
         }
 
-        public void GetComponentsInChildren<T>(List<T> results) => GetComponentsInChildren(false, results);
-
         public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
         {
             results.Clear();
             CollectInChildren(this, includeInactive, results);
-        }
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-        {
-            List<Component> all = new List<Component>();
-            CollectInChildren(this, includeInactive, all);
-            return all.FindAll(type.IsInstanceOfType).ToArray();
         }
 
         private static void CollectInChildren<T>(GameObject go, bool includeInactive, List<T> results)
@@ -367,8 +308,6 @@ namespace UnityEngine
 
         public T GetComponentInParent<T>(bool includeInactive) => (T)(object)GetComponentInParent(typeof(T), includeInactive);
 
-        public Component GetComponentInParent(Type type) => GetComponentInParent(type, false);
-
         public Component GetComponentInParent(Type type, bool includeInactive)
         {
             Transform t = m_Transform;
@@ -386,30 +325,6 @@ namespace UnityEngine
                 t = t.m_Parent;
             }
             return null;
-        }
-
-        public T[] GetComponentsInParent<T>() => GetComponentsInParent<T>(false);
-
-        public T[] GetComponentsInParent<T>(bool includeInactive)
-        {
-            List<T> result = new List<T>();
-            Transform t = m_Transform;
-            while (t != null)
-            {
-                GameObject go = t.m_GameObject;
-                if (includeInactive || go.IsActiveForSearch())
-                {
-                    foreach (Component c in go.m_Components)
-                    {
-                        if (!c.m_Destroyed && c is T item)
-                        {
-                            result.Add(item);
-                        }
-                    }
-                }
-                t = t.m_Parent;
-            }
-            return result.ToArray();
         }
 
         // ---- Static finders ------------------------------------------------------------------
@@ -465,33 +380,6 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (GameObject go in EngineLoop.LiveGameObjects())
-            {
-                if (go.activeInHierarchy && go.m_Tag == tag)
-                {
-                    return go;
-                }
-            }
-            return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> result = new List<GameObject>();
-            foreach (GameObject go in EngineLoop.LiveGameObjects())
-            {
-                if (go.activeInHierarchy && go.m_Tag == tag)
-                {
-                    result.Add(go);
-                }
-            }
-            return result.ToArray();
-        }
     }
 
     public class UnityException : Exception
@@ -512,17 +400,6 @@ namespace UnityEngine
         }
 
         public MissingReferenceException(string message) : base(message)
-        {
-        }
-    }
-
-    public class MissingComponentException : Exception
-    {
-        public MissingComponentException()
-        {
-        }
-
-        public MissingComponentException(string message) : base(message)
         {
         }
     }

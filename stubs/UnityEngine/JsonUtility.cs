@@ -11,8 +11,6 @@ namespace UnityEngine
 {
     public static class JsonUtility
     {
-        public static string ToJson(object obj) => ToJson(obj, false);
-
         public static string ToJson(object obj, bool prettyPrint)
         {
             if (obj == null)
@@ -22,39 +20,6 @@ namespace UnityEngine
             JsonSerializerSettings settings = MakeSettings();
             settings.Formatting = prettyPrint ? Formatting.Indented : Formatting.None;
             return JsonConvert.SerializeObject(obj, settings);
-        }
-
-        public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
-
-        public static object FromJson(string json, Type type)
-        {
-            if (string.IsNullOrEmpty(json))
-            {
-                return null;
-            }
-            if (type == null)
-            {
-                throw new ArgumentNullException(nameof(type));
-            }
-            if (typeof(Object).IsAssignableFrom(type))
-            {
-                if (typeof(ScriptableObject).IsAssignableFrom(type) || typeof(MonoBehaviour).IsAssignableFrom(type))
-                {
-                    throw new ArgumentException("Cannot deserialize JSON to new instances of type '" + type.Name + ".'");
-                }
-            }
-            object target;
-            try
-            {
-                target = Activator.CreateInstance(type, true);
-            }
-            catch (MissingMethodException)
-            {
-                target = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
-            }
-            // A value type is filled in its box.
-            JsonConvert.PopulateObject(json, target, MakeSettings());
-            return target;
         }
 
         public static void FromJsonOverwrite(string json, object objectToOverwrite)

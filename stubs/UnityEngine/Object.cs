@@ -57,8 +57,6 @@ namespace UnityEngine
             m_Name = value ?? "";
         }
 
-        public int GetInstanceID() => m_InstanceID;
-
         public override int GetHashCode() => m_InstanceID;
 
         public override bool Equals(object other)
@@ -150,47 +148,13 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original, Transform parent) => Cloner.Instantiate(original, parent, false, false, default, default);
 
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            return Cloner.Instantiate(original, parent, instantiateInWorldSpace, false, default, default);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Cloner.Instantiate(original, null, true, true, position, rotation);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            return Cloner.Instantiate(original, parent, true, true, position, rotation);
-        }
-
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
 
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)Instantiate((Object)original, parent, worldPositionStays);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return (T)Instantiate((Object)original, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, position, rotation, parent);
-        }
-
         // ---- Find ----------------------------------------------------------------------------
 
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T), false);
-
-        public static T FindObjectOfType<T>(bool includeInactive) where T : Object => (T)FindObjectOfType(typeof(T), includeInactive);
-
-        public static Object FindObjectOfType(Type type) => FindObjectOfType(type, false);
 
         public static Object FindObjectOfType(Type type, bool includeInactive)
         {
@@ -199,25 +163,6 @@ namespace UnityEngine
                 return o;
             }
             return null;
-        }
-
-        public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType<T>(false);
-
-        public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object
-        {
-            List<T> result = new List<T>();
-            foreach (Object o in EngineLoop.FindSceneObjects(typeof(T), includeInactive))
-            {
-                result.Add((T)o);
-            }
-            return result.ToArray();
-        }
-
-        public static Object[] FindObjectsOfType(Type type) => FindObjectsOfType(type, false);
-
-        public static Object[] FindObjectsOfType(Type type, bool includeInactive)
-        {
-            return new List<Object>(EngineLoop.FindSceneObjects(type, includeInactive)).ToArray();
         }
     }
 }

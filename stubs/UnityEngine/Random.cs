@@ -82,15 +82,5 @@ namespace UnityEngine
             uint backSpan = (uint)((long)minInclusive - maxExclusive);
             return (int)(minInclusive - NextUInt() % backSpan);
         }
-
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                float angle = Range(0f, Mathf.PI * 2f);
-                float radius = Mathf.Sqrt(value);
-                return new Vector2(Mathf.Cos(angle) * radius, Mathf.Sin(angle) * radius);
-            }
-        }
     }
 }

@@ -24,12 +24,6 @@ namespace UnityEngine
             Bottom = 3,
         }
 
-        public enum Axis
-        {
-            Horizontal = 0,
-            Vertical = 1,
-        }
-
         public Vector2 anchorMin
         {
             get => m_AnchorMin;
@@ -118,22 +112,6 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 anchoredPosition3D
-        {
-            get
-            {
-                Vector2 a = anchoredPosition;
-                return new Vector3(a.x, a.y, m_LocalPosition.z);
-            }
-            set
-            {
-                anchoredPosition = new Vector2(value.x, value.y);
-                Vector3 lp = m_LocalPosition;
-                lp.z = value.z;
-                localPosition = lp;
-            }
-        }
-
         public Vector2 offsetMin
         {
             get => anchoredPosition - Vector2.Scale(m_SizeDelta, m_Pivot);
@@ -154,34 +132,6 @@ namespace UnityEngine
                 m_SizeDelta += offset;
                 anchoredPosition += Vector2.Scale(offset, m_Pivot);
             }
-        }
-
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            int i = (int)axis;
-            Vector2 delta = m_SizeDelta;
-            float parentSize = i == 0 ? ParentRect.width : ParentRect.height;
-            float anchorShare = (i == 0 ? m_AnchorMax.x - m_AnchorMin.x : m_AnchorMax.y - m_AnchorMin.y) * parentSize;
-            delta[i] = size - anchorShare;
-            m_SizeDelta = delta;
-        }
-
-        public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)
-        {
-            int axis = edge == Edge.Top || edge == Edge.Bottom ? 1 : 0;
-            bool end = edge == Edge.Top || edge == Edge.Right;
-            Vector2 min = m_AnchorMin;
-            Vector2 max = m_AnchorMax;
-            min[axis] = end ? 1f : 0f;
-            max[axis] = end ? 1f : 0f;
-            m_AnchorMin = min;
-            m_AnchorMax = max;
-            Vector2 delta = m_SizeDelta;
-            delta[axis] = size;
-            m_SizeDelta = delta;
-            Vector2 pos = anchoredPosition;
-            pos[axis] = end ? -inset - size * (1f - m_Pivot[axis]) : inset + size * m_Pivot[axis];
-            anchoredPosition = pos;
         }
 
         public void GetLocalCorners(Vector3[] fourCornersArray)
@@ -209,10 +159,6 @@ namespace UnityEngine
             {
                 fourCornersArray[i] = TransformPoint(fourCornersArray[i]);
             }
-        }
-
-        public void ForceUpdateRectTransforms()
-        {
         }
     }
 }

@@ -196,9 +196,5 @@ namespace UnityEngine
         }
 
         public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
-
-        public static void UnloadAsset(Object assetToUnload)
-        {
-        }
     }
 }

@@ -19,15 +19,7 @@ namespace UnityEngine.SceneManagement
 
         public string name => m_Name;
 
-        public int buildIndex => m_BuildIndex;
-
-        public bool isLoaded => true;
-
-        public bool IsValid() => m_Name != null;
-
         public string path => m_Name == null ? "" : "Assets/Scenes/" + m_Name + ".unity";
-
-        public int rootCount => GetRootGameObjects().Length;
 
         public GameObject[] GetRootGameObjects()
         {
@@ -47,10 +39,6 @@ namespace UnityEngine.SceneManagement
         public override bool Equals(object obj) => obj is Scene s && Equals(s);
 
         public override int GetHashCode() => m_Name == null ? 0 : m_Name.GetHashCode();
-
-        public static bool operator ==(Scene a, Scene b) => a.Equals(b);
-
-        public static bool operator !=(Scene a, Scene b) => !a.Equals(b);
     }
 
     public static class SceneManager
@@ -68,24 +56,9 @@ namespace UnityEngine.SceneManagement
         /// <summary>Raised after a scene load completes (Unity's sceneLoaded, with a plain Action here).</summary>
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
-        public static int sceneCount => 1;
-
-        public static int sceneCountInBuildSettings => 1;
-
-        /// <summary>Stand-in only: the active scene's name; the host may set it.</summary>
-        public static string activeSceneName
-        {
-            get => s_ActiveSceneName;
-            set => s_ActiveSceneName = value;
-        }
-
         public static Scene GetActiveScene() => new Scene { m_Name = s_ActiveSceneName, m_BuildIndex = 0 };
 
-        public static Scene GetSceneAt(int index) => GetActiveScene();
-
         public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
-
-        public static void LoadScene(int sceneBuildIndex) => LoadScene(s_ActiveSceneName, LoadSceneMode.Single);
 
         public static void LoadScene(string sceneName, LoadSceneMode mode)
         {
@@ -94,8 +67,6 @@ namespace UnityEngine.SceneManagement
         }
 
         public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(sceneName, LoadSceneMode.Single);
-
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => LoadSceneAsync(s_ActiveSceneName, LoadSceneMode.Single);
 
         /// <summary>Reported done at once, as every load here; the switch itself happens at the next frame.</summary>
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)

@@ -32,14 +32,6 @@ namespace UnityEngine
         /// <summary>The display's mode. Settable by the host (stand-in only).</summary>
         public static Resolution currentResolution { get; set; } = new Resolution { width = 1920, height = 1080, refreshRate = 60 };
 
-        /// <summary>The display's modes. Settable by the host (stand-in only).</summary>
-        public static Resolution[] resolutions { get; set; } =
-        {
-            new Resolution { width = 1280, height = 720, refreshRate = 60 },
-            new Resolution { width = 1600, height = 900, refreshRate = 60 },
-            new Resolution { width = 1920, height = 1080, refreshRate = 60 },
-        };
-
         /// <summary>The window's width; settable by the host (stand-in only).</summary>
         public static int width
         {
@@ -54,21 +46,11 @@ namespace UnityEngine
             set => s_Height = value;
         }
 
-        public static float dpi { get; set; } = 96f;
-
-        public static bool fullScreen
-        {
-            get => s_Mode != FullScreenMode.Windowed;
-            set => s_Mode = value ? FullScreenMode.FullScreenWindow : FullScreenMode.Windowed;
-        }
-
         public static FullScreenMode fullScreenMode
         {
             get => s_Mode;
             set => s_Mode = value;
         }
-
-        public static int sleepTimeout { get; set; }
 
         internal static void ResetState()
         {
@@ -86,38 +68,11 @@ namespace UnityEngine
             s_Height = height;
             s_Mode = fullscreenMode;
         }
-
-        public static void SetResolution(int width, int height, FullScreenMode fullscreenMode, int preferredRefreshRate)
-        {
-            SetResolution(width, height, fullscreenMode);
-        }
-
-        public static void SetResolution(int width, int height, bool fullscreen)
-        {
-            SetResolution(width, height, fullscreen ? FullScreenMode.FullScreenWindow : FullScreenMode.Windowed);
-        }
-
-        public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate)
-        {
-            SetResolution(width, height, fullscreen);
-        }
     }
 
     public static class QualitySettings
     {
         public static int vSyncCount { get; set; } = 1;
-
-        public static int antiAliasing { get; set; }
-
-        public static int GetQualityLevel() => 0;
-
-        public static void SetQualityLevel(int index)
-        {
-        }
-
-        public static void SetQualityLevel(int index, bool applyExpensiveChanges)
-        {
-        }
     }
 
     public enum CursorLockMode

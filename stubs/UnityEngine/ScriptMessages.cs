@@ -67,8 +67,6 @@ namespace UnityEngine
             return null;
         }
 
-        internal static bool Has(MonoBehaviour mb, Message message) => GetMethods(mb.GetType())[(int)message] != null;
-
         /// <summary>Calls the message if the script has it. Exceptions are logged, not thrown.</summary>
         internal static void Call(MonoBehaviour mb, Message message, object argument = null)
         {
@@ -152,16 +150,5 @@ namespace UnityEngine
         }
 
         internal static bool HasMethod(MonoBehaviour mb, string methodName) => FindByName(mb.GetType(), methodName, true) != null;
-
-        internal static IEnumerator GetCoroutineByName(MonoBehaviour mb, string methodName, object value)
-        {
-            MethodInfo m = FindByName(mb.GetType(), methodName, value != null);
-            if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
-            {
-                return null;
-            }
-            object[] args = m.GetParameters().Length == 0 ? null : new[] { value };
-            return Invoke(mb, m, args) as IEnumerator;
-        }
     }
 }

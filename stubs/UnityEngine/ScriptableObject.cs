@@ -12,20 +12,6 @@ namespace UnityEngine
 
         public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
 
-        public static ScriptableObject CreateInstance(string className)
-        {
-            foreach (System.Reflection.Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                Type t = assembly.GetType(className, false);
-                if (t != null && typeof(ScriptableObject).IsAssignableFrom(t))
-                {
-                    return CreateInstance(t);
-                }
-            }
-            Debug.LogError("Instance of " + className + " couldn't be created because there is no script with that name.");
-            return null;
-        }
-
         public static ScriptableObject CreateInstance(Type type)
         {
             if (type == null || !typeof(ScriptableObject).IsAssignableFrom(type) || type.IsAbstract)
@@ -52,10 +38,6 @@ namespace UnityEngine
             {
                 ScriptMessages.Invoke(so, m, null);
             }
-        }
-
-        public void SetDirty()
-        {
         }
     }
 }

@@ -18,30 +18,16 @@ namespace UnityEngine
 
         public static float unscaledTime => (float)s_UnscaledTime;
 
-        public static double unscaledTimeAsDouble => s_UnscaledTime;
-
         /// <summary>Simulated, like every clock here: unscaled seconds since the loop started.</summary>
         public static float realtimeSinceStartup => (float)s_UnscaledTime;
 
         public static double realtimeSinceStartupAsDouble => s_UnscaledTime;
 
-        public static float timeSinceLevelLoad => (float)(s_Time - s_LevelLoadTime);
-
         public static float deltaTime => EngineLoop.FrameSeconds * s_TimeScale;
 
         public static float unscaledDeltaTime => EngineLoop.FrameSeconds;
 
-        public static float smoothDeltaTime => deltaTime;
-
         public static float fixedDeltaTime { get; set; } = EngineLoop.FrameSeconds;
-
-        public static float fixedUnscaledDeltaTime => fixedDeltaTime;
-
-        public static float fixedTime => (float)s_Time;
-
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
-
-        public static int captureFramerate { get; set; }
 
         public static int frameCount => s_FrameCount;
 
