@@ -16,16 +16,12 @@ namespace SpriterDotNet
     [Serializable]
     public class SpriterAnimation
     {
-        public string Name;
-        public float Length;
-        public bool Looping;
     }
 
     /// <summary>A set of file swaps applied to an entity.</summary>
     [Serializable]
     public class SpriterCharacterMap
     {
-        public string Name;
     }
 
     /// <summary>What one frame of an animation shows.</summary>

@@ -15,12 +15,6 @@ namespace UnityEngine.UI
         [SerializeField]
         private int m_Right;
 
-        [SerializeField]
-        private int m_Top;
-
-        [SerializeField]
-        private int m_Bottom;
-
         public RectOffset()
         {
         }
