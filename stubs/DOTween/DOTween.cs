@@ -22,13 +22,6 @@ namespace DG.Tweening
                 Lerp.Int, (s, e) => e + (e - s)));
         }
 
-        /// <summary>Tweens a Vector2.</summary>
-        public static Tweener To(DOGetter<Vector2> getter, DOSetter<Vector2> setter, Vector2 endValue, float duration)
-        {
-            return TweenManager.Add(new ValueTweener<Vector2>(() => getter(), v => setter(v), endValue, duration,
-                Lerp.Vec2, (s, e) => e + (e - s)));
-        }
-
         /// <summary>Tweens a Vector3.</summary>
         public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
         {
@@ -62,11 +55,6 @@ namespace DG.Tweening
         public static int Int(int s, int e, float t)
         {
             return (int)System.Math.Round(s + (e - s) * (double)t);
-        }
-
-        public static Vector2 Vec2(Vector2 s, Vector2 e, float t)
-        {
-            return new Vector2(s.x + (e.x - s.x) * t, s.y + (e.y - s.y) * t);
         }
 
         public static Vector3 Vec3(Vector3 s, Vector3 e, float t)

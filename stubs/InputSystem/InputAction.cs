@@ -95,21 +95,6 @@ namespace UnityEngine.InputSystem
                 get { return m_Control; }
             }
 
-            public InputActionPhase phase
-            {
-                get { return m_Phase; }
-            }
-
-            public bool started
-            {
-                get { return m_Phase == InputActionPhase.Started; }
-            }
-
-            public double time
-            {
-                get { return m_Time; }
-            }
-
             public TValue ReadValue<TValue>() where TValue : struct
             {
                 return ConvertValue<TValue>(m_Value);
@@ -169,19 +154,9 @@ namespace UnityEngine.InputSystem
             get { return m_Name; }
         }
 
-        public InputActionType type
-        {
-            get { return m_Type; }
-        }
-
         public Guid id
         {
             get { return m_Id; }
-        }
-
-        public InputActionMap actionMap
-        {
-            get { return m_ActionMap; }
         }
 
         public IReadOnlyList<InputBinding> bindings
@@ -192,11 +167,6 @@ namespace UnityEngine.InputSystem
         public bool enabled
         {
             get { return m_Enabled; }
-        }
-
-        public InputActionPhase phase
-        {
-            get { return m_Enabled ? m_Phase : InputActionPhase.Disabled; }
         }
 
         /// <summary>The control that drove the action's last start or perform (null while waiting).</summary>

@@ -35,24 +35,6 @@ namespace UnityEngine.InputSystem
             get { return m_Id; }
         }
 
-        public InputActionAsset asset
-        {
-            get { return m_Asset; }
-        }
-
-        public IReadOnlyList<InputBinding> bindings
-        {
-            get
-            {
-                List<InputBinding> all = new List<InputBinding>();
-                foreach (InputAction a in m_Actions)
-                {
-                    all.AddRange(a.m_Bindings);
-                }
-                return all;
-            }
-        }
-
         /// <summary>True when every action of the map is enabled.</summary>
         public bool enabled
         {
@@ -150,19 +132,6 @@ namespace UnityEngine.InputSystem
         private static InputActionAsset s_StandInDefault;
 
         internal readonly List<InputActionMap> m_ActionMaps = new List<InputActionMap>();
-
-        public IReadOnlyList<InputBinding> bindings
-        {
-            get
-            {
-                List<InputBinding> all = new List<InputBinding>();
-                foreach (InputActionMap m in m_ActionMaps)
-                {
-                    all.AddRange(m.bindings);
-                }
-                return all;
-            }
-        }
 
         public bool enabled
         {
@@ -442,18 +411,6 @@ namespace UnityEngine.InputSystem
                 }
                 return m_Action;
             }
-        }
-
-        public void Set(InputAction action)
-        {
-            m_Action = action;
-            m_Asset = action?.actionMap?.asset;
-            m_ActionId = action?.id.ToString();
-        }
-
-        public void Set(InputActionAsset asset, string mapName, string actionName)
-        {
-            Set(asset.FindActionMap(mapName, true).FindAction(actionName, true));
         }
 
         public override string ToString()

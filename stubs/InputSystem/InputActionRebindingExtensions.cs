@@ -24,11 +24,6 @@ namespace UnityEngine.InputSystem
                 m_Action = action;
             }
 
-            public InputAction action
-            {
-                get { return m_Action; }
-            }
-
             public RebindingOperation OnComplete(Action<RebindingOperation> callback)
             {
                 m_OnComplete = callback;

@@ -44,11 +44,6 @@ namespace UnityEngine.InputSystem
             get { return m_Device; }
         }
 
-        public InputControl parent
-        {
-            get { return m_Parent; }
-        }
-
         public string layout
         {
             get { return GetType().Name.Replace("Control", ""); }

@@ -13,21 +13,6 @@ namespace UnityEngine.InputSystem
 
         internal int m_DeviceId;
 
-        public bool added
-        {
-            get
-            {
-                foreach (InputDevice d in InputSystem.devices)
-                {
-                    if (d == this)
-                    {
-                        return true;
-                    }
-                }
-                return false;
-            }
-        }
-
         public IReadOnlyList<InputControl> allControls
         {
             get

@@ -87,11 +87,6 @@ namespace UnityEngine
             Play(stateName, -1, float.NegativeInfinity);
         }
 
-        public void Play(string stateName, int layer)
-        {
-            Play(stateName, layer, float.NegativeInfinity);
-        }
-
         public void Play(string stateName, int layer, float normalizedTime)
         {
             lastPlayedState = stateName;

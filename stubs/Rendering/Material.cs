@@ -25,13 +25,6 @@ namespace UnityEngine
             values = new List<NamedValue>(source.values);
         }
 
-        /// <summary>The main colour (_Color).</summary>
-        public Color color
-        {
-            get { return GetColor("_Color"); }
-            set { SetColor("_Color", value); }
-        }
-
         public void SetFloat(string name, float value)
         {
             NamedValues.Set(values, "f:" + name, value);
@@ -46,12 +39,6 @@ namespace UnityEngine
         public void SetColor(string name, Color value)
         {
             NamedValues.Set(values, "c:" + name, value);
-        }
-
-        /// <summary>The colour set last, or white for a colour never set.</summary>
-        public Color GetColor(string name)
-        {
-            return NamedValues.Get(values, "c:" + name, new Color(1f, 1f, 1f, 1f));
         }
 
         public void SetTextureOffset(string name, Vector2 value)

@@ -7,18 +7,12 @@ namespace UnityEngine.Video
     {
         public VideoClip()
         {
-        }    }
+        }
+    }
 
-    /// <summary>Keeps its clip and whether it was told to play.</summary>
+    /// <summary>Keeps its clip.</summary>
     public class VideoPlayer : Behaviour
     {
         public VideoClip clip { get; set; }
-
-        public bool isPlaying { get; private set; }
-
-        public void Play()
-        {
-            isPlaying = true;
-        }
     }
 }

@@ -74,7 +74,6 @@ namespace UnityEngine.Rendering
     /// <summary>One effect of a profile.</summary>
     public class VolumeComponent : ScriptableObject
     {
-        public bool active = true;
     }
 
     /// <summary>The effects of a volume.</summary>

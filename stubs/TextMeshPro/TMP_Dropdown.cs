@@ -42,12 +42,6 @@ namespace TMPro
                 get { return m_Text; }
                 set { m_Text = value; }
             }
-
-            public Sprite image
-            {
-                get { return m_Image; }
-                set { m_Image = value; }
-            }
         }
 
         [Serializable]

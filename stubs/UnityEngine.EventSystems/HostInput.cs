@@ -631,17 +631,6 @@ namespace UnityEngine.EventSystems
             return false;
         }
 
-        /// <summary>Types text into the focused input field (as a keyboard's text input). False if none is focused.</summary>
-        public static bool Type(string text)
-        {
-            if (FocusedInputField() == null)
-            {
-                return false;
-            }
-            Enqueue(() => Keyboard.current.TypeText(text));
-            return true;
-        }
-
         private static bool MouseClick(PointerEventData.InputButton button)
         {
             Enqueue(() => PointerSimulator.Press(PointerSimulator.hoveredObject, button));

@@ -336,22 +336,6 @@ namespace UnityEngine.EventSystems
             data.pointerDrag = null;
         }
 
-        /// <summary>A whole click on an object at once: move onto it, press, release.</summary>
-        public static void Click(GameObject target, PointerEventData.InputButton button = PointerEventData.InputButton.Left)
-        {
-            Press(target, button);
-            Release(button);
-        }
-
-        /// <summary>A whole drag at once: press on from, move past the threshold, move onto to, release.</summary>
-        public static void Drag(GameObject from, GameObject to)
-        {
-            Press(from);
-            DragTo(null);
-            DragTo(to);
-            Release();
-        }
-
         /// <summary>Turns the mouse wheel over the object under the pointer (notches: + up, - down).</summary>
         public static void Scroll(float notches)
         {

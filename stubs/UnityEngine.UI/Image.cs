@@ -4,19 +4,8 @@ namespace UnityEngine.UI
 {
     public class Image : MaskableGraphic
     {
-        public enum Type
-        {
-            Simple = 0,
-            Sliced = 1,
-            Tiled = 2,
-            Filled = 3,
-        }
-
         [SerializeField]
         private Sprite m_Sprite;
-
-        [SerializeField]
-        private Type m_Type = Type.Simple;
 
         [SerializeField]
         private float m_FillAmount = 1f;
@@ -32,12 +21,6 @@ namespace UnityEngine.UI
                 }
                 m_Sprite = value;
             }
-        }
-
-        public Type type
-        {
-            get { return m_Type; }
-            set { m_Type = value; }
         }
 
         /// <summary>How much of a Filled image shows, 0 to 1 (clamped).</summary>

@@ -47,8 +47,6 @@ namespace UnityEngine
         /// <summary>Settable by the host (Unity's is read-only).</summary>
         public static bool isFocused { get; set; } = true;
 
-        public static string version { get; set; } = "1.0";
-
         public static void Quit() => Quit(0);
 
         /// <summary>Sets quitRequested; the host's loop stops on it.</summary>

@@ -105,19 +105,8 @@ namespace UnityEngine
     /// <summary>Scene loads and unloads finish at once here: done, progress 1.</summary>
     public class AsyncOperation : YieldInstruction
     {
-        private Action<AsyncOperation> m_Completed;
-
         public bool isDone { get; internal set; } = true;
 
         public float progress { get; internal set; } = 1f;
-
-        internal void Complete()
-        {
-            isDone = true;
-            progress = 1f;
-            Action<AsyncOperation> handlers = m_Completed;
-            m_Completed = null;
-            handlers?.Invoke(this);
-        }
     }
 }

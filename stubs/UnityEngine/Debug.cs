@@ -32,10 +32,6 @@ namespace UnityEngine
             Emit(LogType.Exception, text, exception?.StackTrace ?? "");
         }
 
-        public static void Break()
-        {
-        }
-
         private static void Write(LogType type, object message, Object context)
         {
             string text = message == null ? "Null" : message.ToString();

@@ -91,8 +91,6 @@ namespace UnityEngine
 
         public bool isStatic { get; set; }
 
-        public UnityEngine.SceneManagement.Scene scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene();
-
         public bool CompareTag(string tag) => m_Tag == tag;
 
         public void SetActive(bool value)

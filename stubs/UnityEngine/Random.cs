@@ -38,18 +38,6 @@ namespace UnityEngine
             s_W = s_Z * 1812433253u + 1u;
         }
 
-        public static State state
-        {
-            get => new State { s0 = (int)s_X, s1 = (int)s_Y, s2 = (int)s_Z, s3 = (int)s_W };
-            set
-            {
-                s_X = (uint)value.s0;
-                s_Y = (uint)value.s1;
-                s_Z = (uint)value.s2;
-                s_W = (uint)value.s3;
-            }
-        }
-
         private static uint NextUInt()
         {
             uint t = s_X ^ (s_X << 11);

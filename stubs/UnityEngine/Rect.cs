@@ -26,8 +26,6 @@ namespace UnityEngine
             m_Height = height;
         }
 
-        public static Rect zero => new Rect(0f, 0f, 0f, 0f);
-
         public float x
         {
             get => m_XMin;
@@ -52,16 +50,6 @@ namespace UnityEngine
             set => m_Height = value;
         }
 
-        public Vector2 position
-        {
-            get => new Vector2(m_XMin, m_YMin);
-            set
-            {
-                m_XMin = value.x;
-                m_YMin = value.y;
-            }
-        }
-
         public Vector2 size
         {
             get => new Vector2(m_Width, m_Height);
@@ -71,18 +59,6 @@ namespace UnityEngine
                 m_Height = value.y;
             }
         }
-
-        public Vector2 center
-        {
-            get => new Vector2(m_XMin + m_Width / 2f, m_YMin + m_Height / 2f);
-            set
-            {
-                m_XMin = value.x - m_Width / 2f;
-                m_YMin = value.y - m_Height / 2f;
-            }
-        }
-
-        public Vector2 max => new Vector2(xMax, yMax);
 
         public float xMin
         {

@@ -16,14 +16,6 @@ namespace UnityEngine
         {
         }
 
-        public enum Edge
-        {
-            Left = 0,
-            Right = 1,
-            Top = 2,
-            Bottom = 3,
-        }
-
         public Vector2 anchorMin
         {
             get => m_AnchorMin;

@@ -17,10 +17,6 @@ namespace UnityEngine.SceneManagement
         internal string m_Name;
         internal int m_BuildIndex;
 
-        public string name => m_Name;
-
-        public string path => m_Name == null ? "" : "Assets/Scenes/" + m_Name + ".unity";
-
         public GameObject[] GetRootGameObjects()
         {
             List<GameObject> roots = new List<GameObject>();

@@ -7,12 +7,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space
-    {
-        World = 0,
-        Self = 1,
-    }
-
     public class Transform : Component, IEnumerable
     {
         internal Transform m_Parent;
@@ -80,40 +74,6 @@ namespace UnityEngine
         }
 
         public Vector3 lossyScale => m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale);
-
-        public Vector3 right
-        {
-            get => rotation * Vector3.right;
-            set => rotation = FromToRotation(Vector3.right, value);
-        }
-
-        public Vector3 up
-        {
-            get => rotation * Vector3.up;
-            set => rotation = FromToRotation(Vector3.up, value);
-        }
-
-        private static Quaternion FromToRotation(Vector3 from, Vector3 to)
-        {
-            from = from.normalized;
-            to = to.normalized;
-            float dot = Vector3.Dot(from, to);
-            if (dot > 0.999999f)
-            {
-                return Quaternion.identity;
-            }
-            if (dot < -0.999999f)
-            {
-                Vector3 axis = Vector3.Cross(Vector3.right, from);
-                if (axis.sqrMagnitude < 1E-06f)
-                {
-                    axis = Vector3.Cross(Vector3.up, from);
-                }
-                return Quaternion.AngleAxis(180f, axis);
-            }
-            Vector3 c = Vector3.Cross(from, to);
-            return new Quaternion(c.x, c.y, c.z, 1f + dot).normalized;
-        }
 
         public Vector3 TransformPoint(Vector3 position)
         {
