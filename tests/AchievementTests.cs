@@ -50,10 +50,7 @@ namespace Tests
             Assert.All(before["achievementDatas"].AsArray(), achievement => Assert.Equal(0, (int)achievement["count"]));
 
             // The player has seen the Re tutorial, so the menu offers the encyclopedia.
-            string file = Path.Combine(first.dataPath, "Save/Data/datas.json");
-            JsonNode pack = JsonNode.Parse(File.ReadAllText(file));
-            pack["saveDatas"][0]["tutorials"].AsArray().First(t => (string)t["panelName"] == "UI/Tutorial/Tutorial_Re")["isOver"] = true;
-            File.WriteAllText(file, pack.ToJsonString());
+            first.ChangeSave(save => save["tutorials"].AsArray().First(t => (string)t["panelName"] == "UI/Tutorial/Tutorial_Re")["isOver"] = true);
 
             PlayerSession game = new PlayerSession(first.dataPath).Run(
                 "wait 2", "click Give Up", "click Confirm", "wait 3", "click Continue", "wait 3", "click Back", "wait 2",

@@ -46,9 +46,11 @@ namespace Tests
         /// </summary>
         private static PlayerSession StartSeededRun()
         {
-            PlayerSession game = new PlayerSession().Run("wait 2", "click New Game", "click Slot_0", "click Confirm", "wait 2");
-            string datas = Path.Combine(game.dataPath, "Save", "Data", "datas.json");
-            File.WriteAllText(datas, File.ReadAllText(datas).Replace("\"isOver\":false", "\"isOver\":true").Replace("\"totalLV\":0", "\"totalLV\":1"));
+            PlayerSession game = PlayerSession.WithNewSave().ChangeSave(save =>
+            {
+                PlayerSession.FinishTutorials(save);
+                save["totalLV"] = 1;
+            });
             game.Run("wait 2", "click Continue", "wait 2", "click Vanguard", "click SeedButton", "click SetSeedPanel/Input",
                 "key LOOPTEST00C00000", "click SetSeedPanel/Confirm", "show", "click Start", "wait 5", "quit");
             Assert.Contains("ShipSelectPanel/SeedButton | Button | Seed LOOPTEST-00C00000", game.output);

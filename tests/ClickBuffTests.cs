@@ -21,10 +21,11 @@ namespace Tests
         [Fact]
         public void ClickingTheEnergyCellPreviewsAndCreatesAWhiteCoreOnceATurn()
         {
-            PlayerSession game = new PlayerSession().Run("wait 2", "click New Game", "click Slot_0", "click Confirm", "wait 2", "quit");
-            string datas = Path.Combine(game.dataPath, "Save", "Data", "datas.json");
-            string save = Regex.Replace(File.ReadAllText(datas), "\"totalLV\"\\s*:\\s*0", "\"totalLV\":4");
-            File.WriteAllText(datas, save.Replace("\"isOver\":false", "\"isOver\":true"));
+            PlayerSession game = PlayerSession.WithNewSave().ChangeSave(save =>
+            {
+                save["totalLV"] = 4;
+                PlayerSession.FinishTutorials(save);
+            });
 
             game = new PlayerSession(game.dataPath).Run("wait 2", "click Continue", "wait 2", "show", "click Close",
                 "click Painter", "click Start", "wait 5", "click Enter Battle", "wait 3", "show",

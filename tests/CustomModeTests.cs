@@ -9,15 +9,15 @@ namespace Tests
         [Fact]
         public void CustomModeOpensAtItsLevelEditsAndSavesItsRulesAndStartsARun()
         {
-            PlayerSession game = new PlayerSession().Run("wait 2", "click New Game", "click Slot_0", "click Confirm", "wait 2", "quit");
-            string datas = Path.Combine(game.dataPath, "Save", "Data", "datas.json");
+            PlayerSession game = PlayerSession.WithNewSave();
+            string datas = game.saveFile;
 
             // Below the unlock level the button only tells the level it needs.
             game = new PlayerSession(game.dataPath).Run("wait 2", "click CusMod", "show", "quit");
             Assert.Contains("TipsPanelNoTitle/Des | Text | Custom mode unlocks at LV 30", game.output);
 
             // A player who has levelled up to 30 opens it.
-            File.WriteAllText(datas, Regex.Replace(File.ReadAllText(datas), "\"totalLV\"\\s*:\\s*0", "\"totalLV\":30"));
+            game.ChangeSave(save => save["totalLV"] = 30);
             game = new PlayerSession(game.dataPath).Run("wait 2", "click CusMod", "wait 1", "show",
                 "click No battle events", "click InitCoinSlider", "key right", "key right",
                 "click EnemyPhaseForCusMod(Clone)/buttonExtension#4", "click Move left", "click Save Rules", "show",

@@ -16,17 +16,11 @@ namespace Tests
         /// </summary>
         private static string SaveAfterTheTutorials()
         {
-            PlayerSession first = new PlayerSession().Run("wait 2", "click New Game", "click Slot_0", "click Confirm", "wait 2", "quit");
-            string file = Path.Combine(first.dataPath, "Save/Data/datas.json");
-            JsonNode pack = JsonNode.Parse(File.ReadAllText(file));
-            JsonNode save = pack["saveDatas"][0];
-            foreach (JsonNode tutorial in save["tutorials"].AsArray())
+            return PlayerSession.WithNewSave().ChangeSave(save =>
             {
-                tutorial["isOver"] = true;
-            }
-            save["treasuresAdded"] = new JsonArray(1001);
-            File.WriteAllText(file, pack.ToJsonString());
-            return first.dataPath;
+                PlayerSession.FinishTutorials(save);
+                save["treasuresAdded"] = new JsonArray(1001);
+            }).dataPath;
         }
 
         [Fact]

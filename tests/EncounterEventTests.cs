@@ -11,9 +11,7 @@ namespace Tests
         /// </summary>
         public static PlayerSession StartRunPastTheTutorials(params string[] commands)
         {
-            PlayerSession game = new PlayerSession().Run("wait 2", "click New Game", "click Slot_0", "click Confirm", "wait 2");
-            string datas = Path.Combine(game.dataPath, "Save", "Data", "datas.json");
-            File.WriteAllText(datas, File.ReadAllText(datas).Replace("\"isOver\":false", "\"isOver\":true"));
+            PlayerSession game = PlayerSession.WithNewSave().ChangeSave(PlayerSession.FinishTutorials);
             string[] start = { "wait 2", "click Continue", "wait 2", "click Vanguard", "click Start", "wait 5" };
             string[] all = new string[start.Length + commands.Length];
             start.CopyTo(all, 0);

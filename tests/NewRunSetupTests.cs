@@ -17,15 +17,12 @@ namespace Tests
         /// </summary>
         private static string SaveAtLevel10()
         {
-            PlayerSession first = new PlayerSession().Run("wait 2", "click New Game", "click Slot_0", "click Confirm", "wait 2", "quit");
-            string file = Path.Combine(first.dataPath, "Save/Data/datas.json");
-            JsonNode pack = JsonNode.Parse(File.ReadAllText(file));
-            JsonNode save = pack["saveDatas"][0];
-            save["totalLV"] = 10;
-            save["roll"] = 3;
-            save["saveDataShips"][0]["difficulty"] = 3;
-            File.WriteAllText(file, pack.ToJsonString());
-            return first.dataPath;
+            return PlayerSession.WithNewSave().ChangeSave(save =>
+            {
+                save["totalLV"] = 10;
+                save["roll"] = 3;
+                save["saveDataShips"][0]["difficulty"] = 3;
+            }).dataPath;
         }
 
         private static readonly string[] toTheShip = { "wait 2", "click Continue", "wait 2", "click Close", "click Vanguard", "wait 1" };

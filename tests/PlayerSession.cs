@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Text.Json.Nodes;
 
 namespace Tests
 {
@@ -20,6 +21,36 @@ namespace Tests
         public PlayerSession(string dataPath = null)
         {
             this.dataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N"));
+        }
+
+        /// <summary>The profile file of the data folder: the save slots.</summary>
+        public string saveFile
+        {
+            get { return Path.Combine(dataPath, "Save", "Data", "datas.json"); }
+        }
+
+        /// <summary>A player with a save slot made through the game: New Game, the first slot, Confirm.</summary>
+        public static PlayerSession WithNewSave()
+        {
+            return new PlayerSession().Run("wait 2", "click New Game", "click Slot_0", "click Confirm", "wait 2", "quit");
+        }
+
+        /// <summary>Changes the first save slot as a player who had played more would have it.</summary>
+        public PlayerSession ChangeSave(Action<JsonNode> change)
+        {
+            JsonNode pack = JsonNode.Parse(File.ReadAllText(saveFile));
+            change(pack["saveDatas"][0]);
+            File.WriteAllText(saveFile, pack.ToJsonString());
+            return this;
+        }
+
+        /// <summary>Marks every tutorial of a save slot as done.</summary>
+        public static void FinishTutorials(JsonNode save)
+        {
+            foreach (JsonNode tutorial in save["tutorials"].AsArray())
+            {
+                tutorial["isOver"] = true;
+            }
         }
 
         public PlayerSession Run(params string[] commands)
