@@ -1,4 +1,7 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -40,6 +43,45 @@ namespace Tests
             Assert.Contains("Ship/7/Name/ShipCanvas/HPBarPanel(Clone)/HPText | Text | 25/30", screens[2]);
             Assert.Contains(enemy + "ShipCanvas/HPBarPanel(Clone)/noticeCell/Image/selectable | Selectable", screens[2]);
             Assert.Contains(enemy + "Body/ShipUnit/91001/Name/slotBase/UnitSlot(Clone)/textMesh | Text | 3", screens[2]);
+        }
+
+        private static AIPower Power(int power)
+        {
+            return new AIPower(new List<AIPowerData> { new AIPowerData(power, PowerColor.White) });
+        }
+
+        [Fact]
+        public void AnInsertedOrReplacingPowerIsLoadedNextAndUndoneOnceLoaded()
+        {
+            AISequence sequence = new AISequence();
+            AIController ai = new AIController();
+            ai.Init(null, null, sequence);
+            EnemyShipUnitController cannon = new GameObject("Cannon").AddComponent<EnemyShipUnitController>();
+            EnemyShipUnitController armour = new GameObject("Armour").AddComponent<EnemyShipUnitController>();
+            AIPower first = Power(1), second = Power(2), extra = Power(5);
+            sequence.AddAISequence(cannon, new AIProcess(new List<AIPower> { first, second }, 0, false));
+            sequence.AddAISequence(armour, new AIProcess(null, 1, false));
+            AIProcess process = ai.GetAIProcess(cannon);
+
+            // Inserted: loaded this turn, then taken out so the cannon's own powers keep their turns.
+            ai.InsertNextAIPowers(cannon, extra);
+            Assert.Same(extra, process.AIPowers[process.process % process.AIPowers.Count]);
+            process.process++;
+            extra.loadCallback();
+            Assert.Equal(new[] { first, second }, process.AIPowers);
+            Assert.Same(first, process.AIPowers[process.process % process.AIPowers.Count]);
+
+            // Replacing: the next power is swapped for this turn only.
+            ai.ReplaceNextAIPowers(cannon, extra);
+            Assert.Equal(new[] { extra, second }, process.AIPowers);
+            process.process++;
+            extra.loadCallback();
+            Assert.Equal(new[] { first, second }, process.AIPowers);
+
+            // Reordered, the armour acts before the cannon.
+            ai.ReOrderAIProcess(cannon, 2);
+            Assert.Equal(new[] { armour, cannon }, sequence.sequnce.Keys.ToArray());
+            ai.RemoveListener();
         }
     }
 }
