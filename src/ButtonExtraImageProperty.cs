@@ -1,46 +1,9 @@
-using UnityEngine;
-using UnityEngine.UI;
-
 /// <summary>
 /// An image under a ButtonExtension that follows the button's state with its own colours, beside
-/// the button's own tint. Disabling the component leaves the image's colour to the code (a cell
-/// showing an item's own sprite turns it off).
+/// the button's own tint, as SelectableExtraImageProperty does for a SelectableExtension. Disabling
+/// the component leaves the image's colour to the code (a cell showing an item's own sprite turns
+/// it off).
 /// </summary>
-[RequireComponent(typeof(Image))]
-public class ButtonExtraImageProperty : MonoBehaviour
+public class ButtonExtraImageProperty : SelectableExtraImageProperty
 {
-    public Color normalColor = Color.white;
-    public Color hoverColor = Color.white;
-    public Color pressColor = Color.white;
-    public Color disableColor = Color.gray;
-
-    private Image image;
-
-    /// <summary>
-    /// Called by ButtonExtension on each state change, with Selectable's state as a number
-    /// (0 normal, 1 highlighted, 2 pressed, 3 selected, 4 disabled).
-    /// </summary>
-    public void Transition(int state)
-    {
-        if (image == null)
-        {
-            image = GetComponent<Image>();
-        }
-        switch (state)
-        {
-            case 0:
-                image.color = normalColor;
-                break;
-            case 1:
-            case 3:
-                image.color = hoverColor;
-                break;
-            case 2:
-                image.color = pressColor;
-                break;
-            case 4:
-                image.color = disableColor;
-                break;
-        }
-    }
 }

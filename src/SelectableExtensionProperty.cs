@@ -2,9 +2,9 @@ using TMPro;
 using UnityEngine;
 
 /// <summary>
-/// Tints a SelectableExtension's text with its state, as ButtonExtensionProperty does for buttons:
-/// hover (and gamepad selection), pressed and disabled colours, the normal colour being the text's
-/// own, kept when the control leaves the normal state.
+/// Tints a SelectableExtension's text with its state (ButtonExtensionProperty does the same for a
+/// ButtonExtension): hover (and gamepad selection), pressed and disabled colours, the normal colour
+/// being the text's own, kept when the control leaves the normal state, so code may set it directly.
 /// </summary>
 public class SelectableExtensionProperty : MonoBehaviour
 {
@@ -19,7 +19,7 @@ public class SelectableExtensionProperty : MonoBehaviour
     private int currentState;
 
     /// <summary>
-    /// Called by SelectableExtension on each state change, with Selectable's state as a number.
+    /// Called by SelectableExtension (ButtonExtension) on each state change, with Selectable's state as a number.
     /// </summary>
     public void Transition(int state)
     {

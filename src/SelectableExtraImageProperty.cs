@@ -16,7 +16,7 @@ public class SelectableExtraImageProperty : MonoBehaviour
     private Image image;
 
     /// <summary>
-    /// Called by SelectableExtension on each state change, with Selectable's state as a number
+    /// Called by SelectableExtension (ButtonExtension) on each state change, with Selectable's state as a number
     /// (0 normal, 1 highlighted, 2 pressed, 3 selected, 4 disabled).
     /// </summary>
     public void Transition(int state)
