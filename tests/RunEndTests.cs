@@ -6,7 +6,7 @@ namespace Tests
     public class RunEndTests
     {
         [Fact]
-        public void GivingUpARunEndsItAsALossIntoTheHistory()
+        public void GivingUpARunEndsItAsALossIntoTheHistoryWhichShowsItsStatistics()
         {
             PlayerSession first = new PlayerSession().Run("wait 2", "click New Game", "click Slot_0", "click Confirm", "wait 2",
                 "click Close", "click Vanguard", "click Start", "wait 8", "click Got it", "wait 2", "quit");
@@ -15,7 +15,8 @@ namespace Tests
 
             PlayerSession game = new PlayerSession(first.dataPath).Run("wait 2", "show", "click Give Up", "show",
                 "click Confirm", "wait 3", "show", "click Continue", "wait 3", "click Back", "wait 2", "show",
-                "click History", "wait 2", "show", "quit");
+                "click History", "wait 2", "show",
+                "click HistorySlot(Clone)/Open", "wait 3", "show", "click Back", "wait 2", "show", "quit");
 
             string[] screens = game.output.Split("\n\n");
             // With a run in progress the menu offers to give it up, and asks first.
@@ -37,6 +38,16 @@ namespace Tests
             string manifest = File.ReadAllText(Path.Combine(first.dataPath, "History", "0", "manifest.json"));
             Assert.Contains("_7_10000_0_Lose", manifest);
             Assert.Contains("\"is_win\":false", manifest);
+            // The past run opens with its statistics; a lost run offers no boss rush.
+            Assert.Contains("HistoryProcessStatistics/Title | Text | Run Statistics", screens[5]);
+            Assert.Contains("HistoryProcessStatistics/content/enemyTextRow/enemyText | Text | 0", screens[5]);
+            Assert.Contains("HistoryProcessStatistics/content/enemyBossRow/enemyBoss | Text | None", screens[5]);
+            Assert.Contains("HistoryProcessStatistics/content/unitTextRow/unitText | Text | 0 (0 common, 0 rare, 0 epic)", screens[5]);
+            Assert.DoesNotContain("HistoryProcessStatistics/BossFight | Button", screens[5]);
+            Assert.Contains("BannerPanel/bannerHover/headName | Text | Rookie Hunter - Ada", screens[5]);
+            // Back returns to the history list and puts the run away again.
+            Assert.Contains("HistoryPanel/content/HistorySlot(Clone)/shipText | Text | Vanguard", screens[6]);
+            Assert.DoesNotContain("BannerPanel", screens[6]);
         }
     }
 }
