@@ -11,11 +11,14 @@ namespace Tests
             PlayerSession game = new PlayerSession().Run("wait 2", "click Setting",
                 "click TextDropdown", "click Item 3: Japanese",
                 "click MainAudioSlider", "key right", "key right",
+                "click AspectDropdown", "click Item 14: 1280x720", "click WindowToggle", "show",
                 "click GameButton", "click ShowKeyWordToggle",
                 "click KeyRebindButton", "click RemoveUnit", "key x",
                 "click Continue", "show");
 
-            Assert.DoesNotContain("ESCPanel", game.output.Split("\n\n")[0]);
+            string[] shown = game.output.Split("\n\n");
+            Assert.Matches(@"/FullScreenWindowToggle \| Toggle \| .*\[off\]", shown[0]);
+            Assert.DoesNotContain("ESCPanel", shown[1]);
             string system = File.ReadAllText(Path.Combine(game.dataPath, "Save", "Data", "system.json"));
             Assert.Contains("\"languageIndex\":3", system);
             Assert.Contains("\"mainAudioNum\":52", system);
@@ -26,6 +29,8 @@ namespace Tests
             string[] screens = game.output.Split("\n\n");
             Assert.Contains("TextDropdown | Dropdown | Japanese", screens[0]);
             Assert.Contains("MainAudioSlider | Slider | value 52 of 0..100", screens[0]);
+            Assert.Contains("AspectDropdown | Dropdown | 1280x720", screens[0]);
+            Assert.Matches(@"/WindowToggle \| Toggle \| .*\[on\]", screens[0]);
             Assert.Contains("ShowKeyWordToggle | Toggle | Show Keywords [off]", screens[1]);
             Assert.Contains("keyrebindObj/RemoveUnit | Button | X", screens[2]);
         }

@@ -102,6 +102,13 @@ namespace UnityEngine
 
         public static void SetString(string key, string value) => Set(key, value ?? "");
 
+        public static void SetInt(string key, int value) => Set(key, value);
+
+        public static int GetInt(string key, int defaultValue)
+        {
+            return key != null && Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
+        }
+
         public static string GetString(string key) => GetString(key, "");
 
         public static string GetString(string key, string defaultValue)

@@ -1,5 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine.Screen, Resolution, FullScreenMode, QualitySettings,
 // Cursor, CursorLockMode): a pretend 1920x1080 display; SetResolution and the modes only record values.
+// As the Unity player does, the window's size and mode are kept in PlayerPrefs and the next start
+// opens with them (a first start: the display's size, borderless full screen).
 using System;
 
 namespace UnityEngine
@@ -25,9 +27,16 @@ namespace UnityEngine
 
     public static class Screen
     {
-        private static int s_Width = 1920;
-        private static int s_Height = 1080;
-        private static FullScreenMode s_Mode = FullScreenMode.FullScreenWindow;
+        // The PlayerPrefs keys the Unity player keeps the window's size and mode under.
+        private const string WidthKey = "Screenmanager Resolution Width";
+        private const string HeightKey = "Screenmanager Resolution Height";
+        private const string ModeKey = "Screenmanager Fullscreen mode";
+
+        private static int s_Width;
+        private static int s_Height;
+        private static FullScreenMode s_Mode;
+        /// <summary>The data folder whose PlayerPrefs the size and mode were read from; null till read.</summary>
+        private static string s_LoadedFrom;
 
         /// <summary>The display's mode. Settable by the host (stand-in only).</summary>
         public static Resolution currentResolution { get; set; } = new Resolution { width = 1920, height = 1080, refreshRate = 60 };
@@ -35,28 +44,51 @@ namespace UnityEngine
         /// <summary>The window's width; settable by the host (stand-in only).</summary>
         public static int width
         {
-            get => s_Width;
-            set => s_Width = value;
+            get
+            {
+                Load();
+                return s_Width;
+            }
+            set => SetResolution(value, height, fullScreenMode);
         }
 
         /// <summary>The window's height; settable by the host (stand-in only).</summary>
         public static int height
         {
-            get => s_Height;
-            set => s_Height = value;
+            get
+            {
+                Load();
+                return s_Height;
+            }
+            set => SetResolution(width, value, fullScreenMode);
         }
 
         public static FullScreenMode fullScreenMode
         {
-            get => s_Mode;
-            set => s_Mode = value;
+            get
+            {
+                Load();
+                return s_Mode;
+            }
+            set => SetResolution(width, height, value);
+        }
+
+        /// <summary>Reads the size and mode the last start left in PlayerPrefs, once for each data folder.</summary>
+        private static void Load()
+        {
+            if (s_LoadedFrom == Application.persistentDataPath)
+            {
+                return;
+            }
+            s_LoadedFrom = Application.persistentDataPath;
+            s_Width = PlayerPrefs.GetInt(WidthKey, currentResolution.width);
+            s_Height = PlayerPrefs.GetInt(HeightKey, currentResolution.height);
+            s_Mode = (FullScreenMode)PlayerPrefs.GetInt(ModeKey, (int)FullScreenMode.FullScreenWindow);
         }
 
         internal static void ResetState()
         {
-            s_Width = 1920;
-            s_Height = 1080;
-            s_Mode = FullScreenMode.FullScreenWindow;
+            s_LoadedFrom = null;
             QualitySettings.vSyncCount = 1;
             Cursor.visible = true;
             Cursor.lockState = CursorLockMode.None;
@@ -64,9 +96,13 @@ namespace UnityEngine
 
         public static void SetResolution(int width, int height, FullScreenMode fullscreenMode)
         {
+            Load();
             s_Width = width;
             s_Height = height;
             s_Mode = fullscreenMode;
+            PlayerPrefs.SetInt(WidthKey, width);
+            PlayerPrefs.SetInt(HeightKey, height);
+            PlayerPrefs.SetInt(ModeKey, (int)fullscreenMode);
         }
     }
 
