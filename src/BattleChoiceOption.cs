@@ -331,7 +331,7 @@ public class BattleChoiceOption
         //取整艘船可用的coor
         player.shipData.grid.TraversalGridContent((shipCell) =>
         {
-            // Empty means a cell that is in use and holds no unit; cells marked NotUsing are left
+            // Empty means a cell that is in use and holds no unit; cells marked None are left
             // out.
             if (shipCell.shipCellStatus != ShipCellStatus.None&& shipCell.shipUnitController == null)
             {

@@ -2397,7 +2397,7 @@ public class BattleSkill
 				}
 			}
 		}
-		// Each collected action runs once with the result's damage maker. Actions from the None
+		// Each collected action runs once with the result's damage maker. Actions from the lose
 		// key run a second time when loseTwice is on for the player side.
 		foreach (var item in resultStatus_Action_Dic)
 		{
@@ -2418,7 +2418,7 @@ public class BattleSkill
 
 	/// <summary>
 	/// Mirrors CheckBattleResultHandle without running anything. It counts how many times the
-	/// action would fire, including the extra run for None under loseTwice on the player side. A
+	/// action would fire, including the extra run for lose under loseTwice on the player side. A
 	/// part with no result info for its row makes battleResultInfo null, which throws when it is
 	/// read.
 	/// </summary>

@@ -218,7 +218,7 @@ public class ShipUnitMod : MonoBehaviour
 
     public void SetShadowAndPos(ShadowDir shadowDir)
     {
-        // A None direction is placed like Center.
+        // A Null direction is placed like Center.
         if (shadowDir == ShadowDir.Null)
             shadowDir = ShadowDir.Center;
 

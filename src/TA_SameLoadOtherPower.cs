@@ -35,7 +35,7 @@ public class TA_SameLoadOtherPower : TalentSkill, IPowerLoaded, IPowerLoadedAfte
 		if (check)
 		{
 			powerDatas.Add(powerData);
-			// The extra load is PowerExtra and isCheckBlock is false.
+			// The extra load is PowerExtra.
 			powerData.shipUnitController.LoadPower(new PowerData(PowerDataType.PowerExtra, args[0]));
 		}
 	}
