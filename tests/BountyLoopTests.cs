@@ -44,7 +44,7 @@ namespace Tests
         /// A player past the tutorials (level 1, so the seed can be set) starts a run of Vanguard on
         /// a set seed, so its hands and enemies are the same every time, and is at the first bounty.
         /// </summary>
-        private static PlayerSession StartSeededRun()
+        internal static PlayerSession StartSeededRun()
         {
             PlayerSession game = PlayerSession.WithNewSave().ChangeSave(save =>
             {

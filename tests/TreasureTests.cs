@@ -1,5 +1,4 @@
 using System.IO;
-using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Tests
@@ -9,21 +8,24 @@ namespace Tests
         [Fact]
         public void ATreasureBoughtJoinsTheBannerAndTheSavedTreasures()
         {
-            PlayerSession game = EncounterEventTests.StartRunPastTheTutorials(
-                "click Bounty Shop", "click Browse the goods.", "show",
-                "click TreasureCell_0/Image", "click TreasureCell_1/Image", "click TreasureCell_2/Image",
-                "wait 2", "show", "click ShopPanel/Close", "show");
+            // The seeded run's shop holds Spare Plating (1003) for 10 of the 12 starting coins.
+            PlayerSession game = BountyLoopTests.StartSeededRun();
+            game.Run("wait 2", "click Continue", "wait 3", "click Bounty Shop", "click Browse the goods.",
+                "hover TreasureCell_1/Image", "show", "click TreasureCell_1/Image", "wait 2",
+                "hover BannerPanel/TreasureCell(Clone)/Image", "show", "click ShopPanel/Close", "show");
 
             string[] screens = game.output.Split("\n\n");
-            Assert.Matches(@"ShopPanel/TreasureCell_0/Image \| Button \| \d+ coins", screens[0]);
-            Assert.DoesNotMatch(@"BannerPanel/.*TreasureCell\(Clone\)", screens[0]);
-            // What the coins (and the coins a treasure may give on pickup) paid for is sold, held on
-            // the banner, and saved with the run when the shop is left.
-            int sold = Regex.Matches(screens[1], @"ShopPanel/TreasureCell_\d/Image/Price \| Text \| Sold").Count;
-            Assert.Equal(sold, Regex.Matches(screens[1], @"BannerPanel/.*TreasureCell\(Clone\)/Image(#\d+)? \| Selectable").Count);
+            Assert.Contains("ShopPanel/TreasureCell_1/Image | Button | 10 coins", screens[0]);
+            Assert.Contains("ItemTips(Clone)/nameTextLean | Text | Spare Plating", screens[0]);
+            Assert.Contains("/coinText | Text | 12\n", screens[0]);
+            Assert.DoesNotContain("BannerPanel/TreasureCell(Clone)", screens[0]);
+            // The coins pay for it, it is sold and held on the banner, and saved when the shop is left.
+            Assert.Contains("ShopPanel/TreasureCell_1/Image/Price | Text | Sold", screens[1]);
+            Assert.Contains("/coinText | Text | 2\n", screens[1]);
+            Assert.Contains("ItemTips(Clone)/nameTextLean | Text | Spare Plating", screens[1]);
+            Assert.Contains("BannerPanel/TreasureCell(Clone)/Image | Selectable", screens[2]);
             string treasures = File.ReadAllText(Path.Combine(game.dataPath, "Save", "0", "Save", "treasure.json"));
-            Assert.Equal(sold, Regex.Matches(treasures, "\"treasureID\"").Count);
-            Assert.Equal(sold, Regex.Matches(screens[2], @"BannerPanel/.*TreasureCell\(Clone\)/Image(#\d+)? \| Selectable").Count);
+            Assert.Contains("\"treasureID\":1003", treasures);
         }
     }
 }
