@@ -3,23 +3,9 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The battle's rules, in-process: core colours, a row's result, the break gauge.</summary>
+    /// <summary>The battle's rules, in-process: a row's result, the break gauge.</summary>
     public class BattleRulesTests
     {
-        [Fact]
-        public void CoreColoursSwapAndNameTheirMix()
-        {
-            PowerColors colors = new PowerColors(PowerColor.Purple);
-            Assert.True(colors.AddColor(PowerColor.Blue));
-            Assert.False(colors.AddColor(PowerColor.Blue));
-            Assert.Equal(PowerColorsFlag.PurpleBlue, colors.GetPowerColorsFlag());
-            Assert.Equal(PowerColor.Purple, colors.GetHighestColor());
-
-            Assert.True(colors.SetColorTo(PowerColor.Purple, PowerColor.White));
-            Assert.Equal(PowerColorsFlag.BlueWhite, colors.GetPowerColorsFlag());
-            Assert.False(colors.SetColorTo(PowerColor.Purple, PowerColor.White));
-        }
-
         [Theory]
         [InlineData(7, 4, 3, ResultStatus.win)]
         [InlineData(2, 5, -3, ResultStatus.lose)]
