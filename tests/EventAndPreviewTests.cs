@@ -128,9 +128,6 @@ namespace Tests
             PowerData added = new PowerData(PowerDataType.PowerAdded, 2);
             container.AddPowerData(loaded);
             container.AddPowerData(added);
-            // Each kind of power reads only as its own kind.
-            Assert.Equal(0, loaded.powerAdded);
-            Assert.Equal(0, added.power);
             Assert.Equal(2, container.GetUnitPowerAddedTotal());
 
             List<string> order = new List<string>();

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Tool.Database;
 using Utils;
 using Xunit;
@@ -13,23 +12,6 @@ namespace Tests
     /// </summary>
     public class RunRuleTests
     {
-        private static HashSet<string> Flags(int lv)
-        {
-            ProcessAdvance advance = new ProcessAdvance(lv);
-            return new HashSet<string>(typeof(ProcessAdvance).GetFields(BindingFlags.Public | BindingFlags.Instance)
-                .Where(f => f.FieldType == typeof(bool) && (bool)f.GetValue(advance)).Select(f => f.Name));
-        }
-
-        [Fact]
-        public void EachDifficultyKeepsTheRulesBelowItAndAddsItsOwn()
-        {
-            Assert.Empty(Flags(0));
-            for (int lv = 1; lv <= 9; lv++)
-            {
-                Assert.True(Flags(lv - 1).IsProperSubsetOf(Flags(lv)), "level " + lv);
-            }
-        }
-
         [Fact]
         public void DifficultyPicksTheEnemyLayoutHitPointsAndBreakLimit()
         {

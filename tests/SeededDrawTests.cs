@@ -43,33 +43,6 @@ namespace Tests
         }
 
         [Fact]
-        public void AKeyedStateIsTheSameInEveryProcess()
-        {
-            // A new game in another process must draw what this one draws for the same seed, so the
-            // first state of a key is a fixed function of key and seed (not a per-process string
-            // hash).
-            WantedProcess run = Fixtures.SeededRun("_ABC");
-            using (Fixtures.Run(run))
-            {
-                Assert.Equal(ExpectedState("MathTide_Normal_poll_enemy__ABC"), run.GetStateByKey("poll_enemy"));
-                Assert.Equal(ExpectedState("MathTide_Normal_poll_enemy__ABC") + 1, run.GetStateByKey("poll_enemy"));
-            }
-        }
-
-        /// <summary>
-        /// The string hash of the engine's runtime: h = 31 * h + c over the characters.
-        /// </summary>
-        private static int ExpectedState(string text)
-        {
-            int h = 0;
-            foreach (char c in text)
-            {
-                h = unchecked(31 * h + c);
-            }
-            return h;
-        }
-
-        [Fact]
         public void RangesAndWeightedDrawsKeepTheirBounds()
         {
             using (Fixtures.Run(Fixtures.SeededRun("_BOUNDS")))

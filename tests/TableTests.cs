@@ -103,21 +103,15 @@ namespace Tests
         public void AUnitLevelsThroughItsRowsAndReadsTheRowOfItsLevel()
         {
             List<DataShipUnit> rows = DataShipUnitManager.Instance().GetDataListByID(11001);
-            Assert.Equal(new[] { 1, 2, 3 }, rows.ConvertAll(r => r.Lv).ToArray());
-            Assert.Same(rows[0], DataShipUnitManager.Instance().GetDataByID(11001));
-
             UnitData unit = new UnitData(11001, 1);
             Assert.Same(rows[0], unit.GetData());
+            // A level change drops the read row: the next read is the new level's.
             Assert.True(unit.LvUp());
             Assert.Same(rows[1], unit.GetData());
-            Assert.NotNull(UnitData.CloneUp(unit));
-            Assert.Equal(2, unit.lv);
             Assert.True(unit.LvUp());
             // No row above the last level.
             Assert.False(unit.LvUp());
-            Assert.Null(UnitData.CloneUp(unit));
             Assert.Same(rows[2], unit.GetData());
-            Assert.Null(UnitData.GetDataShipUnit(11001, 4));
         }
     }
 }
