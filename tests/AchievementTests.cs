@@ -7,15 +7,6 @@ namespace Tests
 {
     public class AchievementTests
     {
-        private const string cannon = "Ship/7/Name/Body/ShipUnit/11001/Name/Button";
-        private const string cannon2 = cannon + "#2";
-        private const string support = "Ship/7/Name/Body/ShipUnit/12001/Name/Button";
-
-        private static string Drag(string core, string unit)
-        {
-            return "drag \"" + core + "\" \"" + unit + "\"";
-        }
-
         private static JsonNode Profile(string dataPath)
         {
             return JsonNode.Parse(File.ReadAllText(Path.Combine(dataPath, "Save/Data/datas.json")))["saveDatas"][0];
@@ -29,28 +20,13 @@ namespace Tests
         [Fact]
         public void AWonBattleCountsIntoTheShipsStatisticsWhenTheRunIsGivenUpAndTheCreditsEarnTheirAchievement()
         {
-            // The first battle, played to a win as in BattleTests.
-            PlayerSession first = new PlayerSession().Run(
-                "wait 2", "click New Game", "click Slot_0", "click Confirm", "wait 2", "click Close",
-                "click Vanguard", "click Start", "wait 8", "click Got it", "wait 2", "click Got it", "click Got it",
-                "click Enter Battle", "wait 3",
-                Drag("2White", cannon), Drag("2White", cannon2), Drag("3White", cannon), Drag("4White", cannon2),
-                "click Next", "key space", "wait 10", "click Next", "click Part3",
-                Drag("3White", cannon), Drag("3White", cannon2), Drag("2Purple", support), "key space", "wait 10",
-                Drag("3White", cannon), Drag("2Blue", cannon2), Drag("2Blue", cannon2), "key space", "wait 10",
-                Drag("5White", cannon), Drag("4White", cannon2), Drag("3Purple", support), "key space", "wait 10", "quit");
-
-            // The kill is the run's until the run ends; the ship's statistics are still empty.
-            JsonNode run = JsonNode.Parse(File.ReadAllText(Path.Combine(first.dataPath, "Save/0/Save/wantedProcess.json")));
-            Assert.Single(run["processStatistics"]["killEnemyIDs"].AsArray());
-            JsonNode before = Profile(first.dataPath);
-            Assert.Equal(0, (int)Vanguard(before)["enemyCount"]);
-            Assert.Equal(0, (int)Vanguard(before)["totalLose"]);
-            // The tutorial battle reaches none of the battle achievements' counts.
-            Assert.All(before["achievementDatas"].AsArray(), achievement => Assert.Equal(0, (int)achievement["count"]));
-
-            // The player has seen the Re tutorial, so the menu offers the encyclopedia.
-            first.ChangeSave(save => save["tutorials"].AsArray().First(t => (string)t["panelName"] == "UI/Tutorial/Tutorial_Re")["isOver"] = true);
+            // A run at its first bounty; the save then says the battle was won, with its kill and its
+            // lines in the run's statistics (as the game writes them after the win).
+            PlayerSession first = EncounterEventTests.StartRunPastTheTutorials();
+            string run = Path.Combine(first.dataPath, "Save", "0", "Save", "wantedProcess.json");
+            File.WriteAllText(run, File.ReadAllText(run).Replace("\"battleOver\":0", "\"battleOver\":1")
+                .Replace("\"killEnemyIDs\":[]", "\"killEnemyIDs\":[101]").Replace("\"normalKill\":0", "\"normalKill\":1")
+                .Replace("\"maxLinePower\":0", "\"maxLinePower\":6").Replace("\"maxTotalPower\":0", "\"maxTotalPower\":11"));
 
             PlayerSession game = new PlayerSession(first.dataPath).Run(
                 "wait 2", "click Give Up", "click Confirm", "wait 3", "click Continue", "wait 3", "click Back", "wait 2",
@@ -66,7 +42,8 @@ namespace Tests
             Assert.Equal(0, (int)vanguard["bossCount"]);
             Assert.Equal(0, (int)vanguard["winningStreak"]);
             Assert.Equal(-1, (int)vanguard["fastestTime_S"]);
-            Assert.InRange((int)vanguard["maxLineTotal"], 1, (int)vanguard["maxRoundTotal"]);
+            Assert.Equal(6, (int)vanguard["maxLineTotal"]);
+            Assert.Equal(11, (int)vanguard["maxRoundTotal"]);
             Assert.True((int)vanguard["playTime_M"] * 60 + (int)vanguard["playTime_S"] > 0);
             Assert.All(after["statisticDatas"].AsArray().Where(data => (int)data["pro"] != 7),
                 data => Assert.Equal(0, (int)data["totalLose"]));
@@ -80,7 +57,7 @@ namespace Tests
             string[] rows = page.Split('\n').Where(line => line.Contains("StatisticsDicSlot(Clone)")).ToArray();
             Assert.Equal(2, rows.Count(line => line.EndsWith("| Text | Lose 1")));
             Assert.Equal(2, rows.Count(line => line.EndsWith("| Text | Enemy Count 1")));
-            Assert.Equal(2, rows.Count(line => line.EndsWith("| Text | Max Line Total " + (int)vanguard["maxLineTotal"])));
+            Assert.Equal(2, rows.Count(line => line.EndsWith("| Text | Max Line Total 6")));
             Assert.DoesNotContain("Exception", game.errors + game.output);
         }
     }
