@@ -16,13 +16,7 @@ namespace Tests
         {
             // A seeded run of Vanguard whose second bounty is won: the next target is the elite 112,
             // whose layout names AIC_BanMove.
-            PlayerSession game = PlayerSession.WithNewSave().ChangeSave(save =>
-            {
-                PlayerSession.FinishTutorials(save);
-                save["totalLV"] = 1;
-            });
-            game.Run("wait 2", "click Continue", "wait 2", "click Vanguard", "click SeedButton", "click SetSeedPanel/Input",
-                "key LOOPTEST00C00000", "click SetSeedPanel/Confirm", "click Start", "wait 5", "quit");
+            PlayerSession game = BountyLoopTests.StartSeededRun();
             string process = Path.Combine(game.dataPath, "Save", "0", "Save", "wantedProcess.json");
             File.WriteAllText(process, File.ReadAllText(process).Replace("\"battleOver\":0", "\"battleOver\":1")
                 .Replace("\"currentSmallPhase\":0", "\"currentSmallPhase\":1"));
