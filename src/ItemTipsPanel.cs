@@ -137,6 +137,12 @@ public class ItemTipsPanel : BasePanel
         NewTip(FilePath.itemTipsBattleEvent, showDir, target).RefreshBattleEvent(dataBattleEvent, showDir, Define.systemValue.showKeyWord);
     }
 
+    /// <summary>An achievement's tip: its count reached out of the table's limit.</summary>
+    public void CreateTipAchievement(AchievementData achievementData, ShowDir showDir, Transform target = null)
+    {
+        NewTip(FilePath.itemTipsAchievement, showDir, target).RefreshAchievement(achievementData, showDir, achievementData.GetCount(), achievementData.GetData().CountLimit);
+    }
+
     /// <summary>Only the notes of the given keywords.</summary>
     public void CreateTipOnlyKeyWord(ShowDir showDir, Transform target, params DataKeyWord[] datas)
     {

@@ -1,21 +1,25 @@
 /// <summary>
-/// The records page of the dictionary hub: the statistics of every ship and their total, rebuilt
-/// from the saves each time it opens. The debug console's opendata command opens it too.
+/// The records page of the dictionary hub: the statistics of every ship and their total, and the
+/// achievements with their counts, rebuilt from the saves each time it opens. The debug console's
+/// opendata command opens it too.
 /// </summary>
 public class StatisticAndAchievementInfoPanel : BasePanel
 {
     public StatisticDicPanel statisticDicPanel;
+    public AchievementDicPanel achievementDicPanel;
 
     public override void Show()
     {
         base.Show();
         Singleton<UIManager>.Instance().HidePanelsImmediately(this, FilePath.dicBasePanel);
         statisticDicPanel.Show();
+        achievementDicPanel.Show();
     }
 
     public override void Hide()
     {
         statisticDicPanel.Hide();
+        achievementDicPanel.Hide();
         base.Hide();
     }
 

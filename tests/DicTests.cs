@@ -6,7 +6,7 @@ namespace Tests
 {
     /// <summary>
     /// The encyclopedia behind the main menu's Dic button, which shows once the save's tutorials are
-    /// over: the units and treasures page and the statistics page.
+    /// over: the units and treasures page and the statistics and achievements page.
     /// </summary>
     public class DicTests
     {
@@ -55,6 +55,20 @@ namespace Tests
             Assert.Contains("StatisticsDicSlot(Clone)/text#5 | Text | Treasures 1/10", screens[0]);
             Assert.Contains("/StatisticsDicSlot(Clone)/text#2 | Text | Win 0", screens[0]);
             Assert.Contains("DicBasePanel/AchievementAndStatisctics | Button", screens[1]);
+            Assert.DoesNotContain("Exception", game.errors + game.output);
+        }
+
+        [Fact]
+        public void TheAchievementsPageListsTheCreditsAchievementAndItsTipShowsTheCountReached()
+        {
+            PlayerSession game = new PlayerSession(PlayerSession.WithNewSave().ChangeSave(PlayerSession.FinishTutorials).dataPath).Run(
+                "wait 3", "click NameList", "wait 2", "click CloseButton", "wait 2",
+                "click Dic", "wait 1", "click AchievementAndStatisctics", "wait 1",
+                "hover Long Battle", "hover Roll Credits", "show");
+
+            Assert.Contains("achievementDicPanel/baseContent/AchievementSlot(Clone) | Button | Roll Credits", game.output);
+            Assert.Contains("ItemTipsAchievement(Clone)/nameText | Text | Roll Credits", game.output);
+            Assert.Contains("ItemTipsAchievement(Clone)/baseTran/ProcessSlider(Clone)/Text | Text | 1/1", game.output);
             Assert.DoesNotContain("Exception", game.errors + game.output);
         }
     }
