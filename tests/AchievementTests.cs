@@ -78,9 +78,9 @@ namespace Tests
             // The statistics page shows the loss and the kill, for the ship and in the total.
             string page = game.output.Split("\n\n").Last(screen => screen.Contains("StatisticsDicSlot"));
             string[] rows = page.Split('\n').Where(line => line.Contains("StatisticsDicSlot(Clone)")).ToArray();
-            Assert.Equal(2, rows.Count(line => line.EndsWith("| Text | Lose 1")));
-            Assert.Equal(2, rows.Count(line => line.EndsWith("| Text | Enemy Count 1")));
-            Assert.Equal(2, rows.Count(line => line.EndsWith("| Text | Max Line Total " + (int)vanguard["maxLineTotal"])));
+            Assert.Equal(2, rows.Count(line => line.EndsWith("| Text | Losses 1")));
+            Assert.Equal(2, rows.Count(line => line.EndsWith("| Text | Enemies defeated 1")));
+            Assert.Equal(2, rows.Count(line => line.EndsWith("| Text | Best row " + (int)vanguard["maxLineTotal"])));
             Assert.DoesNotContain("Exception", game.errors + game.output);
         }
     }

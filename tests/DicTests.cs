@@ -53,7 +53,7 @@ namespace Tests
             string[] screens = game.output.Split("\n\n");
             Assert.Contains("statisticDicPanel/baseContent/RareTitleForPilot(Clone) | Text | Total", screens[0]);
             Assert.Contains("StatisticsDicSlot(Clone)/text#5 | Text | Treasures 1/10", screens[0]);
-            Assert.Contains("/StatisticsDicSlot(Clone)/text#2 | Text | Win 0", screens[0]);
+            Assert.Contains("/StatisticsDicSlot(Clone)/text#2 | Text | Wins 0", screens[0]);
             Assert.Contains("DicBasePanel/AchievementAndStatisctics | Button", screens[1]);
             Assert.DoesNotContain("Exception", game.errors + game.output);
         }
