@@ -28,7 +28,7 @@ namespace Tests
             });
 
             game = new PlayerSession(game.dataPath).Run("wait 2", "click Continue", "wait 2", "show", "click Close",
-                "click Painter", "click Start", "wait 5", "click Enter Battle", "wait 3", "show",
+                "click Painter", "click PilotPanel_0/SelectButton", "wait 1", "click Start", "wait 5", "click Enter Battle", "wait 3", "show",
                 "hover " + cell, "show",
                 "click " + cell, "show", "click " + cell, "show",
                 "key space", "wait 10", "click " + cell, "show");

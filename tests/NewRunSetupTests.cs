@@ -85,6 +85,20 @@ namespace Tests
         }
 
         [Fact]
+        public void AShipKeepsItsPilotOffersWhenAnotherShipIsPickedAndThenItAgain()
+        {
+            PlayerSession game = new PlayerSession(SaveAtLevel10()).Run(toTheShip.Concat(new[]
+            {
+                "show", "click Shifter", "wait 1", "click Vanguard", "wait 1", "show",
+            }).ToArray());
+
+            string[] screens = game.output.Split("\n\n");
+            string[] before = screens[0].Split('\n').Where(line => line.Contains("TalentPanel/PilotPanel_")).ToArray();
+            Assert.Contains(before, line => line.Contains("PilotPanel_2/Name | Text |"));
+            Assert.Equal(before, screens[1].Split('\n').Where(line => line.Contains("TalentPanel/PilotPanel_")));
+        }
+
+        [Fact]
         public void ARerollSpendsARollAndOffersTheChosenPilotAndTheChosenDifficultyAppliesToTheRun()
         {
             PlayerSession game = new PlayerSession(SaveAtLevel10()).Run(toTheShip.Concat(new[]
