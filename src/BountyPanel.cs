@@ -122,11 +122,13 @@ public class BountyPanel : BasePanel
                 }, true);
                 return;
             case ItemType.Choice:
+                // No skipping while Tutorial_Unit waits for the chosen unit to be equipped: its
+                // fake cell keeps the bounty open until then.
                 Singleton<WantedManager>.Instance().ShowChioce((item as ItemChoice).unitDatas, null, (chosen) =>
                 {
                     wanted.unitChoiceIDs.Clear();
                     Remove(cell);
-                }, true);
+                }, Singleton<TutorialManager>.Instance().IsTutorialOver(FilePath.tutorial_Unit));
                 return;
             case ItemType.TalentChoice:
                 List<DataTalent> talents = new List<DataTalent>();

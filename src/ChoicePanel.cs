@@ -32,8 +32,8 @@ public class ChoicePanel : BasePanel
     }
 
     /// <summary>
-    /// Offers items, num of them to pick. canSkip shows the Skip button; backIsCancel lets the
-    /// back key skip as well.
+    /// Offers items, num of them to pick. Skipping (the Skip button or the back key) needs both
+    /// canSkip and backIsCancel.
     /// </summary>
     public void Init<T>(List<T> items, int num, Action<Item> clickCallback, Action<bool> endCallback, bool canSkip, bool backIsCancel) where T : Item
     {
@@ -44,7 +44,7 @@ public class ChoicePanel : BasePanel
         this.backIsCancel = backIsCancel;
         picked = 0;
         times = 0;
-        GetController<ButtonExtension>("Skip").gameObject.SetActive(canSkip);
+        GetController<ButtonExtension>("Skip").gameObject.SetActive(canSkip && backIsCancel);
         foreach (T item in items)
         {
             RewardBaseCell cell = CreateCell(item);
