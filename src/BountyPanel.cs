@@ -122,11 +122,22 @@ public class BountyPanel : BasePanel
                 }, true);
                 return;
             case ItemType.Choice:
-                Singleton<WantedManager>.Instance().ShowChioce((item as ItemChoice).unitDatas, null, (chosen) =>
+                System.Action<bool> unitChosen = (chosen) =>
                 {
                     wanted.unitChoiceIDs.Clear();
                     Remove(cell);
-                }, true);
+                };
+                if (Singleton<TutorialManager>.Instance().IsTutorialOver(FilePath.tutorial_Unit))
+                {
+                    Singleton<WantedManager>.Instance().ShowChioce((item as ItemChoice).unitDatas, null, unitChosen, true);
+                    return;
+                }
+                // Tutorial_Unit's fake cell keeps the bounty open until the unit chosen here is
+                // equipped, so this choice offers no Skip.
+                Singleton<UIManager>.Instance().ShowPanelForceNew<ChoicePanel>(FilePath.choicePanel, UI_Layer.Top, (panel) =>
+                {
+                    panel.Init((item as ItemChoice).unitDatas.ConvertAll(unit => new ItemUnit(unit, ItemType.ShipUnit)), 1, null, unitChosen, false, false);
+                });
                 return;
             case ItemType.TalentChoice:
                 List<DataTalent> talents = new List<DataTalent>();
