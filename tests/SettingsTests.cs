@@ -27,12 +27,26 @@ namespace Tests
             game.Run("wait 2", "click Setting", "show", "click GameButton", "show", "click KeyRebindButton", "show");
 
             string[] screens = game.output.Split("\n\n");
-            Assert.Contains("TextDropdown | Dropdown | Japanese", screens[0]);
+            Assert.Contains("TextDropdown | Dropdown | 日本語", screens[0]);
             Assert.Contains("MainAudioSlider | Slider | value 52 of 0..100", screens[0]);
             Assert.Contains("AspectDropdown | Dropdown | 1280x720", screens[0]);
             Assert.Matches(@"/WindowToggle \| Toggle \| .*\[on\]", screens[0]);
-            Assert.Contains("ShowKeyWordToggle | Toggle | Show Keywords [off]", screens[1]);
+            Assert.Contains("ShowKeyWordToggle | Toggle | キーワードを表示 [off]", screens[1]);
             Assert.Contains("keyrebindObj/RemoveUnit | Button | X", screens[2]);
+        }
+
+        [Fact]
+        public void ChoosingALanguageTranslatesTheMainMenuAndEnglishTurnsItBack()
+        {
+            PlayerSession game = new PlayerSession().Run("wait 2",
+                "click Setting", "click TextDropdown", "click Item 3: Japanese", "click Continue", "show",
+                "click Setting", "click TextDropdown", "click Item 1: 英語", "click Continue", "show");
+
+            string[] screens = game.output.Split("\n\n");
+            Assert.Contains("LauncherPanel/ButtonLayOut/New Game | Button | ニューゲーム", screens[0]);
+            Assert.Contains("LauncherPanel/ButtonLayOut/Setting | Button | 設定", screens[0]);
+            Assert.Contains("LauncherPanel/ButtonLayOut/New Game | Button | New Game", screens[1]);
+            Assert.Contains("LauncherPanel/ButtonLayOut/Setting | Button | Settings", screens[1]);
         }
     }
 }
