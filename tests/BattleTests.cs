@@ -51,5 +51,27 @@ namespace Tests
             Assert.DoesNotContain("EnemyShip/", screens[4]);
             Assert.Contains("Canvas/Middle/BountyPanel/", screens[4]);
         }
+
+        /// <summary>A player at LV 4 takes the Shifter: hovering its charge pips beside the hull bar tells the charges left.</summary>
+        [Fact]
+        public void TheShiftersExchangeCellTellsItsCharges()
+        {
+            PlayerSession game = PlayerSession.WithNewSave().ChangeSave(save =>
+            {
+                save["totalLV"] = 4;
+                PlayerSession.FinishTutorials(save);
+            });
+
+            game = new PlayerSession(game.dataPath).Run("wait 2", "click Continue", "wait 2", "click Close",
+                "click Shifter", "click PilotPanel_0/SelectButton", "click Start", "wait 5", "click Enter Battle", "wait 3",
+                "show", "hover Ship/77/Name/ShipCanvas/HPBarPanel(Clone)/ExchangeCellBase(Clone)", "show");
+
+            string[] screens = game.output.Split("\n\n");
+            // One cell, the one the ship's skill made, and no other one left unset beside it.
+            Assert.Single(Regex.Matches(screens[0], @"Ship/77/Name/ShipCanvas/HPBarPanel\(Clone\)/exchangeCell", RegexOptions.IgnoreCase));
+            Assert.Contains("ItemTipsCommon(Clone)/nameText | Text | Exchange", screens[1]);
+            Assert.Contains("| Text | Swap two units' places. Exchanges left: 1/1", screens[1]);
+            Assert.DoesNotContain("Exception", game.errors + game.output);
+        }
     }
 }
