@@ -41,8 +41,8 @@ namespace Tests
             Assert.Contains("ChangeUnitPanel/Slots/Slot_0 | Button", screens[0]);
             Assert.DoesNotContain("ChangeUnitPanel/OverButton | Button", screens[0]);
             // The unit in the slot is shown as it is and as it will be.
-            Assert.Contains("ChangeUnitPanel/UnitInfoArea/UnitPanel/ItemTips(Clone)/baseTran/BaseDes(Clone)/Text | Text | Loading it restores 1 shield.", screens[1]);
-            Assert.Contains("ChangeUnitPanel/UnitInfoArea/ChangePanel/ItemTips(Clone)/baseTran/BaseDes(Clone)/Text | Text | Loading it restores 2 shield.", screens[1]);
+            Assert.Contains("ChangeUnitPanel/UnitInfoArea/UnitPanel/ItemTips(Clone)/baseTran/BaseDes(Clone)/Text | Text | Loading it restores 1 Shield.", screens[1]);
+            Assert.Contains("ChangeUnitPanel/UnitInfoArea/ChangePanel/ItemTips(Clone)/baseTran/BaseDes(Clone)/Text | Text | Loading it restores 2 Shield.", screens[1]);
             Assert.Contains("ChangeUnitPanel/OverButton | Button | Confirm", screens[1]);
             // Confirmed, the workshop is spent and the ship is saved with the unit one level up.
             Assert.DoesNotContain("ChangeUnitPanel", screens[2]);
