@@ -52,6 +52,9 @@ public class ItemTipsPanel : BasePanel
         {
             if (tip != null)
             {
+                // Off at once, as Destroy waits for the frame's end: a Show in the same frame must
+                // not wake a dropped entry (its KeyWordBase would take the prompt from the new one).
+                tip.gameObject.SetActive(false);
                 Destroy(tip.gameObject);
             }
         }

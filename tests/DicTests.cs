@@ -6,7 +6,8 @@ namespace Tests
 {
     /// <summary>
     /// The encyclopedia behind the main menu's Dic button, which shows once the save's tutorials are
-    /// over: the units and treasures page and the statistics and achievements page.
+    /// over: the units and treasures page and the statistics and achievements page; and the tutorial
+    /// book, which a keyword note's prompt opens at its page.
     /// </summary>
     public class DicTests
     {
@@ -69,6 +70,25 @@ namespace Tests
             Assert.Contains("achievementDicPanel/baseContent/AchievementSlot(Clone) | Button | Roll Credits", game.output);
             Assert.Contains("ItemTipsAchievement(Clone)/nameText | Text | Roll Credits", game.output);
             Assert.Contains("ItemTipsAchievement(Clone)/baseTran/ProcessSlider(Clone)/Text | Text | 1/1", game.output);
+            Assert.DoesNotContain("Exception", game.errors + game.output);
+        }
+
+        /// <summary>
+        /// A new player rests the pointer on the Shield Plate: after five seconds its tip offers the
+        /// Shield tutorial, and the prompt's key opens the tutorial book at that page.
+        /// </summary>
+        [Fact]
+        public void AKeywordNoteShownFiveSecondsOffersItsTutorialPage()
+        {
+            PlayerSession game = EncounterEventTests.StartRunPastTheTutorials(
+                "hover 12001/Name/Button", "show", "wait 5", "show", "key f1", "wait 1", "show");
+
+            string[] screens = game.output.Split("\n\n");
+            Assert.Contains("ShipTipsPanel/ItemTips(Clone)/keyWordTransformFather/KeyWords(Clone)/KeyWord(Clone)/title | Text | Shield", screens[0]);
+            Assert.DoesNotContain("KeyWordHoverIntoTutorial", screens[0]);
+            Assert.Contains("ItemTips(Clone)/KeyWordHoverIntoTutorial(Clone) | Button | Learn more about Shield in the tutorials", screens[1]);
+            Assert.Contains("KeyWordHoverIntoTutorial(Clone)/keySignerIcon/iconKeyBoardText | Text | F1", screens[1]);
+            Assert.Contains("TutorialDicPanel/pageContent/3(Clone)/Title | Text | Shield", screens[2]);
             Assert.DoesNotContain("Exception", game.errors + game.output);
         }
     }

@@ -3,8 +3,8 @@
 // map as Unity's default UI actions have it (Point, Click, RightClick, MiddleClick, ScrollWheel,
 // Navigate, Submit, Cancel, and the game's NavButton) and a "Player" map with the game's actions
 // ("0".."9", SelectLastPower, MouseRollUp/Down, EnterBattle/EndTurn/Refit, RemoveUnit, SelectShip,
-// SelectEnemyShip). The keys are a guess where the scripts do not tell (listed below); gamepad
-// bindings never fire, as no gamepad exists. Binding ids are fixed, so saved overrides survive a
+// SelectEnemyShip, and Tutorial, which the keyword prompt's view names). The keys are a guess where
+// the scripts do not tell (listed below); gamepad bindings never fire, as no gamepad exists. Binding ids are fixed, so saved overrides survive a
 // restart.
 using System;
 using System.Security.Cryptography;
@@ -51,6 +51,7 @@ namespace UnityEngine.InputSystem
             remove.AddBinding("<Gamepad>/buttonWest");
             player.AddAction("SelectShip", InputActionType.Button, "<Gamepad>/leftShoulder");
             player.AddAction("SelectEnemyShip", InputActionType.Button, "<Gamepad>/rightShoulder");
+            player.AddAction("Tutorial", InputActionType.Button, "<Keyboard>/f1");
 
             foreach (InputAction action in asset)
             {
