@@ -53,7 +53,7 @@ namespace Tests
             });
             game.Run("wait 2", "click Continue", "wait 2", "click Vanguard", "click SeedButton", "click SetSeedPanel/Input",
                 "key LOOPTEST00C00000", "click SetSeedPanel/Confirm", "show", "click Start", "wait 5", "quit");
-            Assert.Contains("ShipSelectPanel/SeedButton | Button | Seed LOOPTEST-00C00000", game.output);
+            Assert.Contains("ShipSelectPanel/rightContent/SeedButton | Button | Seed LOOPTEST-00C00000", game.output);
             return game;
         }
 

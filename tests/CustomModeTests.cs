@@ -22,7 +22,7 @@ namespace Tests
                 "click No battle events", "click InitCoinSlider", "key right", "key right",
                 "click EnemyPhaseForCusMod(Clone)/buttonExtension#4", "click Move left", "click Save Rules", "show",
                 "click Start", "wait 2", "click Close", "click Vanguard", "click PilotPanel_0/SelectButton", "show",
-                "click ShipSelectPanel/Start", "wait 8", "click Got it", "wait 3", "show", "quit");
+                "click ShipSelectPanel/rightContent/Start", "wait 8", "click Got it", "wait 3", "show", "quit");
 
             string[] screens = game.output.Split("\n\n");
             Assert.Contains("CusModPanel/Title | Text | Custom Mode", screens[0]);
@@ -38,7 +38,7 @@ namespace Tests
             Assert.Contains("\"initCoin\":14", saved);
             Assert.Contains("\"enemyOrder\":[0,0,2,1]", saved);
             // Start goes on to the ship selection, and its start to a custom run under these rules.
-            Assert.Contains("ShipSelectPanel/Start | Button | Start", screens[2]);
+            Assert.Contains("ShipSelectPanel/rightContent/Start | Button | Start", screens[2]);
             Assert.Contains("WantedPanel/EnterBattle | Button | Enter Battle", screens[3]);
             Assert.Contains("BannerPanel/center/CusMod/Label | Text | Custom Mode", screens[3]);
             string run = Regex.Replace(File.ReadAllText(Path.Combine(game.dataPath, "Save", "0", "Save", "wantedProcess.json")), "\\s", "");

@@ -52,21 +52,21 @@ namespace Tests
             Assert.Contains("SetSeedPanel/Input | InputField | \"\"", screens[0]);
             Assert.Contains("SetSeedPanel/Confirm | Button | Confirm", screens[0]);
             // The seed is the typed world part and the chosen pilot's part.
-            string seed = Line(screens[1], "ShipSelectPanel/SeedButton").Split(" | Seed ")[1];
+            string seed = Line(screens[1], "ShipSelectPanel/rightContent/SeedButton").Split(" | Seed ")[1];
             Assert.StartsWith("SEED1234-", seed);
             string pilot = Line(screens[1], "SelectButton | Button | Selected").Split("/SelectButton")[0];
             string pilotName = Line(screens[1], pilot + "/Name").Split(" | ")[2];
             // The banner tells the run's seed.
             Assert.Contains("CommonTips/des | Text | Seed " + seed, screens[3]);
 
-            // Another player's save, with other offers, given the same seed.
+            // Another player's save, with other offers, given the same seed once a pilot is picked.
             PlayerSession second = new PlayerSession(SaveAtLevel10()).Run(toTheShip.Concat(new[]
             {
-                "click SeedButton", "click Input", "key " + seed, "click Confirm", "show",
+                "click PilotPanel_0/SelectButton", "wait 1", "click SeedButton", "click Input", "key " + seed, "click Confirm", "show",
             }).Concat(startToTheBounty).ToArray());
 
             string[] again = second.output.Split("\n\n");
-            Assert.Contains("ShipSelectPanel/SeedButton | Button | Seed " + seed, again[0]);
+            Assert.Contains("ShipSelectPanel/rightContent/SeedButton | Button | Seed " + seed, again[0]);
             Assert.Contains("TalentPanel/PilotPanel_0/Name | Text | " + pilotName, again[0]);
             Assert.Contains("TalentPanel/PilotPanel_0/SelectButton | Button | Selected", again[0]);
             // The same first bounty, rewards and start.
@@ -116,7 +116,7 @@ namespace Tests
             {
                 Assert.Contains("TalentPanel/" + panel + "/RandomTalents/TalentSlotAndDes(Clone)/talentName#2 | Text |", screens[0]);
             }
-            Assert.Contains("ShipSelectPanel/RollButton | Button | Roll 3", screens[0]);
+            Assert.Contains("ShipSelectPanel/centerContent/RollButton | Button | Roll 3", screens[0]);
             Assert.Contains("ShipSelectPanel/Difficulty/DifficultyNumText | Text | 0", screens[0]);
             Assert.Contains("ShipSelectPanel/Difficulty/Up | Button | >", screens[0]);
             Assert.DoesNotContain("ShipSelectPanel/Difficulty/Down | Button", screens[0]);
@@ -131,7 +131,7 @@ namespace Tests
             // A reroll spends a roll and offers the chosen pilot (the third, Cora) first; choosing a
             // pilot hides the reroll.
             Assert.DoesNotContain("PilotSelectPanel", screens[4]);
-            Assert.Contains("ShipSelectPanel/RollButton | Button | Roll 2", screens[4]);
+            Assert.Contains("ShipSelectPanel/centerContent/RollButton | Button | Roll 2", screens[4]);
             Assert.Contains("TalentPanel/PilotPanel_0/Name | Text | Cora", screens[4]);
             Assert.Contains("TalentPanel/PilotPanel_0/SelectButton | Button | Selected", screens[5]);
             Assert.DoesNotContain("RollButton", screens[5]);

@@ -22,14 +22,15 @@ namespace Tests
             Assert.Contains("SaveDataRenamePanel/Input | InputField | \"SaveData_0\"", screens[1]);
             Assert.Contains("SaveDataRenamePanel/Confirm | Button | Confirm", screens[1]);
             // The save is made and the ship selection opens: the first ship is free, the others
-            // locked, and the first pilot is announced as unlocked.
+            // locked, and the first pilot is announced as unlocked; no pilot is offered before a ship.
             Assert.Contains("ShipSelectPanel/selectGroup/ShipSelectButton(Clone) | Button | Vanguard", screens[2]);
             Assert.Contains("| Text | Unlocks at LV 2", screens[2]);
-            Assert.Contains("ShipSelectPanel/Start | Button | Start", screens[2]);
+            Assert.DoesNotContain("PilotPanel_", screens[2]);
             Assert.Contains("ProcessOverUnlockPanel/Des | Text | Ada", screens[2]);
             Assert.Contains("\"playerName\":\"SaveData_0\"", File.ReadAllText(Path.Combine(game.dataPath, "Save", "Data", "datas.json")).Replace(" ", ""));
-            // Picking the ship offers its pilot with the pilot's talent.
-            Assert.Contains("ShipSelectPanel/TalentPanel/PilotPanel_0/Name | Text | Ada", screens[3]);
+            // Picking the ship offers its pilot with the pilot's talent; the lone pilot is taken, so Start shows.
+            Assert.Contains("ShipSelectPanel/centerContent/TalentPanel/PilotPanel_0/Name | Text | Ada", screens[3]);
+            Assert.Contains("ShipSelectPanel/rightContent/Start | Button | Start", screens[3]);
             Assert.Contains("| Text | Steady Hand", screens[3]);
             Assert.DoesNotContain("ProcessOverUnlockPanel", screens[3]);
             // Starting the run explains bounties first; the bounty screens open once it is read.

@@ -65,7 +65,7 @@ namespace Tests
             Assert.Contains("CheckConfirmPanel/Info | Text | This save comes from an older version.", screens[0]);
             Assert.Contains("CheckConfirmPanel/Confirm | Button | Confirm", screens[0]);
             // The run is gone: Continue now opens the ship selection, with the 10 rolls added.
-            Assert.Contains("ShipSelectPanel/RollButton | Button | Roll 15", screens[1]);
+            Assert.Contains("ShipSelectPanel/selectGroup/ShipSelectButton(Clone) | Button | Vanguard", screens[1]);
             Assert.DoesNotContain("WantedPanel", screens[1]);
             pack = File.ReadAllText(datas).Replace(" ", "");
             Assert.Contains("\"forceDeleteVer\":10", pack);
