@@ -30,6 +30,7 @@ namespace Tests
 
             game.Run("wait 2", "click Mod", "click ModSetting", "show");
             Assert.Contains("ModSettingToggle(Clone)/Toggle | Toggle | [on]", game.output);
+            Assert.DoesNotContain("ModSettingToggle(Clone)/toggleExtension", game.output);
         }
     }
 }
