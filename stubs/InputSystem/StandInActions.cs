@@ -4,8 +4,8 @@
 // Navigate, Submit, Cancel, and the game's NavButton) and a "Player" map with the game's actions
 // ("0".."9", SelectLastPower, MouseRollUp/Down, EnterBattle/EndTurn/Refit, RemoveUnit, SelectShip,
 // SelectEnemyShip, and Tutorial, which the keyword prompt's view names). The keys are a guess where
-// the scripts do not tell (listed below); gamepad bindings never fire, as no gamepad exists. Binding ids are fixed, so saved overrides survive a
-// restart.
+// the scripts do not tell (listed below; Tutorial's F1 too); gamepad bindings never fire, as no
+// gamepad exists. Binding ids are fixed, so saved overrides survive a restart.
 using System;
 using System.Security.Cryptography;
 using System.Text;
