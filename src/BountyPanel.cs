@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Tool.Database;
 using UnityEngine;
+using UnityEngine.Events;
 using static BountyCell;
 
 /// <summary>
@@ -53,6 +54,27 @@ public class BountyPanel : BasePanel
     public void InitAfterShow(List<Item> items)
     {
         Singleton<EventCenter>.Instance().EventTrigger(EventName.startBounty);
+        // Resumed after the unit was taken, no addItem comes for Tutorial_Unit's fake cell: the unit
+        // taken (the bag's last) is the one it waits for, and the bounty goes on once that is set.
+        Tutorial_Unit tutorialUnit = Singleton<UIManager>.Instance().GetPanel<Tutorial_Unit>(FilePath.tutorial_Unit);
+        if (tutorialUnit != null && bountyCells.Contains(tutorialUnit.fake) && !items.Exists(item => item is ItemUnit || item is ItemChoice))
+        {
+            UnitData unit = Singleton<ItemManager>.Instance().itemUnits[^1].unitData;
+            tutorialUnit.content.SetActive(true);
+            tutorialUnit.ReselectCurrentActive();
+            UnityAction unitSet = null;
+            unitSet = () =>
+            {
+                if (UnitData.IsEquipted(unit))
+                {
+                    Singleton<EventCenter>.Instance().RemoveEventListener(EventName.equiptUnit, unitSet);
+                    bountyCells.Remove(tutorialUnit.fake);
+                    tutorialUnit.Close();
+                    CheckBountyOver(true);
+                }
+            };
+            Singleton<EventCenter>.Instance().AddEventListener(EventName.equiptUnit, unitSet);
+        }
         CheckBountyOver(false);
     }
 

@@ -63,5 +63,20 @@ namespace Tests
             Assert.Contains("VacationEventPanel/Continue | Button | Continue", screens[3]);
             Assert.Contains("\"bountyOver\":true", File.ReadAllText(Path.Combine(game.dataPath, "Save", "0", "Save", "wantedProcess.json")));
         }
+
+        [Fact]
+        public void AFirstBountyResumedAfterItsUnitWasTakenEndsOnceTheUnitIsSet()
+        {
+            PlayerSession game = StartRunBefore("Tutorial_Unit");
+            game.Run("wait 2", "click Continue", "wait 3", "click Choose a unit", "wait 2", "click ChoicePanel/Content/ItemCell(Clone)/ImageButton", "wait 1", "quit");
+            PlayerSession resumed = new PlayerSession(game.dataPath).Run("wait 2", "click Continue", "wait 3", "click 5 coins", "click +1 max moves", "wait 1", "show",
+                "click Got it", "drag ItemCell(Clone)/ImageButton Ship(Clone)/Body/Cell(Clone)", "wait 2", "show");
+
+            string[] screens = resumed.output.Split("\n\n");
+            // The rewards claimed, the tutorial still asks for the unit taken before the quit; set, the rest stop opens.
+            Assert.Contains("Tutorial_Unit/content/Confirm | Button | Got it", screens[0]);
+            Assert.DoesNotContain("VacationEventPanel", screens[0]);
+            Assert.Contains("VacationEventPanel/Continue | Button | Continue", screens[1]);
+        }
     }
 }
