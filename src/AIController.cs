@@ -31,14 +31,18 @@ public class AIController : BattleSkill
 
     string surrenderString = "CustomYell/Surrender";
 
+    bool listenerAdded;
+
     public virtual void InitListener()
     {
         InitBattleSkill();
         MonoManager.Instance().AddUpdateListener(Updater);
+        listenerAdded = true;
     }
 
     public virtual void RemoveListener()
     {
+        listenerAdded = false;
         RemoveBattleSkill();
         MonoManager.Instance().RemoveUpdateListener(Updater);
     }
@@ -49,7 +53,8 @@ public class AIController : BattleSkill
     /// </summary>
     ~AIController()
     {
-        RemoveListener();
+        if (listenerAdded)
+            RemoveListener();
     }
 
     /// <summary>
