@@ -28,9 +28,10 @@ public class BCO_CombineGroup : BattleChoiceOption
                 if (classType == null)
                 {
                     Debug.LogWarning(FilePath.GetNameWithPath(dataBattleChoiceOption.OptionScript) + " Path is Invalid");
+                    continue;
                 }
-                // When the type name does not resolve, only a warning is logged and classType
-                // stays null here.
+                // When the type name does not resolve, a warning is logged and that child is
+                // skipped, so classType is set here.
                 var instance = Activator.CreateInstance(classType) as BattleChoiceOption;
                 instance.Init(group, dataBattleChoiceOption);
 
