@@ -35,6 +35,7 @@ public class BCO_CombineRandom : BattleChoiceOption, IRangeEffectCell, IRangeEff
                     if (classType == null)
                     {
                         Debug.LogWarning(FilePath.GetNameWithPath(dataBattleChoiceOption.OptionScript) + " Path is Invalid");
+                        continue;
                     }
                     var instance = Activator.CreateInstance(classType) as BattleChoiceOption;
                     instance.Init(group, dataBattleChoiceOption);
