@@ -71,11 +71,11 @@ public class BCO_EquiptTo : BattleChoiceOption, IRangeEffectCell
     }
 
     /// <summary>
-    /// Highlights the player's empty cells whatever args[3] is.
+    /// Highlights the enemy's empty cells when args[3] is 1, else the player's empty cells.
     /// </summary>
     public void OnRangeEffectCell(System.Action<ShipCell> action)
     {
-        foreach (ShipCell item in GetPlayerEmptyShipCells())
+        foreach (ShipCell item in args[3] == 1 ? GetEnemyEmptyShipCells() : GetPlayerEmptyShipCells())
         {
             action(item);
         }
