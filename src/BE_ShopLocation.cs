@@ -54,7 +54,7 @@ public class BE_ShopLocation : BattleEventSkill, IBattleStartEndAfter, IRangeEff
 
     public void OnBattleEnd()
     {
-        if (succ)
+        if (succ && WantedManager.Instance().wantedProcess != null && WantedManager.Instance().wantedProcess.currentWanted != null)
         {
             WantedManager.Instance().wantedProcess.currentWanted.AddExtraEventItem(990);
         }
