@@ -19,9 +19,10 @@ public class BE_SimpleColor : BattleEventSkill, IPlayerTurnInit, IPowerLoaded, I
 
     public void OnBattleEnd()
     {
-        if (succ)
+        var process = WantedManager.Instance().wantedProcess;
+        if (succ && process != null && process.currentWanted != null)
         {
-            WantedManager.Instance().wantedProcess.currentWanted.AddExtraEventItem(950);
+            process.currentWanted.AddExtraEventItem(950);
         }
     }
 
