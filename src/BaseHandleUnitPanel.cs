@@ -166,7 +166,7 @@ public class BaseHandleUnitPanel : BasePanel
         base.Show();
         // A zero useTimes means nothing can be selected, so the panel hides right away; Close sets
         // it to zero for this reason.
-        if (useTimes == 0) Hide();//防止一些报错
+        if (useTimes == 0) { Hide(); return; }//防止一些报错
         ClearMarks();
         // Each listener added here must be removed in Hide, or repeated Show calls would add
         // duplicate handlers.
