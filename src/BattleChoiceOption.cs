@@ -371,9 +371,8 @@ public class BattleChoiceOption
         {
             if (shipCell.shipUnitController != null)
             {
-                // Despite the name, this keeps only cannons on row y, while the event is sent with
-                // NoLimit.
-                if (shipCell.shipUnitController.coor.y == y&& shipCell.shipUnitController.shipUnitTag==ShipUnitTag.Cannon)
+                // This keeps every unit on row y, and the event is sent with NoLimit.
+                if (shipCell.shipUnitController.coor.y == y)
                 {
                     shipUnits.Add(shipCell.shipUnitController);
                 }
@@ -405,9 +404,8 @@ public class BattleChoiceOption
         {
             if (shipCell.shipUnitController != null)
             {
-                // Despite the name, this keeps every unit on row y; the Cannon tag is passed only
-                // through the event.
-                if (shipCell.shipUnitController.coor.y == y)
+                // This keeps only cannons on row y; the Cannon tag is also passed through the event.
+                if (shipCell.shipUnitController.coor.y == y && shipCell.shipUnitController.shipUnitTag == ShipUnitTag.Cannon)
                 {
                     shipUnits.Add(shipCell.shipUnitController);
                 }
