@@ -97,7 +97,7 @@ public class BattleEventPanel : BasePanel
             selectFrame.transform.DOKill(false);
             selectFrame.transform.DOScale(Vector3.one, 0.5f * Define.systemValue.aniSpeed);
             animator.speed = 1 / Define.systemValue.aniSpeed;
-            animator.Play("animation_battleEventShowAni", 0, 76);
+            animator.Play("animation_battleEventShowAni", 0, 0.76f);
             lastEventPanelID = eventID;
             return 0.75f * Define.systemValue.aniSpeed;
         }
