@@ -49,6 +49,9 @@ public class BlockPanel : BasePanel
             {
                 var groups = Singleton<UIManager>.Instance()
                     .GetLayerFatherBasePanelsCanvasGroup((UI_Layer)i);
+                // The panel of the layer that holds this one, to compare with the layer's other panels.
+                Transform top = transform;
+                while (top.parent != selfLayer.transform) top = top.parent;
                 foreach (var canvasGroup in groups)
                 {
                     if (canvasGroup == null)
@@ -63,7 +66,7 @@ public class BlockPanel : BasePanel
 
                         foreach (var group in canvasGroups)
                         {
-                            if (group != canvasGroup)
+                            if (group != canvasGroup && group.transform.parent == transform.parent)
                             {
                                 if (group.transform.GetSiblingIndex() < selfIndex)
                                 {
@@ -73,7 +76,7 @@ public class BlockPanel : BasePanel
                         }
                     }
                     else if (canvasGroup.transform.GetSiblingIndex() <
-                             selfLayer.transform.GetSiblingIndex())
+                             top.GetSiblingIndex())
                     {
                         SignInGroupToDic(canvasGroup);
                     }
