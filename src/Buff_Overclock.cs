@@ -18,6 +18,8 @@ public class Buff_Overclock : Buff, IPowerLoadedAfterOver, ITryLoadPowerAfter
 
     public PowerData triggeredPowerData;
 
+    private PowerData triggeredPowerDataPreview;
+
     public bool hasNoOverclockEffect;
 
     /// <summary>
@@ -144,9 +146,9 @@ public class Buff_Overclock : Buff, IPowerLoadedAfterOver, ITryLoadPowerAfter
 
     public virtual void TriggerTwicePreview()
     {
-        if (triggeredPowerData.power >= countPreview.Value || (Define.defineValue.overclockPurple && triggeredPowerData.GetFromPowerColors().HasColor(PowerColor.Purple)))
+        if (triggeredPowerDataPreview.power >= countPreview.Value || (Define.defineValue.overclockPurple && triggeredPowerDataPreview.GetFromPowerColors().HasColor(PowerColor.Purple)))
         {
-            actionPreview(triggeredPowerData);
+            actionPreview(triggeredPowerDataPreview);
             Singleton<EventCenter>.Instance().EventTrigger<ShipUnitController>(EventName.overclockPreview, shipUnitController);
         }
     }
@@ -182,7 +184,7 @@ public class Buff_Overclock : Buff, IPowerLoadedAfterOver, ITryLoadPowerAfter
     {
         if (powerData.power >= countPreview.Value || (Define.defineValue.overclockPurple && powerData.GetFromPowerColors().HasColor(PowerColor.Purple)))
         {
-            triggeredPowerData = powerData;
+            triggeredPowerDataPreview = powerData;
             actionPreview(powerData);
             Singleton<EventCenter>.Instance().EventTrigger<ShipUnitController>(EventName.overclockPreview, shipUnitController);
         }
@@ -202,7 +204,7 @@ public class Buff_Overclock : Buff, IPowerLoadedAfterOver, ITryLoadPowerAfter
     {
         if (powerData.power >= countPreview.Value || (Define.defineValue.overclockPurple && powerData.GetFromPowerColors().HasColor(PowerColor.Purple)))
         {
-            triggeredPowerData = powerData;
+            triggeredPowerDataPreview = powerData;
             actionPreview(powerData);
             Singleton<EventCenter>.Instance().EventTrigger<ShipUnitController>(EventName.overclockPreview, shipUnitController);
         }
