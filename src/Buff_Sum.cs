@@ -124,9 +124,8 @@ public class Buff_Sum : Buff, IPowerLoadedAfterOver, IClearLoadEnd
 
     public void InitDataPreviewByOther(string property, Action action)
     {
-        // This uses the live InitData rather than InitDataPreview, unlike the default preview
-        // setup.
-        base.InitData();
+        // This uses InitDataPreview, like the default preview setup.
+        base.InitDataPreview();
 
         countPreview.Value = 0;
         countLimitPreview.setLimitCallback = (val) => { return val <= 0 ? 1 : val; };
