@@ -787,9 +787,11 @@ public class EventCenter : Singleton<EventCenter>
     #region 清空事件中心
     public void Clear()
     {//用于切换场景,将字典集合 清空
-        // Only these four dictionaries are emptied. Listeners registered with two, three or four
-        // arguments stay across this call.
+        // Every listener dictionary is emptied, whatever the number of arguments.
         eventArgDic.Clear();
+        eventArgsDic.Clear();
+        eventArgsTriDic.Clear();
+        eventArgsFourDic.Clear();
         eventDic.Clear();
         eventCoArgDic.Clear();
         eventCoDic.Clear();
