@@ -170,8 +170,13 @@ public class DragManager : Singleton<DragManager>
         {
             isDragging = true;
 
-            // This path reads the mouse directly without checking the last device or whether a
-            // mouse exists.
+            // This path reads the mouse directly without checking the last device; with no mouse
+            // the image is left where it is.
+            if (Mouse.current == null)
+            {
+                return true;
+            }
+
             Vector2 mousePos = Mouse.current.position.ReadValue();
 
             Vector3 mousePosOffset = Singleton<UIManager>.Instance().mainCamera.ScreenToWorldPoint(mousePos);
