@@ -247,7 +247,7 @@ public class ESCPanel : BasePanel
         }
 
         // With no wanted process, both GiveUp and Exit are hidden. While the run goes on both are shown.
-        // Any other status hides only GiveUp and leaves Exit as it was.
+        // Any other status hides GiveUp and shows Exit.
         if (Singleton<WantedManager>.Instance().wantedProcess == null)
         {
             giveUp.gameObject.SetActive(false);
@@ -264,6 +264,7 @@ public class ESCPanel : BasePanel
 
                 default:
                     giveUp.gameObject.SetActive(false);
+                    Exit.gameObject.SetActive(true);
                     break;
             }
         }
