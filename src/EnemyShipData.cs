@@ -64,7 +64,15 @@ public class EnemyShipData : ShipData, IData
         }
         else
         {
-            shipAsset = Singleton<ResourcesManager>.Instance().Load<EnemyShipAsset>(FilePath.enemyScriptPath + dataShip.ShipDataPath);
+            shipAsset = null;
+            if (dataShip.modID != null)
+            {
+                shipAsset = ModUtils.LoadEnemyShipAsset(dataShip.ShipDataPath, dataShip.modID);
+            }
+            if (shipAsset == null)
+            {
+                shipAsset = Singleton<ResourcesManager>.Instance().Load<EnemyShipAsset>(FilePath.enemyScriptPath + dataShip.ShipDataPath);
+            }
         }
 
 
