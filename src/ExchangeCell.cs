@@ -168,7 +168,7 @@ public class ExchangeCell : BasePanel
     /// </summary>
     private void Update()
     {
-        if (PreviewManager.Instance().isExchanging)
+        if (PreviewManager.Instance().isExchanging && shipController != null)
         {
             if (enableCells.Count > 0)
             {
