@@ -5,7 +5,7 @@ public class FollowMouse : MonoBehaviour
 {
     private void Update()
     {
-        if (Mouse.current != null)
+        if (Mouse.current == null)
         {
             return;
         }
