@@ -106,6 +106,7 @@ public class GridMap<T>
     public void SetGridCellSize(float cellSize)
     {
         this.cellSize = cellSize;
+        this.cellSizeCenterOffset = new Vector3(cellSize, cellSize) * 0.5f;
     }
 
     /// <summary>
