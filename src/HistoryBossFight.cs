@@ -34,9 +34,9 @@ public class HistoryBossFight : BasePanel
             if (t.EnemyType == 2 && DataBossFightManager.Instance().GetDataListByID(t.ID).Count != 0 &&
                 DataBossFightManager.Instance().GetDataByID(t.ID).InGame)
             {
-                // Ships with no OnlyPro list pass without the talent ban check; restricted ones
-                // need this ship's ID and must not be banned.
-                if (t.OnlyPro.Length == 0 || (t.OnlyPro.Length != 0 && t.OnlyPro.Contains(id) && !sl.Contains(t.ID)))
+                // Ships with no OnlyPro list pass the restriction; restricted ones need this ship's
+                // ID. Neither may be banned.
+                if ((t.OnlyPro.Length == 0 || t.OnlyPro.Contains(id)) && !sl.Contains(t.ID))
                     poll.Add(t.ID);
             }
         }
@@ -57,8 +57,7 @@ public class HistoryBossFight : BasePanel
     {
         int id = Singleton<ShipDatasManager>.Instance().currentPlayerShipData.GetSaveDataID();
         var sl = new List<int>();
-        // Already chosen bosses join the exclusion list so a reroll does not duplicate one, though
-        // unrestricted ships skip this check.
+        // Already chosen bosses join the exclusion list so a reroll does not duplicate one.
         foreach (var t in HistoryBossFightProcess.enemyIDs)
             sl.Add(t);
         foreach (var t in Singleton<ShipDatasManager>.Instance().currentPilotData.talentSkills)
@@ -72,7 +71,7 @@ public class HistoryBossFight : BasePanel
             if (t.EnemyType == 2 && DataBossFightManager.Instance().GetDataListByID(t.ID).Count != 0 &&
                 DataBossFightManager.Instance().GetDataByID(t.ID).InGame)
             {
-                if (t.OnlyPro.Length == 0 || (t.OnlyPro.Length != 0 && t.OnlyPro.Contains(id) && !sl.Contains(t.ID)))
+                if ((t.OnlyPro.Length == 0 || t.OnlyPro.Contains(id)) && !sl.Contains(t.ID))
                     poll.Add(t.ID);
             }
         }
