@@ -411,7 +411,7 @@ public class ItemCell : BasePanel {
         
         // Equips only when a target ship cell is set and accepts the unit. The unit replaced on
         // the ship goes back into the bag.
-        if (shipCell != null && draggingItemCell != null && shipCell.CheckEquipableByRealEquip(unitData)) {
+        if (shipCell != null && draggingItemCell != null && shipCell.CheckEquipableByRealEquip(draggingItemCell.unitData)) {
             var lastData = shipCell.unitData;
             shipCell.EquipShipUnit(draggingItemCell.unitData);
 
