@@ -575,6 +575,7 @@ public class KeyWordBase : MonoBehaviour
 			inputActionReference.action.performed += OnPerformed;
 			target = buttonExtension;
 		}
+		target = buttonExtension;
 		hoverInfoObj.transform.SetAsLastSibling();
 		hoverInfoObj.SetActive(value: true);
 		showed = true;
