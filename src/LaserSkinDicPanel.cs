@@ -185,8 +185,8 @@ public class LaserSkinDicPanel : BasePanel
             }
         }
 
-        // Always fills shipSelectPageLimit buttons, indexing openSaveDataShips up to that limit.
-        for (int i = 0; i < Define.shipSelectPageLimit; i++)
+        // Fills up to shipSelectPageLimit buttons, one per open ship in openSaveDataShips.
+        for (int i = 0; i < Mathf.Min(Define.shipSelectPageLimit, openSaveDataShips.Count); i++)
         {
             UtilsClass.CreateResourcesByLowUse<ShipSelectButton>(buttons, selectGroup.transform, FilePath.shipSelectButton,
                 button =>
