@@ -368,10 +368,13 @@ public class LauncherPanel : BasePanel
                             FilePath.checkConfirmPanel, UI_Layer.Overlay, panel =>
                             {
                                 DataCheck();
-                                SaveManager.Instance().saveDataPack.GetCurrentData().roll += 10;
                                 panel.Init(
                                     LeanLocalization.GetTranslationText("Launcher/DeleteProcessTile"),
-                                    GiveUp);
+                                    () =>
+                                    {
+                                        SaveManager.Instance().saveDataPack.GetCurrentData().roll += 10;
+                                        GiveUp();
+                                    });
                             });
                     }
                     else
