@@ -665,6 +665,9 @@ public class OC_RandomShipUnitSignDicList : OptionContent
         }
         else
         {
+            // Any earlier pick stored under the key is dropped first, so the list holds only this
+            // unit.
+            ClearDicListValue(args[0]);
             // ID is written before Lv. OC_RandomShipUnitSignDicListEventID reads them back in that
             // order as [0] and [1].
             SetDicListValue(args[0], unitData.GetData().ID);
