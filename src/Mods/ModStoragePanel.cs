@@ -437,12 +437,10 @@ namespace Mods
         /// </summary>
         public void PatchAllMods()
         {
-            // Iterates loadedModInfo, not the sorted Mods list, so patch order follows dictionary
-            // enumeration rather than the load order field.
-            foreach (var kvp in loadedModInfo)
+            // Iterates the sorted Mods list, so patch order follows the load order field.
+            foreach (var info in Mods)
             {
-                var key = kvp.Key;
-                var info = kvp.Value;
+                var key = info.modID;
                 // Any exception below disables just this mod and the loop moves on to the next.
                 if (!info.active) continue;
                 try
