@@ -24,6 +24,11 @@ public class OC_RandomPowerByTotalAndNum : OptionContent
             dic.Add(args[0], temp);
             SetDicValue(1700, 1);
         }
+        else if (!dic.ContainsKey(args[0]))
+        {
+            dic.Add(args[0], Utils.UtilsClass.RandomNumByRangeAndTotalAndNum(1, 9, args[0], args[1], 20, true,
+                "poll_energypoints"));
+        }
 
         result = Utils.UtilsClass.GetRandom(dic[args[0]], "key_" + GetType().Name);
         // Takes the chosen combination out of the pool so it is not offered twice.
