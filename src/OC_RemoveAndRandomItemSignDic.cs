@@ -322,6 +322,7 @@ public class OC_RemoveColorPower : OptionContent
                 if (p.powerColors.HasColor((PowerColor)p1))
                 {
                     mid.Add(p);
+                    break;
                 }
             }
         }
@@ -362,8 +363,8 @@ public class OC_RemoveLowestPower : OptionContent
 {
     public override bool Check()
     {
-        // Refused when exactly one point is left, so the last point is never removed.
-        if (ShipDatasManager.Instance().currentPlayerShipData.powerWeights.Count == 1)
+        // Refused when one point or none is left, so the last point is never removed.
+        if (ShipDatasManager.Instance().currentPlayerShipData.powerWeights.Count <= 1)
         {
             return false;
         }
@@ -765,7 +766,7 @@ public class OC_RemoveUnitInvest : OptionContent
     void Remove(List<UnitData> unitDatas)
     {
         // When the unit data is missing, the event goes to 1532 and removes nothing.
-        DataShipUnit dataShipUnit = unitDatas[0].GetData();
+        DataShipUnit dataShipUnit = unitDatas[0]?.GetData();
         if (dataShipUnit == null)
         {
             EncounterEvent.Event(1532);
