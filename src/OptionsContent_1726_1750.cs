@@ -842,8 +842,9 @@ public class OC_Work : OptionContent {
     public override void OnOptionInit(ref string des) {
         base.OnOptionInit(ref des);
 
-        // The cost key is the stored value of talentGlobal[id] followed by "|50047"; the indexer
-        // throws if id has no entry, unlike the guarded lookup in Do.
+        // The cost key is the stored value of talentGlobal[id] followed by "|50047"; without an
+        // entry for id there is no cost to show, as in Do.
+        if (!Define.defineValue.talentGlobal.ContainsKey(id)) return;
         string str = Define.defineValue.talentGlobal[id] + id_back;
 
         // Seeds the cost at 1 on first sight, so the text, Check and Do all read the same starting
@@ -853,6 +854,7 @@ public class OC_Work : OptionContent {
         ReplayceOrder(ref des, Define.defineValue.talentGlobal[str].ToString());
     }
     public override bool Check() {
+        if (!Define.defineValue.talentGlobal.ContainsKey(id)) return false;
         string str = Define.defineValue.talentGlobal[id] + id_back;
         if (!Define.defineValue.talentGlobal.ContainsKey(str))
             Define.defineValue.talentGlobal.Add(str, 1);
