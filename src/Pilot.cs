@@ -253,7 +253,7 @@ public class Pilot
         //野狗
         if (ID == 10012)
         {
-            if (dataTalents[1].Type == (int)DataTalent.talentType.Negative && dataTalents[2].Type == (int)DataTalent.talentType.Negative)
+            if (dataTalents.Count > 2 && dataTalents[1].Type == (int)DataTalent.talentType.Negative && dataTalents[2].Type == (int)DataTalent.talentType.Negative)
             {
                 if (dataTalents[1].ID != dataTalents[2].ID)
                 {
