@@ -29,7 +29,7 @@ public class PilotDicInfoPanel : BasePanel
 		}
 		// Only the first page of buttons is created; the lambda runs per pooled button and reads
 		// list[j] for the current j.
-		for (int j = 0; j < Define.shipSelectPageLimit; j++)
+		for (int j = 0; j < Define.shipSelectPageLimit && j < list.Count; j++)
 		{
 			Utils.UtilsClass.CreateResourcesByLowUse<ShipSelectButton>(buttons, selectGroup.transform, FilePath.shipSelectButton, delegate(ShipSelectButton button)
 			{
