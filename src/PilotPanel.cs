@@ -174,8 +174,7 @@ public class PilotPanel : BasePanel
 		{
 			RefreshTalent(talent, unlock: true, talentBase);
 		}
-		// Hidden here for cusMod.noRandomTalent, but the check after the loop sets the base's
-		// visibility again.
+		// Hidden here for cusMod.noRandomTalent, and the check after the loop keeps it hidden.
 		if (cusMod != null && cusMod.noRandomTalent)
 		{
 			randomTalentBase.gameObject.SetActive(value: false);
@@ -215,7 +214,7 @@ public class PilotPanel : BasePanel
 		randomTalentBase.gameObject.SetActive(value: false);
 		foreach (TalentSlotAndDes talentSlot2 in talentSlots)
 		{
-			if (talentSlot2.transform.parent == randomTalentBase && talentSlot2.gameObject.activeSelf)
+			if ((cusMod == null || !cusMod.noRandomTalent) && talentSlot2.transform.parent == randomTalentBase && talentSlot2.gameObject.activeSelf)
 			{
 				randomTalentBase.gameObject.SetActive(value: true);
 				break;
