@@ -143,6 +143,7 @@ public class PlayerExchangeShipController : PlayerShipController
 
         if (Singleton<BattleManager>.Instance().turnStatus != TurnStatus.PlayerTurn)
         {
+            TeleportPreviewOver();
             TeleportClear();
             return false;
         }
