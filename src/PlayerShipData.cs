@@ -56,9 +56,10 @@ public class PlayerShipData : ShipData, IData
                     _shipSkill = new();
                 }
             }
-            // This reads Args without a null check, so the owner row must exist even when the
-            // default skill was chosen.
-            _shipSkill.args = shipDataInSkillOwner.Args.ToList();
+            // Args is read only when the owner row exists; the default skill keeps its own args
+            // otherwise.
+            if (shipDataInSkillOwner != null)
+                _shipSkill.args = shipDataInSkillOwner.Args.ToList();
             _shipSkill.shipData = this;
             return shipSkill;
         }
