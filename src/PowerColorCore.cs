@@ -72,9 +72,9 @@ public class PowerColorCore
         }
         if (powerColorWeightRemove != null)
         {
-            // A match found only in the CD list is removed from the active list, which leaves the
-            // CD list unchanged.
+            // The match is removed from whichever list holds it.
             powerColorWeights.Remove(powerColorWeightRemove);
+            powerColorWeightsCD.Remove(powerColorWeightRemove);
             Singleton<UIManager>.Instance().CreateBattleCoreInfo(string.Format(LeanLocalization.GetTranslationText("Core/Info/Color/BattleRemove"), PowerData.GetPowerColorDes(powerColors)));
         }
     }
