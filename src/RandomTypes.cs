@@ -216,7 +216,7 @@ public static class RandomTypes
 				if (dataShipUnitByRare == null)
 				{
 					// 保险，随机出一件
-					dataShipUnitByRare = RandomByShipUnitByRandomType(RandomRareLimit.Null, RandomUnitLimit.Null, 0, null, key);
+					dataShipUnitByRare = RandomByShipUnitByRandomType(RandomRareLimit.Null, RandomUnitLimit.Null, 0, list2, key);
 				}
 
 				if (dataShipUnitByRare != null)
@@ -231,7 +231,7 @@ public static class RandomTypes
 				if (dataShipUnitByRare2 == null)
 				{
 					// 保险，随机出一件
-					dataShipUnitByRare2 = RandomByShipUnitByRandomType(RandomRareLimit.Null, RandomUnitLimit.Null, 0, null, key);
+					dataShipUnitByRare2 = RandomByShipUnitByRandomType(RandomRareLimit.Null, RandomUnitLimit.Null, 0, list2, key);
 				}
 				if (dataShipUnitByRare2 != null)
 				{
