@@ -12,10 +12,15 @@ public class ScenesManager:Singleton<ScenesManager>
     /// <param name="func"></param>
     public void LoadScene(string path,UnityEngine.Events.UnityAction func =null)
     {
-        // SceneManager.LoadScene finishes the switch on the next frame, so the callback runs
-        // before the new scene's objects exist.
+        // SceneManager.LoadScene finishes the switch on the next frame, so the callback waits
+        // for sceneLoaded, when the new scene's objects exist.
+        if (func != null)
+        {
+            UnityEngine.Events.UnityAction<Scene, LoadSceneMode> onLoaded = null;
+            onLoaded = (scene, mode) => { SceneManager.sceneLoaded -= onLoaded; func(); };
+            SceneManager.sceneLoaded += onLoaded;
+        }
         SceneManager.LoadScene(path);
-        func?.Invoke();
     }
 
     /// <summary>

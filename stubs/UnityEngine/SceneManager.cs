@@ -49,8 +49,8 @@ namespace UnityEngine.SceneManagement
         /// </summary>
         public static Action<string> sceneBuilder { get; set; }
 
-        /// <summary>Raised after a scene load completes (Unity's sceneLoaded, with a plain Action here).</summary>
-        public static event Action<Scene, LoadSceneMode> sceneLoaded;
+        /// <summary>Raised after a scene load completes (Unity's sceneLoaded).</summary>
+        public static event UnityEngine.Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
         public static Scene GetActiveScene() => new Scene { m_Name = s_ActiveSceneName, m_BuildIndex = 0 };
 
@@ -99,14 +99,14 @@ namespace UnityEngine.SceneManagement
             {
                 Debug.LogException(e);
             }
-            Action<Scene, LoadSceneMode> handlers = sceneLoaded;
+            UnityEngine.Events.UnityAction<Scene, LoadSceneMode> handlers = sceneLoaded;
             if (handlers != null)
             {
                 foreach (Delegate d in handlers.GetInvocationList())
                 {
                     try
                     {
-                        ((Action<Scene, LoadSceneMode>)d)(GetActiveScene(), LoadSceneMode.Single);
+                        ((UnityEngine.Events.UnityAction<Scene, LoadSceneMode>)d)(GetActiveScene(), LoadSceneMode.Single);
                     }
                     catch (Exception e)
                     {
