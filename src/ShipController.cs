@@ -715,8 +715,8 @@ public class ShipController : ShipBaseController
         UtilsClass.Swap(ref cell.shadowDir, ref targetCell.shadowDir);
         cell.RefreshUnitShadow();
         targetCell.RefreshUnitShadow();
-        UIManager.Instance().VFXUIEffect("UI_Exchange", cell.obj.transform.position);
-        UIManager.Instance().VFXUIEffect("UI_Exchange", targetCell.obj.transform.position);
+        if (cell.obj != null) UIManager.Instance().VFXUIEffect("UI_Exchange", cell.obj.transform.position);
+        if (targetCell.obj != null) UIManager.Instance().VFXUIEffect("UI_Exchange", targetCell.obj.transform.position);
     }
 
     /// <summary>
