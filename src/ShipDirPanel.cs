@@ -51,8 +51,8 @@ public class ShipDirPanel : BasePanel
             UnityAction aaa = () =>
             {
                 Singleton<PreviewManager>.Instance().EndPreview();
-                // action is invoked without a null check, even though its default value is null.
-                action(tempTarget);
+                // action defaults to null, so it is invoked only when one was given.
+                action?.Invoke(tempTarget);
             };
             // Only one preview callback is stored for the whole panel, so the last assignment wins
             // for every button.
@@ -105,7 +105,7 @@ public class ShipDirPanel : BasePanel
             UnityAction aaa = () =>
             {
                 Singleton<PreviewManager>.Instance().EndPreview();
-                action(tempTarget);
+                action?.Invoke(tempTarget);
             };
             this.previewCell = previewCell;
 
