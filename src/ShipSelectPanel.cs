@@ -426,10 +426,10 @@ public class ShipSelectPanel : BasePanel
             }
         }
 
-        for(int i=0;i<Define.shipSelectPageLimit;i++)
+        for(int i=0;i<Define.shipSelectPageLimit && i<shipList.Count;i++)
         {
-            // The lambda captures the loop variable i. If shipList has fewer entries than
-            // shipSelectPageLimit, shipList[i] throws once the callback runs past the end.
+            // The lambda captures the loop variable i; it runs at once, and no more buttons are
+            // built than there are ships.
             UtilsClass.CreateResourcesByLowUse<ShipSelectButton>(buttons, selectGroup.transform, FilePath.shipSelectButton, (button) =>
             {
                 button.Refresh(shipList[i], DataShipManager.Instance().GetDataByID(shipList[i].shipID), OnSelect, ShowDir.up);
