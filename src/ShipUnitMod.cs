@@ -67,7 +67,7 @@ public class ShipUnitMod : MonoBehaviour
             return;
         if (destroyPreviewOn)
             return;
-        if (enterMaterial != null)
+        if (enterMaterial == null)
             enterMaterial = spriteRenderers[0].material;
 
 
