@@ -350,8 +350,7 @@ public class ShipUnitSkill : BattleSkill, ICloneable
     // 删除Buffers。
     public void RemoveBuffs()
     {
-        // The overclock removal has no IOverclockTwo branch, so Buff_OverclockTwo is not removed
-        // here.
+        // Buff_OverclockTwo is a Buff_Overclock, so this removes it too.
         if (this is IOverclock)
             RemoveBuff<Buff_Overclock>();
 
@@ -1410,9 +1409,9 @@ public class ShipUnitSkill : BattleSkill, ICloneable
 
         var fieldInfos = clone.GetType().GetFields();
         foreach (var fieldInfo in fieldInfos)
-            if (fieldInfo.FieldType is IDynamicValue)
+            if (typeof(IDynamicValue).IsAssignableFrom(fieldInfo.FieldType))
             {
-                var value = (fieldInfo.GetValue(this) as ICloneable).Clone() as ICloneable;
+                var value = (fieldInfo.GetValue(this) as ICloneable)?.Clone() as ICloneable;
                 if (value != null) fieldInfo.SetValue(clone, value);
             }
 
