@@ -410,7 +410,7 @@ public class ShipUnitSlotVisual : MonoBehaviour
         }
 
         //拖拽中
-        if (PowerController.draggingPowerController && slot.powerData == null && shipUnitVisual.shipUnitController.CheckLoadFlag() &&  PowerController.draggingPowerController.energyData !=null && shipUnitVisual.shipUnitController.shipUnitActive)
+        if (PowerController.draggingPowerController && slot.powerData == null && shipUnitVisual.shipUnitController != null && shipUnitVisual.shipUnitController.CheckLoadFlag() &&  PowerController.draggingPowerController.energyData !=null && shipUnitVisual.shipUnitController.shipUnitActive)
         {
             // The three load checks run only while the slot is not yet highlighted, so once it
             // lights up they are skipped until a rarity or drag change resets highlight.
