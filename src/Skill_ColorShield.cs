@@ -43,6 +43,7 @@ public class Skill_ColorShield : ShipUnitSkill,IClearLoadEnd,ILoadPower,IPreview
         shields.Add(FindModPartComponentByName<VisualEffect>("Shield_1"));
         shields.Add(FindModPartComponentByName<VisualEffect>("Shield_2"));
         shields.Add(FindModPartComponentByName<VisualEffect>("Shield_3"));
+        shields.RemoveAll(s => s == null);
         foreach (VisualEffect item in shields)
         {
             item.SetBool("Trigger", false);
