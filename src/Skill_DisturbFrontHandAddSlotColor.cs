@@ -36,7 +36,7 @@ public class Skill_DisturbFrontHandAddSlotColor : ShipUnitSkill, ILoadPower, IPo
         }
         if (powerData.shipUnitController.shipUnitTag == ShipUnitTag.Cannon)
         {
-            // Uses the real Check here; the preview path below reuses Check too, not CheckPreview.
+            // Uses the real Check here; the preview path below uses CheckPreview.
             if (Check(powerData.shipUnitController))
             {
                 powerData.shipUnitController.LoadPower(new PowerData(PowerDataType.PowerExtra, args[0]));
@@ -57,7 +57,7 @@ public class Skill_DisturbFrontHandAddSlotColor : ShipUnitSkill, ILoadPower, IPo
         }
         if (powerData.shipUnitController.shipUnitTag == ShipUnitTag.Cannon)
         {
-            if (Check(powerData.shipUnitController))
+            if (CheckPreview(powerData.shipUnitController))
             {
                 powerData.shipUnitController.LoadPowerPreview(new PowerData(PowerDataType.PowerExtra, args[0]));
             }
