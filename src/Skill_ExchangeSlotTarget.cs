@@ -203,7 +203,7 @@ public class Skill_ExchangeSlotTarget : ShipUnitSkill, ITwoStepTimes, ITwoStepCl
                     }
                 }
             }
-            if (slot.shipUnitController != shipUnitController)
+            if (slot.shipUnitController != target)
             {
                 previewTargetChanges.Add(slot, slot.shipUnitController);
                 slot.shipUnitController = target;
