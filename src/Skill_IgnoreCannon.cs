@@ -51,7 +51,8 @@ public class Skill_IgnoreCannon : ShipUnitSkill, IMark
             // the default material, and the mod's references are repointed, so later slot visuals
             // go to the sprite now shown.
             deviceSpriteDisable.material = shipUnitController.shipUnitVisual.shipUnitMod.slotBasedRenderer.material;
-            shipUnitController.shipUnitVisual.shipUnitMod.slotBasedRenderer.material = shipUnitController.shipUnitVisual.shipUnitMod.defaultMaterial;
+            if (shipUnitController.shipUnitVisual.shipUnitMod.slotBasedRenderer != deviceSpriteDisable)
+                shipUnitController.shipUnitVisual.shipUnitMod.slotBasedRenderer.material = shipUnitController.shipUnitVisual.shipUnitMod.defaultMaterial;
             shipUnitController.shipUnitVisual.shipUnitMod.slotBasedRenderer = deviceSpriteDisable;
             shipUnitController.shipUnitVisual.shipUnitMod.spriteRenderers[0] = deviceSpriteDisable;
             // Cross-fade: the outgoing sprite fades to transparent while the incoming one fades to
@@ -71,7 +72,8 @@ public class Skill_IgnoreCannon : ShipUnitSkill, IMark
                 shadow.gameObject.SetActive(true);
             }
             deviceSpriteEnable.material = shipUnitController.shipUnitVisual.shipUnitMod.slotBasedRenderer.material;
-            shipUnitController.shipUnitVisual.shipUnitMod.slotBasedRenderer.material = shipUnitController.shipUnitVisual.shipUnitMod.defaultMaterial;
+            if (shipUnitController.shipUnitVisual.shipUnitMod.slotBasedRenderer != deviceSpriteEnable)
+                shipUnitController.shipUnitVisual.shipUnitMod.slotBasedRenderer.material = shipUnitController.shipUnitVisual.shipUnitMod.defaultMaterial;
             shipUnitController.shipUnitVisual.shipUnitMod.slotBasedRenderer = deviceSpriteEnable;
             shipUnitController.shipUnitVisual.shipUnitMod.spriteRenderers[0] = deviceSpriteEnable;
             deviceSpriteDisableTween = deviceSpriteDisable.DOColor(transparency, duration);
