@@ -244,8 +244,11 @@ public class Skill_IgnoreDevice : ShipUnitSkill, IPowerLoaded, IBattleClear, ICl
 			{
 				shadow.gameObject.SetActive(false);
 			}
-			deviceSpriteDisable.material = shipUnitController.shipUnitVisual.shipUnitMod.slotBasedRenderer.material;
-			shipUnitController.shipUnitVisual.shipUnitMod.slotBasedRenderer.material = shipUnitController.shipUnitVisual.shipUnitMod.defaultMaterial;
+			if (shipUnitController.shipUnitVisual.shipUnitMod.slotBasedRenderer != deviceSpriteDisable)
+			{
+				deviceSpriteDisable.material = shipUnitController.shipUnitVisual.shipUnitMod.slotBasedRenderer.material;
+				shipUnitController.shipUnitVisual.shipUnitMod.slotBasedRenderer.material = shipUnitController.shipUnitVisual.shipUnitMod.defaultMaterial;
+			}
 			shipUnitController.shipUnitVisual.shipUnitMod.slotBasedRenderer = deviceSpriteDisable;
 			shipUnitController.shipUnitVisual.shipUnitMod.spriteRenderers[0] = deviceSpriteDisable;
 			deviceSpriteEnableTween = deviceSpriteEnable.DOColor(transparency, duration);
@@ -263,8 +266,11 @@ public class Skill_IgnoreDevice : ShipUnitSkill, IPowerLoaded, IBattleClear, ICl
 			{
 				shadow.gameObject.SetActive(true);
 			}
-			deviceSpriteEnable.material = shipUnitController.shipUnitVisual.shipUnitMod.slotBasedRenderer.material;
-			shipUnitController.shipUnitVisual.shipUnitMod.slotBasedRenderer.material = shipUnitController.shipUnitVisual.shipUnitMod.defaultMaterial;
+			if (shipUnitController.shipUnitVisual.shipUnitMod.slotBasedRenderer != deviceSpriteEnable)
+			{
+				deviceSpriteEnable.material = shipUnitController.shipUnitVisual.shipUnitMod.slotBasedRenderer.material;
+				shipUnitController.shipUnitVisual.shipUnitMod.slotBasedRenderer.material = shipUnitController.shipUnitVisual.shipUnitMod.defaultMaterial;
+			}
 			shipUnitController.shipUnitVisual.shipUnitMod.slotBasedRenderer = deviceSpriteEnable;
 			shipUnitController.shipUnitVisual.shipUnitMod.spriteRenderers[0] = deviceSpriteEnable;
 			deviceSpriteDisableTween = deviceSpriteDisable.DOColor(transparency, duration);
