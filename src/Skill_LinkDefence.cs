@@ -74,6 +74,10 @@ public class Skill_LinkDefence : ShipUnitSkill, IBattleClear, IRangeEffectUnit
 				battleResultInfo = candidate;
 			}
 		}
+		if (battleResultInfo == null)
+		{
+			return;
+		}
 		int num = battleResultInfo.result;
 		if (num < 0)
 		{
