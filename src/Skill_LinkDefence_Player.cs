@@ -76,6 +76,10 @@ public class Skill_LinkDefence_Player : ShipUnitSkill, IBattleClear, IRangeEffec
         }
         // Example: results -3, -1 and 2 give best 2, capped to 0, so both negatives become 0;
         // results -3 and -1 make both -1.
+        if (bestInfo == null)
+        {
+            return;
+        }
         int result = bestInfo.result;
         if (result > 0)
         {
