@@ -77,15 +77,15 @@ public class Skill_LoadNextMoveFree : ShipUnitSkill, IBattleStartPre, IBattleCle
         {
             return ;
         }
-        // Only the instance that owns the current counter reacts, so each move is deducted once.
-        if (currentCount != count)
+        // Only the first registered instance reacts and spends from the current counter, so each move is deducted once.
+        if (currentCount == null || countList.IndexOf(count) != 0)
         {
             return ;
         }
         
-        if (count.Value>0)
+        if (currentCount.Value>0)
         {
-            count.Value += offset;
+            currentCount.Value += offset;
         }
         CheckCurrent();
     }
