@@ -6,7 +6,7 @@ using DG.Tweening;
 /// Each turn the opposite ship suffers args[0] damage from this unit unless a loaded unit stands in
 /// the mirrored column of the facing row.
 /// </summary>
-public class Skill_Mirror : ShipUnitSkill,IUpdater, IEnemyTurnEnd,  ITurnCaculateEnd,  IPlayerTurnEnd
+public class Skill_Mirror : ShipUnitSkill,IUpdater, IEnemyTurnEnd,  ITurnCaculateEnd,  IPlayerTurnEnd, IBattleStart
 {
     [CopyThis]
     DynamicValue<int> damagePreview = new DynamicValue<int>(0);
