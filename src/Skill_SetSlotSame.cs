@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Collections.Generic;
 using UnityEngine.Events;
 using Utils;
 
@@ -22,6 +23,10 @@ public class Skill_SetSlotSame : ShipUnitSkill, IPlayerTurnPreAfter , IRangeEffe
 					// Old powers leave the container before the slots are cleared, so none are
 					// left without a slot.
 					unit.powerDataContainer.RemovePowerData(item.powerData);
+				}
+				foreach (var emptyData in new List<PowerData>(item.emptyDatas))
+				{
+					unit.powerDataContainer.RemovePowerData(emptyData);
 				}
 			}
 			unit.unitSlots.Clear();
