@@ -41,18 +41,17 @@ public class Skill_TurnCoreToOne : ShipUnitSkill ,IPowerLoaded,IPlayerTurnPre {
         {
             return;
         }
-        // Both weight lists feed one dictionary, so a weight present in both would throw on the
-        // second Add.
-        powerWeights.Clear();
+        // Both weight lists feed one dictionary; a weight already saved earlier this turn keeps
+        // its first saved value.
         foreach (var item in Singleton<PowerManager>.Instance().powerCore.powerWeights)
         {
-            powerWeights.Add(item, item.power);
+            if (!powerWeights.ContainsKey(item)) powerWeights.Add(item, item.power);
             // Each weight is forced to 1 after its old value is saved.
             Singleton<PowerManager>.Instance().powerCore.ResetWeight(item, 1);
         }
         foreach (var item in Singleton<PowerManager>.Instance().powerCore.powerWeightsCD)
         {
-            powerWeights.Add(item, item.power);
+            if (!powerWeights.ContainsKey(item)) powerWeights.Add(item, item.power);
             Singleton<PowerManager>.Instance().powerCore.ResetWeight(item, 1);
         }
         SkillTextFlow();
