@@ -33,17 +33,22 @@ public class Skill_TurnCoreToWhite : ShipUnitSkill ,IPowerLoaded,IPlayerTurnPre 
         {
             return;
         }
-        // The store is cleared first, so only the colours saved on the latest load get restored.
-        powerColorWeights.Clear();
+        // Colours already saved this turn are kept, so the original colours get restored.
         foreach (var item in Singleton<PowerManager>.Instance().powerColorCore.powerColorWeights)
         {
-            powerColorWeights.Add(item, item.powerColors);
+            if (!powerColorWeights.ContainsKey(item))
+            {
+                powerColorWeights.Add(item, item.powerColors);
+            }
             // A fresh PowerColors is built per weight so no two weights share one instance.
             Singleton<PowerManager>.Instance().powerColorCore.ResetWeight(item, new PowerColors(PowerColor.White));
         }
         foreach (var item in Singleton<PowerManager>.Instance().powerColorCore.powerColorWeightsCD)
         {
-            powerColorWeights.Add(item, item.powerColors);
+            if (!powerColorWeights.ContainsKey(item))
+            {
+                powerColorWeights.Add(item, item.powerColors);
+            }
             Singleton<PowerManager>.Instance().powerColorCore.ResetWeight(item, new PowerColors(PowerColor.White));
         }
         SkillTextFlow();
