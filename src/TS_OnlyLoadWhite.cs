@@ -6,8 +6,8 @@ public class TS_OnlyLoadWhite : TreasureSkill, ITurnCaculate, ITurnCaculateEnd
     bool trigger = false;
 
     /// <summary>
-    /// trigger stays true only if no cannon slot holds loaded or empty data that came from white
-    /// energy.
+    /// trigger stays true only if no cannon slot holds loaded or empty data that did not come from
+    /// white energy.
     /// </summary>
     public void OnTurnCaculate() 
     {
@@ -26,7 +26,7 @@ public class TS_OnlyLoadWhite : TreasureSkill, ITurnCaculate, ITurnCaculateEnd
 
                     foreach (var e in slot.emptyDatas)
                     {
-                        if (e != null && e.GetFromPowerColors().HasColor(PowerColor.White))
+                        if (e != null && !e.GetFromPowerColors().HasColor(PowerColor.White))
                         {
                             return;
                         }
