@@ -70,7 +70,7 @@ public class TS_OverclockMoreSlot : TreasureSkill, IBattleStart, IRangeEffectUni
                                 list.Add(item);
                                 max = limit;
                             }
-                            else if (limit == max)
+                            else if (limit == max && !list.Contains(item))
                             {
                                 list.Add(item);
                             }
