@@ -32,8 +32,8 @@ public class TS_SetTalentValue_BothSideMaster : TreasureSkill, IAdd
                 return;
             }
         }
-        // The clear uses args[0], not args[1] as SetTalentGlobalValue did.
-        ClearTalentGlobalValue(args[0]);
+        // The clear uses args[1], the same key SetTalentGlobalValue used.
+        ClearTalentGlobalValue(args[1]);
         foreach (var v in Singleton<ShipDatasManager>.Instance().currentPilotData.talentSkills)
         {
             if (v is TA_BothSideMaster)
