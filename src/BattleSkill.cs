@@ -2510,6 +2510,11 @@ public class BattleSkill
 		}
 	}
 
+	protected void ClearTalentGlobalValue(string str)
+	{
+		Define.defineValue.talentGlobal.Remove(str);
+	}
+
 	protected int GetTalentGlobalValue(string str)
 	{
 		if (!Define.defineValue.talentGlobal.ContainsKey(str))

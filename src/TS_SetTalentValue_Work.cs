@@ -9,7 +9,7 @@ public class TS_SetTalentValue_Work : TreasureSkill, IAdd
     {
         if (this.itemTreasure == itemTreasure)
         {
-            // The key is set with a "|TS" suffix, but the clear below uses the bare args[0].
+            // The key is set with a "|TS" suffix, and the clear below uses the same key.
             SetTalentGlobalValue(args[0] + "|TS", args[1]);
         }
     }
@@ -24,6 +24,6 @@ public class TS_SetTalentValue_Work : TreasureSkill, IAdd
                 return;
             }
         }
-        ClearTalentGlobalValue(args[0]);
+        ClearTalentGlobalValue(args[0] + "|TS");
     }
 }
