@@ -25,9 +25,9 @@ public class Talent
         set
         {
             _id = value;
-            var dataTalent = DataTalentManager.Instance().GetDataByID(id);
-            modID = dataTalent.modID;
-            nameInMod = dataTalent.nameInMod;
+            var dataTalent = DataTalentManager.Instance().GetDataByID(value);
+            modID = dataTalent?.modID;
+            nameInMod = dataTalent?.nameInMod;
         }
     }
 
