@@ -228,7 +228,7 @@ public class TalentPanel : BasePanel
             //清除
             foreach (var panel in pilotPanels)
             {
-                if (!panel.gameObject.activeInHierarchy)
+                if (!panel.gameObject.activeInHierarchy && pilotPanels.IndexOf(panel) < saveDataShipPilots.Count)
                 {
                     panel.gameObject.SetActive(true);
                 }
