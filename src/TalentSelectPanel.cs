@@ -237,7 +237,7 @@ public class TalentSelectPanel : BasePanel
                 // nothing more changes.
                 if(selectData.ID == 10045)
                 {
-                    var selectRandomTalent = DataTalentManager.Instance().GetDataByID(selectData.ID);
+                    var selectRandomTalent = DataTalentManager.Instance().GetDataByID(replaceData.ID);
                     List<DataTalent> randomRandomDataTalents = new List<DataTalent>();
                     foreach (var item in contentDatas[true])
                     {
