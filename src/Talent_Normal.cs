@@ -198,7 +198,7 @@ public class TA_KingCopy : TalentSkill, IAdd, IAddAUnit
         if (effectSwitch == null)
         {
             effectSwitch = Singleton<ResourcesManager>.Instance().Load<GameObject>(FilePath.uiEffect + "ES_KingCopy").GetComponent<EffectSwitch>();
-            effectSwitch.Init(Click, Set);
+            effectSwitch.Init(() => sign_effectSwitch[0].Click(), es => sign_effectSwitch[0].Set(es));
         }
         SetParent();
         // If max HP is already at or below the combined cost, every instance is forced on, since
