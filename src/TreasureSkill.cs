@@ -134,7 +134,7 @@ public class TreasureSkill : BattleSkill
     protected void CorePosImageEffect()
     {
         BattlePanel battlePanel = Singleton<UIManager>.Instance().GetPanel<BattlePanel>(FilePath.battlePanel);
-        if (battlePanel != null && battlePanel.gameObject.activeSelf)
+        if (battlePanel != null && battlePanel.gameObject.activeSelf && itemTreasure.treasureCell != null)
         {
             battlePanel.ImageEffect(itemTreasure.treasureCell.itemImage.sprite);
         }
