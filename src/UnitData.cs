@@ -739,9 +739,8 @@ public class UnitData : ICloneable
                     break;
 
                 case SlotRefitType.RemoveHighest:
-                    // With ori == 0 and an empty list, this condition is still true and
-                    // RemoveAt(0) runs on an empty list.
-                    if (rares.Count > 0 || ori == 0)
+                    // Skipped when the list is empty, including when ori == 0.
+                    if (rares.Count > 0)
                     {
                         rares = rares.OrderByDescending(item => item).ToList();
                         rares.RemoveAt(0);
