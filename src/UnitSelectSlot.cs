@@ -154,7 +154,7 @@ public class UnitSelectSlot: MonoBehaviour
         }
 
         //被选中且屏幕拎起了单位，通过替换的形式进行选中
-        if(panel.currentUnitDataInput!=null && unitDataInput != null)
+        if(panel.currentUnitDataInput!=null && unitDataInput != null && !panel.selectInputLists.Contains(panel.currentUnitDataInput))
         {
             panel.selectInputLists.Remove(this.unitDataInput);
             panel.selectOutputLists.Remove(this.unitDataOutput);
