@@ -37,13 +37,17 @@ public class PowerDataContainer
     /// Must be paired with RemoveListener, otherwise the event center and update loop keep calling
     /// into this instance.
     /// </summary>
+    bool listenerAdded;
+
     public void InitListener()
     {
         EventCenter.Instance().AddEventListener(EventName.clearLoad, OnClear);
         MonoManager.Instance().AddUpdateListener(Updater);
+        listenerAdded = true;
     }
     public void RemoveListener()
     {
+        listenerAdded = false;
         EventCenter.Instance().RemoveEventListener(EventName.clearLoad, OnClear);
         MonoManager.Instance().RemoveUpdateListener(Updater);
     }
@@ -53,7 +57,8 @@ public class PowerDataContainer
     /// </summary>
     ~PowerDataContainer()
     {
-        RemoveListener();
+        if (listenerAdded)
+            RemoveListener();
     }
 
     /// <summary>

@@ -75,13 +75,17 @@ public class ShipUnitSlot : ICloneable,IUpdater{
     /// </summary>
     ~ShipUnitSlot()
     {
-        RemoveListener();
+        if (listenerAdded)
+            RemoveListener();
     }
+    bool listenerAdded;
+
     public void AddListener()
     {
         Singleton<EventCenter>.Instance().AddEventListener<ShipUnitController>(EventName.previewStart, PreviewStart);
         Singleton<EventCenter>.Instance().AddEventListener(EventName.previewEnd, PreviewEnd);
         Singleton<MonoManager>.Instance().AddUpdateListener(OnUpdater);
+        listenerAdded = true;
     }
     /// <summary>
     /// Each preview starts from a copy of the live rank and disturb state.
@@ -319,6 +323,7 @@ public class ShipUnitSlot : ICloneable,IUpdater{
     }
     public void RemoveListener()
     {
+        listenerAdded = false;
         Singleton<EventCenter>.Instance().RemoveEventListener<ShipUnitController>(EventName.previewStart, PreviewStart);
         Singleton<EventCenter>.Instance().RemoveEventListener(EventName.previewEnd, PreviewEnd);
         Singleton<MonoManager>.Instance().RemoveUpdateListener(OnUpdater);
@@ -327,7 +332,9 @@ public class ShipUnitSlot : ICloneable,IUpdater{
     {
         // Shallow copy: lists, power data and visual are shared with the original, and the clone
         // adds no listeners of its own.
-        return this.MemberwiseClone();
+        ShipUnitSlot clone = (ShipUnitSlot)this.MemberwiseClone();
+        clone.listenerAdded = false;
+        return clone;
     }
 
     public void OnUpdater()
