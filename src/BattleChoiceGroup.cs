@@ -52,11 +52,12 @@ public class BattleChoiceGroup
             if (dataBattleChoiceOption != null)
             {
                 // The option class is resolved by name from the table's script path; an unknown
-                // name is logged before the instance is created.
+                // name is logged and that option skipped.
                 Type type = HarmonyLib.AccessTools.TypeByName(FilePath.GetNameWithPath(dataBattleChoiceOption.OptionScript));
                 if (type == null)
                 {
                     Debug.LogWarning(FilePath.GetNameWithPath(dataBattleChoiceOption.OptionScript) + " Path is Invalid");
+                    continue;
                 }
                 BattleChoiceOption battleChoiceOption = Activator.CreateInstance(type) as BattleChoiceOption;
                 battleChoiceOption.Init(battleChoiceGroup, dataBattleChoiceOption);

@@ -77,10 +77,11 @@ public class BattleEventSkill : BattleSkill
     {
         //动态生成类，以类名来
         Type type = AccessTools.TypeByName(FilePath.GetNameWithPath(data.SkillPath));
-        // An unresolved name is only logged; CreateInstance then fails on the null type.
+        // An unresolved name is logged and the battle goes on without the event.
         if (type == null)
         {
             Debug.LogError(FilePath.GetNameWithPath(data.SkillPath) + " Path is Invalid");
+            return null;
         }
 
         // The type must derive from BattleEventSkill, otherwise the cast gives null and Init

@@ -84,6 +84,7 @@ public class EncounterEvent : IData
             {
                 optionContents.Add(CreateInstanceOptionContent(item.OptionScript3, item.Weight3, item.Group3, item.Args3, item.Jump3,2));
             }
+            optionContents.RemoveAll(optionContent => optionContent == null);
             //旧版的选项
             options.Add(new Option(this, optionContents,item.OptionDes,item.ID,i,item.RaceSpecial));
 
@@ -101,9 +102,9 @@ public class EncounterEvent : IData
         if (type == null)
         {
             Debug.LogWarning(FilePath.GetNameWithPath(dataPath) + " Path is Invalid");
+            return null;
         }
-        // An unknown script path is only logged, so type stays null and CreateInstance throws
-        // here.
+        // An unknown script path is logged and gives no content; the row's other slots stay.
         OptionContent optionContent = Activator.CreateInstance(type) as OptionContent;
         optionContent.Init(weight, group, args, jumpID, order);
         return optionContent;
