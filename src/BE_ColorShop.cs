@@ -10,6 +10,8 @@ public class BE_ColorShop : BattleEventSkill , IBattleEnd
 {
     public void OnBattleEnd()
     {
+        if (WantedManager.Instance().wantedProcess == null || WantedManager.Instance().wantedProcess.currentWanted == null)
+            return;
         // Without a shared pool all three slot kinds must be present; with one, any three slots
         // count.
         if (!Define.defineValue.sharedPool)
