@@ -110,8 +110,8 @@ public class Buff_Overclock : Buff, IPowerLoadedAfterOver, ITryLoadPowerAfter
 
     public void InitDataPreviewByOther(string property, System.Action<PowerData> overclockAction)
     {
-        // This calls base.InitData, not InitDataPreview, even though it fills the preview counter.
-        base.InitData();
+        // This uses InitDataPreview, like the default preview setup.
+        base.InitDataPreview();
         countPreview.setLimitCallback = (val) => val <= 0 ? 1 : val;
         countPreview.Value = GetProperty(property);
         actionPreview = overclockAction;
