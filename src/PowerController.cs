@@ -478,7 +478,7 @@ public class PowerController : BasePanel
                 selectLockFrame.SetActive(true);
                 transform.position = new Vector3(powerPositionHolder.transform.position.x, powerPositionHolder.transform.position.y, transform.position.z);
             }
-            else if (Singleton<UIControllerManager>.Instance().lastDevice is UnityEngine.InputSystem.Mouse || Singleton<UIControllerManager>.Instance().lastDevice is UnityEngine.InputSystem.Keyboard)
+            else if ((Singleton<UIControllerManager>.Instance().lastDevice is UnityEngine.InputSystem.Mouse || Singleton<UIControllerManager>.Instance().lastDevice is UnityEngine.InputSystem.Keyboard) && Mouse.current != null)
             {
                 selectLockFrame.SetActive(false);
                 transform.localScale = Vector3.one * 0.75f;
@@ -711,7 +711,7 @@ public class PowerController : BasePanel
         {
             selectLockFrame.SetActive(true);
         }
-        else if(Singleton<UIControllerManager>.Instance().lastDevice is Mouse || Singleton<UIControllerManager>.Instance().lastDevice is Keyboard)
+        else if((Singleton<UIControllerManager>.Instance().lastDevice is Mouse || Singleton<UIControllerManager>.Instance().lastDevice is Keyboard) && Mouse.current != null)
         {
             transform.position = UtilsClass.GetMouseWorldPositionSelfZ(transform.position.z);
         }
