@@ -347,6 +347,7 @@ public class OC_RemoveColorPower : OptionContent
                 if (p.powerColors.HasColor((PowerColor)p1))
                 {
                     mid.Add(p);
+                    break;
                 }
             }
         }
@@ -388,7 +389,7 @@ public class OC_RemoveLowestPowerColor : OptionContent
 {
     public override bool Check()
     {
-        if (ShipDatasManager.Instance().currentPlayerShipData.powerColorWeights.Count == 1)
+        if (ShipDatasManager.Instance().currentPlayerShipData.powerColorWeights.Count <= 1)
         {
             return false;
         }
