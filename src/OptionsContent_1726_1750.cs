@@ -908,8 +908,9 @@ public class OC_Work_Daydreamer : OptionContent {
                 break;
             }
         }
-        // Without the daydreamer talent daysChange stays 0, which makes Check hide the option.
-        if (!temp)
+        // Without the daydreamer talent, or without the cost key, daysChange stays 0, which makes
+        // Check hide the option.
+        if (!temp || !Define.defineValue.talentGlobal.ContainsKey(id))
             return;
 
         string str = Define.defineValue.talentGlobal[id] + id_back;
