@@ -72,5 +72,24 @@ namespace Tests
             Assert.Contains("\"roll\":15", pack);
             Assert.False(File.Exists(Path.Combine(first.dataPath, "Save", "0", "Save", "wantedProcess.json")));
         }
+
+        /// <summary>A run saved under an older delete version is given up on confirm for 10 rolls; a cancelled dialog gives none.</summary>
+        [Fact]
+        public void ARunFromAnOlderVersionIsGivenUpForTenRollsOnlyOnConfirm()
+        {
+            PlayerSession first = new PlayerSession().Run(toFirstBounty);
+            string datas = Path.Combine(first.dataPath, "Save", "Data", "datas.json");
+            File.WriteAllText(datas, File.ReadAllText(datas).Replace(" ", "").Replace("\"deleteVer\":1", "\"deleteVer\":0"));
+
+            PlayerSession game = new PlayerSession(first.dataPath).Run("wait 2", "click Continue", "show", "click CancelButton",
+                "click Continue", "click Confirm", "wait 3", "click Continue", "wait 3", "show");
+
+            string[] screens = game.output.Split("\n\n");
+            Assert.Contains("CheckConfirmPanel/Info | Text | This save comes from an older version. Its run in progress will be deleted, and you get 10 rolls in return.", screens[0]);
+            Assert.Contains("ShipSelectPanel/selectGroup/ShipSelectButton(Clone) | Button | Vanguard", screens[1]);
+            string pack = File.ReadAllText(datas).Replace(" ", "");
+            Assert.Contains("\"deleteVer\":1", pack);
+            Assert.Contains("\"roll\":15", pack);
+        }
     }
 }
