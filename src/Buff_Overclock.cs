@@ -18,6 +18,8 @@ public class Buff_Overclock : Buff, IPowerLoadedAfterOver, ITryLoadPowerAfter
 
     public PowerData triggeredPowerData;
 
+    private PowerData triggeredPowerDataPreview;
+
     public bool hasNoOverclockEffect;
 
     /// <summary>
@@ -108,8 +110,8 @@ public class Buff_Overclock : Buff, IPowerLoadedAfterOver, ITryLoadPowerAfter
 
     public void InitDataPreviewByOther(string property, System.Action<PowerData> overclockAction)
     {
-        // This calls base.InitData, not InitDataPreview, even though it fills the preview counter.
-        base.InitData();
+        // This uses InitDataPreview, like the default preview setup.
+        base.InitDataPreview();
         countPreview.setLimitCallback = (val) => val <= 0 ? 1 : val;
         countPreview.Value = GetProperty(property);
         actionPreview = overclockAction;
@@ -144,9 +146,9 @@ public class Buff_Overclock : Buff, IPowerLoadedAfterOver, ITryLoadPowerAfter
 
     public virtual void TriggerTwicePreview()
     {
-        if (triggeredPowerData.power >= countPreview.Value || (Define.defineValue.overclockPurple && triggeredPowerData.GetFromPowerColors().HasColor(PowerColor.Purple)))
+        if (triggeredPowerDataPreview.power >= countPreview.Value || (Define.defineValue.overclockPurple && triggeredPowerDataPreview.GetFromPowerColors().HasColor(PowerColor.Purple)))
         {
-            actionPreview(triggeredPowerData);
+            actionPreview(triggeredPowerDataPreview);
             Singleton<EventCenter>.Instance().EventTrigger<ShipUnitController>(EventName.overclockPreview, shipUnitController);
         }
     }
@@ -182,7 +184,7 @@ public class Buff_Overclock : Buff, IPowerLoadedAfterOver, ITryLoadPowerAfter
     {
         if (powerData.power >= countPreview.Value || (Define.defineValue.overclockPurple && powerData.GetFromPowerColors().HasColor(PowerColor.Purple)))
         {
-            triggeredPowerData = powerData;
+            triggeredPowerDataPreview = powerData;
             actionPreview(powerData);
             Singleton<EventCenter>.Instance().EventTrigger<ShipUnitController>(EventName.overclockPreview, shipUnitController);
         }
@@ -202,7 +204,7 @@ public class Buff_Overclock : Buff, IPowerLoadedAfterOver, ITryLoadPowerAfter
     {
         if (powerData.power >= countPreview.Value || (Define.defineValue.overclockPurple && powerData.GetFromPowerColors().HasColor(PowerColor.Purple)))
         {
-            triggeredPowerData = powerData;
+            triggeredPowerDataPreview = powerData;
             actionPreview(powerData);
             Singleton<EventCenter>.Instance().EventTrigger<ShipUnitController>(EventName.overclockPreview, shipUnitController);
         }
