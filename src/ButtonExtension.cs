@@ -29,7 +29,7 @@ public class ButtonExtension : Button
     /// <summary>
     /// Takes off a click listener added with AddOnClick, so the handler no longer runs.
     /// </summary>
-    public void RemoveDisable(UnityAction action)
+    public void RemoveOnClick(UnityAction action)
     {
         onClick.RemoveListener(action);
     }

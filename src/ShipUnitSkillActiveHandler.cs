@@ -47,7 +47,7 @@ public class ShipUnitSkillActiveHandler : MonoBehaviour
     public void Remove()
     {
         if (visual == null) return;
-        visual.buttonExtension.RemoveDisable(OnClick);
+        visual.buttonExtension.RemoveOnClick(OnClick);
         visual.buttonExtension.RemoveOnSelect(Select);
     }
 
