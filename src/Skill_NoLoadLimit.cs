@@ -7,7 +7,8 @@ public class Skill_NoLoadLimit : ShipUnitSkill, IPowerLoaded
 	{
 		if (!(powerData.shipUnitController != shipUnitController))
 		{
-			// Extra power loaded here reaches this handler again as its own load.
+			// Extra power loaded here goes to the container (powerToContainer), not back to this
+			// handler.
 			shipUnitController.LoadPower(new PowerData(PowerDataType.PowerExtra, 1));
 			SkillTextFlow();
 		}

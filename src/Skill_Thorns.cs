@@ -31,8 +31,8 @@ public class Skill_Thorns : ShipUnitSkill, ILose,IPowerChange
 
     public void OnLose(DamageMaker damageMaker)
     {
-        // Builds a fresh damage of args[0] using the same caster and target as the incoming
-        // damage.
+        // Builds a fresh damage of args[0] aimed back at the incoming damage's caster (the
+        // constructor takes the target first).
         DamageMaker attacker = new DamageMaker(damageMaker.caster, damageMaker.target, args[0]);
         attacker.Damage(true);
         SkillTextFlowSpecial();

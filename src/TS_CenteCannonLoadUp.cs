@@ -14,7 +14,8 @@ public class TS_CenteCannonLoadUp : TreasureSkill, IPowerLoaded , IRangeEffectUn
         if (powerData.shipUnitController.shipUnitTag != ShipUnitTag.Cannon) {
             return;
         }
-        // This load raises OnPowerLoaded again, and the guards here do not stop that chain.
+        // This load goes to the container (powerToContainer) and does not raise OnPowerLoaded
+        // again.
         powerData.shipUnitController.LoadPower(new PowerData(PowerDataType.PowerExtra, args[0]));
         Blink();
     }
