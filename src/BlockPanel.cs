@@ -49,7 +49,7 @@ public class BlockPanel : BasePanel
             {
                 var groups = Singleton<UIManager>.Instance()
                     .GetLayerFatherBasePanelsCanvasGroup((UI_Layer)i);
-                // The panel of the layer that holds this one, to compare with the layer's other panels.
+                // The layer's panel that holds this one, compared with the layer's other panels.
                 Transform top = transform;
                 while (top.parent != selfLayer.transform) top = top.parent;
                 foreach (var canvasGroup in groups)

@@ -77,7 +77,8 @@ public class Skill_LoadNextMoveFree : ShipUnitSkill, IBattleStartPre, IBattleCle
         {
             return ;
         }
-        // Only the first registered instance reacts and spends from the current counter, so each move is deducted once.
+        // Only the first registered instance reacts and spends from the current counter, so each
+        // move is deducted once.
         if (currentCount == null || countList.IndexOf(count) != 0)
         {
             return ;
