@@ -298,13 +298,13 @@ public class BountyUnitCell : BountyBaseCell
     private ItemCell itemCell;
 
     /// <summary>
-    /// itemCell is fetched after base.Init, but base.Init already calls Refresh, which this class
+    /// itemCell is fetched before base.Init, since base.Init calls Refresh, which this class
     /// overrides to use itemCell.
     /// </summary>
     public override void Init(Item item, RewardTag rewardTag, UnityAction callback)
     {
-        base.Init(item, rewardTag, callback);
         itemCell = GetComponentInChildren<ItemCell>();
+        base.Init(item, rewardTag, callback);
         // Tips and hover are delegated to the child ItemCell, which shows the unit itself.
         itemCell.Init(item as ItemUnit, false, ShowDir.left);
     }
