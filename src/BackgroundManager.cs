@@ -441,8 +441,8 @@ public class BackgroundManager : Singleton<BackgroundManager>
     }
 
     /// <summary>
-    /// The filter is created once and parented to whichever background is current then. Without a
-    /// background this does nothing.
+    /// The filter is created once and moved to whichever background is current at each call.
+    /// Without a background this does nothing.
     /// </summary>
     public void SetColorFilterToCurrentBackground(Color filter)
     {
@@ -454,10 +454,10 @@ public class BackgroundManager : Singleton<BackgroundManager>
         if (colorFilter == null)
         {
             colorFilter = Singleton<ResourcesManager>.Instance().Load<GameObject>(FilePath.backgroundColorFilter).GetComponent<SpriteRenderer>();
-            colorFilter.transform.SetParent(currentBackgroundController.transform);
-
-            colorFilter.transform.localPosition = Vector3.zero;
         }
+        colorFilter.transform.SetParent(currentBackgroundController.transform);
+
+        colorFilter.transform.localPosition = Vector3.zero;
         colorFilter.color = filter;
     }
 
