@@ -121,7 +121,10 @@ public class BattleResultInfo
         {
             foreach (var i in enemyShipController.unitSetDataLine)
             {
-                enemyContainer = powerDataLineContainer;
+                if (Singleton<BattleManager>.Instance().GetBattleGridYByEnemyShipY(i.Key.coor.y) == y)
+                {
+                    enemyContainer = i.Value;
+                }
             }
         }
     }
