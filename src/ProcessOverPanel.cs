@@ -572,24 +572,9 @@ public class ProcessOverPanel:BasePanel
         SetExpText();
         SetLVText(saveData.totalLV);
         GetItemList();
-        // Pilots unlocked by level, and talents from GetItemList, decide whether the Unlock button
-        // shows instead of Close.
+        // Ships and pilots unlocked by level, and talents from GetItemList, decide whether the
+        // Unlock button shows instead of Close.
         dataPilots = Pilot.UnlockByLv();
-        if (unlockShipIDs.Count>0||dataPilots.Count>0||dataTalents.Count>0)
-        {
-            unlock.gameObject.SetActive(true);
-            Singleton<UIControllerManager>.Instance().ReselectSelectable(unlock);
-        }
-        else
-        {
-            close.gameObject.SetActive(true);
-            Singleton<UIControllerManager>.Instance().ReselectSelectable(close);
-            // Boss fight is offered only when there is nothing to unlock. Otherwise it is offered
-            // after the unlock panel closes.
-            ShowBossFight();
-        }
-        RefreshSeed();
-
         // The loop variable hides the field saveData. this.saveData is the profile and saveData is
         // a ship entry.
         foreach (var saveData in Singleton<SaveManager>.Instance().saveDataPack.GetCurrentData().saveDataShips)
@@ -606,6 +591,20 @@ public class ProcessOverPanel:BasePanel
                 }
             }
         }
+        if (unlockShipIDs.Count>0||dataPilots.Count>0||dataTalents.Count>0)
+        {
+            unlock.gameObject.SetActive(true);
+            Singleton<UIControllerManager>.Instance().ReselectSelectable(unlock);
+        }
+        else
+        {
+            close.gameObject.SetActive(true);
+            Singleton<UIControllerManager>.Instance().ReselectSelectable(close);
+            // Boss fight is offered only when there is nothing to unlock. Otherwise it is offered
+            // after the unlock panel closes.
+            ShowBossFight();
+        }
+        RefreshSeed();
     }
 
     public void ShowWantedAni()
