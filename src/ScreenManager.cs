@@ -81,10 +81,9 @@ public class ScreenManager : Singleton<ScreenManager>
         }
         try
         {
+            // A listed size is set as chosen; InitCheckResolution, which matches the display's
+            // own mode, is for the start alone.
             Screen.SetResolution(screenSets[index].width, screenSets[index].height,Screen.fullScreenMode);
-            // The check reads Screen.currentResolution, the display's mode, so it can reset the
-            // size just chosen when that mode is not in the list.
-            InitCheckResolution();
         }
         catch (System.Exception)
         {
@@ -105,7 +104,6 @@ public class ScreenManager : Singleton<ScreenManager>
         }
         try
         {
-            // This is not rechecked against the list, unlike SetResolution.
             Screen.SetResolution(screenSets[index].width,screenSets[index].height,FullScreenMode.Windowed);
         }
         catch (System.Exception)
