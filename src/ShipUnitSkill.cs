@@ -18,6 +18,8 @@ public class ShipUnitSkill : BattleSkill, ICloneable
     public List<IDynamicValue> extraArgs = new List<IDynamicValue>();
 
     private bool removed;
+    // The main thread's context, where the finalizer hands its cleanup.
+    [NonSerialized] private readonly System.Threading.SynchronizationContext mainThread = System.Threading.SynchronizationContext.Current;
     public bool spriteChangeable = true;
     public ShipUnitController shipUnitController;
 
@@ -403,15 +405,15 @@ public class ShipUnitSkill : BattleSkill, ICloneable
 
     /// <summary>
     /// The finalizer runs on the garbage collector thread at an unpredictable time, and the cleanup
-    /// it calls touches Unity objects and event listeners.
+    /// touches Unity objects and event listeners, so it is handed to the main thread.
     /// </summary>
     ~ShipUnitSkill()
     {
         // A skill never given a unit (the serializer's default for a unit's skill field, replaced
-        // by AddSkill) added no listeners; .NET, unlike Unity, ends the process on its throw.
+        // by AddSkill) added no listeners, and its cleanup would throw.
         if (shipUnitController != null)
         {
-            RemoveListener();
+            mainThread?.Post(_ => RemoveListener(), null);
         }
     }
 
@@ -1406,6 +1408,8 @@ public class ShipUnitSkill : BattleSkill, ICloneable
         // MemberwiseClone is shallow: args, dynamicValues, extraArgs and the controller references
         // are shared with the source until replaced.
         var clone = (ShipUnitSkill) MemberwiseClone();
+        // The clone shares the source's unit, buffs and listeners: its collection removes none.
+        GC.SuppressFinalize(clone);
 
         var fieldInfos = clone.GetType().GetFields();
         foreach (var fieldInfo in fieldInfos)
