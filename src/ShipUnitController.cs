@@ -1051,6 +1051,11 @@ public class ShipUnitController : MonoBehaviour
         foreach (var temp in unitSlotsChache)
         {
             unitSlots.Add(temp);
+            // A preview may have moved the slot and its power to another unit (Skill_ExchangeSlot);
+            // they come back with their owner.
+            temp.shipUnitController = this;
+            if (temp.powerData != null)
+                temp.powerData.shipUnitController = this;
         }
         // RemoveBuff is expected to take the buff out of buffs, not out of buffAddPreviews, so
         // iterating this list here is not broken by it.
