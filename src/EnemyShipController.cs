@@ -158,8 +158,8 @@ public class EnemyShipController : ShipController
         if (startCell.coor != startCoor)
         {
             TeleportPreview(startCell.coor, startCoor);
-            TeleportClear();
         }
+        TeleportClear();
     }
 
     /// <summary>
