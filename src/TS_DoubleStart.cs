@@ -3,15 +3,16 @@ public class TS_DoubleStart : TreasureSkill, IAdd, IRangeEffectUnit
 {
     public void OnAdd(ItemTreasure itemTreasure)
     {
-        if (this.itemTreasure == itemTreasure)
+        // Raised by the first copy with this ID alone (the added one is listed already), as
+        // OnRemove lowers it with the last.
+        if (this.itemTreasure == itemTreasure && Singleton<ItemManager>.Instance().treasures.FindAll(item => item.dataTreasure.ID == dataTreasure.ID).Count == 1)
         {
-            // A counter, not a flag, so each copy adds one more double start.
             Define.defineValue.doubleStartTimes++;
         }
     }
 
     /// <summary>
-    /// Lowered only once the last copy with this ID is gone, even when several copies added to it.
+    /// Lowered only once the last copy with this ID is gone.
     /// </summary>
     public override void OnRemove()
     {
