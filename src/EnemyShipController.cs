@@ -94,6 +94,7 @@ public class EnemyShipController : ShipController
 
         old.unitData = ud;
         old.AddSkill();
+        old.unitSlots.ForEach(slot => slot.RemoveListener());
         old.unitSlots.Clear();
         old.unitSlotsChache.Clear();
         old.InitShipUnitSlot();

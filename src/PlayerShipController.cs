@@ -156,7 +156,8 @@ public class PlayerShipController : ShipController
         shipUnitController.unitData = replaceUnit;
         shipUnitController.AddSkill();
         // Both slot lists are cleared before InitShipUnitSlot rebuilds them for the new unit data,
-        // or old slots would stay.
+        // or old slots would stay; the old ones stop listening.
+        shipUnitController.unitSlots.ForEach(slot => slot.RemoveListener());
         shipUnitController.unitSlots.Clear();
         shipUnitController.unitSlotsChache.Clear();
         shipUnitController.InitShipUnitSlot();

@@ -512,6 +512,7 @@ public class ShipController : ShipBaseController
         // unitData is updated last so both point to the same new data.
         unit.unitData = newUnitData;
         unit.AddSkill();
+        unit.unitSlots.ForEach(slot => slot.RemoveListener());
         unit.unitSlots.Clear();
         unit.unitSlotsChache.Clear();
         unit.InitShipUnitSlot();

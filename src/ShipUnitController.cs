@@ -1183,6 +1183,7 @@ public class ShipUnitController : MonoBehaviour
             {
                 powerDataContainer.RemovePowerData(unitSlots[n].powerData);
             }
+            unitSlots[n].RemoveListener();
             unitSlots.RemoveAt(n);
             shipUnitVisual.RefreshSlots();
         }
@@ -1222,6 +1223,7 @@ public class ShipUnitController : MonoBehaviour
             {
                 powerDataContainer.RemovePowerData(unitSlots[n].powerData);
             }
+            unitSlots[n].RemoveListener();
             unitSlots.RemoveAt(n);
             shipUnitVisual.RefreshSlots();
         }

@@ -70,8 +70,8 @@ public class ShipUnitSlot : ICloneable,IUpdater{
         AddListener();
     }
     /// <summary>
-    /// Listeners are only removed when the finalizer runs; until then the singletons keep
-    /// referencing the slot.
+    /// Listeners are removed where the slot is discarded (its unit gone or rebuilt, the slot
+    /// removed); until then the singletons keep referencing the slot, so this finalizer cannot.
     /// </summary>
     ~ShipUnitSlot()
     {

@@ -29,6 +29,7 @@ public class Skill_SetSlotSame : ShipUnitSkill, IPlayerTurnPreAfter , IRangeEffe
 					unit.powerDataContainer.RemovePowerData(emptyData);
 				}
 			}
+			unit.unitSlots.ForEach(slot => slot.RemoveListener());
 			unit.unitSlots.Clear();
 			foreach (var _slot in shipUnitController.unitSlots)
 			{
