@@ -433,7 +433,7 @@ public static class RandomTypes
         var key = $"pro: {saveDataID}";
 
 		if (!cached_other_treasure_pool.ContainsKey(key)) {
-			cached_other_treasure_pool[key] = DataTreasureManager.Instance().GetDataList().Where(d => d.InGame && (saveDataID == 77 && !d.Genera.Contains(-1) || saveDataID != 77) && !d.Genera.Contains(0) && (d.GainType == 0 || d.GainType == 1)).ToList();
+			cached_other_treasure_pool[key] = DataTreasureManager.Instance().GetDataList().Where(d => d.InGame && (saveDataID == 77 && !d.Genera.Contains(-1) || saveDataID != 77) && !d.Pros.Contains(saveDataID) && !d.Genera.Contains(0) && (d.GainType == 0 || d.GainType == 1)).ToList();
 		}
 
 		return cached_other_treasure_pool[key];
