@@ -45,5 +45,24 @@ namespace Tests
             Assert.Contains("EncounterEventPanel/Options/Option_0 | Button", screens[3]);
             Assert.DoesNotContain("Spare days: 3", screens[3]);
         }
+
+        [Fact]
+        public void AUnitRewardShowsItsUnitAndGoesToTheBag()
+        {
+            // The won bounty's save holds a unit (the Battery) among its rewards.
+            PlayerSession game = EncounterEventTests.StartRunPastTheTutorials();
+            string process = Path.Combine(game.dataPath, "Save", "0", "Save", "wantedProcess.json");
+            string unit = "{\"lv\":1,\"id\":12002,\"slotRefitTypes\":[],\"args\":[],\"order\":-1,\"modID\":null,\"nameInMod\":null}";
+            File.WriteAllText(process, new Regex("\"unitData\":null").Replace(
+                File.ReadAllText(process).Replace("\"battleOver\":0", "\"battleOver\":1"), "\"unitData\":" + unit, 1));
+
+            game.Run("wait 2", "click Continue", "wait 3", "show", "click BountyUnitCell(Clone)/buttonExtension", "wait 2", "show");
+
+            string[] screens = game.output.Split("\n\n");
+            Assert.Contains("BountyPanel/Content/BountyUnitCell(Clone)/Des | Text | Battery", screens[0]);
+            Assert.DoesNotContain("SupportContent/ItemCell(Clone)", screens[0]);
+            Assert.DoesNotContain("BountyUnitCell", screens[1]);
+            Assert.Contains("InventoryPanel/SupportContent/ItemCell(Clone)/ImageButton | Button", screens[1]);
+        }
     }
 }
