@@ -1,4 +1,5 @@
 using System.IO;
+using System.Text.Json.Nodes;
 using Xunit;
 
 namespace Tests
@@ -48,6 +49,29 @@ namespace Tests
             // Back returns to the history list and puts the run away again.
             Assert.Contains("HistoryPanel/content/HistorySlot(Clone)/shipText | Text | Vanguard", screens[6]);
             Assert.DoesNotContain("BannerPanel", screens[6]);
+        }
+
+        [Fact]
+        public void ARunEndThatReachesAShipsLevelPresentsTheShip()
+        {
+            // A hunter at LV 2, the Shifter's level, whose pilots of that level are unlocked already.
+            PlayerSession game = new PlayerSession().Run("wait 2", "click New Game", "click Slot_0", "click Confirm", "wait 2",
+                "click Close", "click Vanguard", "click Start", "wait 8", "click Got it", "wait 2", "quit").ChangeSave(save =>
+                {
+                    save["totalLV"] = 2;
+                    save["saveDataShips"][0]["lv"] = 2;
+                    foreach (JsonNode pilot in save["saveDataPilots"].AsArray())
+                    {
+                        pilot["unlock"] = (int)pilot["ID"] != 10002;
+                    }
+                });
+
+            game.Run("wait 2", "click Give Up", "click Confirm", "wait 6", "show", "click Unlock", "wait 2", "show");
+
+            string[] screens = game.output.Split("\n\n");
+            Assert.Contains("ProcessOverPanel/Unlock | Button | Unlocks", screens[0]);
+            Assert.DoesNotContain("ProcessOverPanel/Confirm | Button", screens[0]);
+            Assert.Contains("ProcessOverUnlockPanel/Des | Text | Shifter", screens[1]);
         }
     }
 }
