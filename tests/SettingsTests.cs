@@ -1,4 +1,5 @@
 using System.IO;
+using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -47,6 +48,28 @@ namespace Tests
             Assert.Contains("LauncherPanel/ButtonLayOut/Setting | Button | 設定", screens[0]);
             Assert.Contains("LauncherPanel/ButtonLayOut/New Game | Button | New Game", screens[1]);
             Assert.Contains("LauncherPanel/ButtonLayOut/Setting | Button | Settings", screens[1]);
+        }
+
+        [Fact]
+        public void AListedFullScreenSizeIsKeptWhenTheDisplaysModeIsNotListed()
+        {
+            // In full screen, a display mode the list lacks (2560x1664) is the size at the start
+            // only: a listed size chosen afterwards (index 14, 1280x720) stays chosen.
+            Fixtures.FreshEngine();
+            Resolution display = Screen.currentResolution;
+            Screen.currentResolution = new Resolution { width = 2560, height = 1664, refreshRate = 60 };
+            try
+            {
+                Screen.fullScreenMode = FullScreenMode.FullScreenWindow;
+                ScreenManager screens = new ScreenManager();
+                screens.Init();
+                screens.SetResolution(14);
+                Assert.Equal((1280, 720), (Screen.width, Screen.height));
+            }
+            finally
+            {
+                Screen.currentResolution = display;
+            }
         }
     }
 }
