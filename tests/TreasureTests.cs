@@ -1,4 +1,5 @@
 using System.IO;
+using Tool.Database;
 using Xunit;
 
 namespace Tests
@@ -26,6 +27,32 @@ namespace Tests
             Assert.Contains("BannerPanel/TreasureCell(Clone)/Image | Selectable", screens[2]);
             string treasures = File.ReadAllText(Path.Combine(game.dataPath, "Save", "0", "Save", "treasure.json"));
             Assert.Contains("\"treasureID\":1003", treasures);
+        }
+
+        [Fact]
+        public void TwoDoubleStartsGainedAndRemovedLeaveNoDoubleStart()
+        {
+            // Double start is on while any copy is held: two copies give it once, and removing
+            // both takes it away again.
+            Fixtures.FreshEngine();
+            ItemManager items = Singleton<ItemManager>.Instance();
+            DefineValue before = Define.defineValue;
+            Define.defineValue = new DefineValue();
+            DataTreasure doubleStart = new DataTreasure { ID = 999002, Args = new int[0], SkillPath = "Skills/Treasures/" + nameof(TS_DoubleStart) };
+            try
+            {
+                items.AddTreasure(doubleStart);
+                items.AddTreasure(doubleStart);
+                Assert.Equal(1, Define.defineValue.doubleStartTimes);
+                items.RemoveTreasure(items.treasures[^1]);
+                items.RemoveTreasure(items.treasures[^1]);
+                Assert.Equal(0, Define.defineValue.doubleStartTimes);
+            }
+            finally
+            {
+                items.ClearTreasure();
+                Define.defineValue = before;
+            }
         }
     }
 }
