@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using HarmonyLib;
 using Tool.Database;
 using Xunit;
@@ -112,6 +113,23 @@ namespace Tests
             // No row above the last level.
             Assert.False(unit.LvUp());
             Assert.Same(rows[2], unit.GetData());
+        }
+
+        [Fact]
+        public void TheOtherShipsTreasurePoolLeavesOutTheCurrentShipsOwn()
+        {
+            // A treasure whose Pros list the current ship is its own, not another ship's.
+            ShipDatasManager ships = Singleton<ShipDatasManager>.Instance();
+            ships.currentPlayerShipData = new PlayerShipData(7);
+            try
+            {
+                int ship = ships.currentPlayerShipData.GetSaveDataID();
+                Assert.Empty(RandomTypes.GetOtherTreasurePool().Where(d => d.Pros.Contains(ship)).Select(d => d.ID));
+            }
+            finally
+            {
+                ships.currentPlayerShipData = null;
+            }
         }
     }
 }
