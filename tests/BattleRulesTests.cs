@@ -1,9 +1,13 @@
+using Tool.Database;
 using UnityEngine;
 using Xunit;
 
 namespace Tests
 {
-    /// <summary>The battle's rules, in-process: a row's result, the break gauge.</summary>
+    /// <summary>
+    /// The battle's rules, in-process: a row's result, the break gauge and its treasure, teleports,
+    /// the battleground's colour filter.
+    /// </summary>
     public class BattleRulesTests
     {
         [Theory]
@@ -44,6 +48,87 @@ namespace Tests
             enemy.AISequence.breakTurn = 0;
             gauge.BreakRecover();
             Assert.Equal(2, gauge.breakCount.Value);
+        }
+
+        [Fact]
+        public void TheFirstBreakOfEachTurnGivesTheCannonsAddedPowerOnce()
+        {
+            // A treasure that gives each own cannon 1 added power at the first break of a turn:
+            // a second break in the same turn gives nothing, the first of the next turn gives again.
+            // The ship holds one cannon, built as the ship's visual builds its units.
+            Fixtures.FreshEngine();
+            ShipDatasManager ships = Singleton<ShipDatasManager>.Instance();
+            ItemManager items = Singleton<ItemManager>.Instance();
+            PlayerShipData data = ships.currentPlayerShipData = new PlayerShipData(7);
+            PlayerShipController ship = new GameObject("Ship").AddComponent<PlayerShipController>();
+            ship.shipData = data;
+            ShipCell cell = data.GetEquipedShipCells().Find(c => c.unitData.GetData().Type == (int)ShipUnitTag.Cannon);
+            PlayerShipUnitController cannon = Singleton<ResourcesManager>.Instance().Load<GameObject>(FilePath.shipUnitResources).AddComponent<PlayerShipUnitController>();
+            cannon.InitShipUnit(ship, cell);
+            items.AddTreasure(new DataTreasure { ID = 999002, SkillPath = "Skills/Treasures/" + nameof(TS_FirstBreakPowerAdded), Args = new[] { 1 } });
+            items.treasures[0].skill.OnInitController(ship);
+            EnemyShipController enemy = new GameObject("Enemy").AddComponent<EnemyShipController>();
+            BreakSystem gauge = new BreakSystem { enemyShipController = enemy, breakCount = new DynamicValue<int>(1) };
+            try
+            {
+                gauge.Break();
+                enemy.AISequence.breakTurn = 0;
+                gauge.Break();
+                Assert.Equal(1, cannon.GetUnitPowerAddedTotal());
+
+                Singleton<EventCenter>.Instance().EventTrigger(EventName.playerTurnInit);
+                enemy.AISequence.breakTurn = 0;
+                gauge.Break();
+                Assert.Equal(2, cannon.GetUnitPowerAddedTotal());
+            }
+            finally
+            {
+                items.ClearTreasure();
+                Fixtures.FreshEngine();
+                ships.currentPlayerShipData = null;
+            }
+        }
+
+        [Fact]
+        public void AForcedTeleportIsNotUndoneByAPreviewThatMovedNothing()
+        {
+            // A teleport preview onto the cell itself moves nothing. Once it has ended, a forced
+            // teleport of that cell stays when the next preview ends.
+            EnemyShipData data = new EnemyShipData(101);
+            data.InitGrid();
+            EnemyShipController enemy = new GameObject("Enemy").AddComponent<EnemyShipController>();
+            enemy.shipData = data;
+            Vector2Int from = data.shipAsset.coors[0], to = data.shipAsset.coors[1];
+            ShipCell cell = data.grid.GetContent(from.x, from.y);
+
+            enemy.StartTeleportPreview(cell, cell);
+            enemy.TeleportPreviewOver();
+            enemy.StartTeleportForce(from, to);
+            enemy.TeleportPreviewOver();
+
+            Assert.Equal(to, cell.coor);
+            Assert.Same(cell, data.grid.GetContent(to.x, to.y));
+        }
+
+        [Fact]
+        public void TheColourFilterMovesToTheNewBattleground()
+        {
+            // The filter set on one battleground follows to the next one and tints it.
+            Fixtures.FreshEngine();
+            new GameObject("Main Camera").AddComponent<Camera>().tag = "MainCamera";
+            Define.globalLight = new GameObject("Global Light 2D").AddComponent<UnityEngine.Rendering.Universal.Light2D>();
+            BackgroundManager backgrounds = Singleton<BackgroundManager>.Instance();
+            backgrounds.Init();
+            Color red = new Color(1, 0, 0, 0.5f), blue = new Color(0, 0, 1, 0.5f);
+
+            backgrounds.LoadBattleground("Background_1");
+            backgrounds.SetColorFilterToCurrentBackground(red);
+            Transform filter = backgrounds.currentBackgroundController.transform.Find("BattlegroundColorFilter(Clone)");
+            backgrounds.LoadBattleground("Background_2");
+            backgrounds.SetColorFilterToCurrentBackground(blue);
+
+            Assert.Same(backgrounds.currentBackgroundController.transform, filter.parent);
+            Assert.Equal(blue, filter.GetComponent<SpriteRenderer>().color);
         }
     }
 }
