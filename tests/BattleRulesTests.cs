@@ -1,3 +1,5 @@
+using System;
+using System.Runtime.CompilerServices;
 using Tool.Database;
 using UnityEngine;
 using Xunit;
@@ -6,7 +8,7 @@ namespace Tests
 {
     /// <summary>
     /// The battle's rules, in-process: a row's result, the break gauge and its treasure, teleports,
-    /// the battleground's colour filter.
+    /// the battleground's colour filter, a skill's clone.
     /// </summary>
     public class BattleRulesTests
     {
@@ -129,6 +131,35 @@ namespace Tests
 
             Assert.Same(backgrounds.currentBackgroundController.transform, filter.parent);
             Assert.Equal(blue, filter.GetComponent<SpriteRenderer>().color);
+        }
+
+        [Fact]
+        public void CollectingACloneOfASkillLeavesItsUnitsBuffs()
+        {
+            // Skill_SelfPowerUp counts down: in battle its unit holds a Buff_CountDown. A clone of the
+            // skill shares that unit; its collection must not take the buff away.
+            ShipShowController ship = Fixtures.ShowShip(new UnitData(11003, 1));
+            try
+            {
+                ShipUnitController unit = ship.shipData.FindShipUnitByCoor(0, 1);
+                unit.skill.OnInitController(unit);
+                DropAClone(unit.skill);
+                GC.Collect();
+                GC.WaitForPendingFinalizers();
+                EngineLoop.Step();
+
+                Assert.NotNull(unit.GetBuff<Buff_CountDown>());
+            }
+            finally
+            {
+                EngineLoop.Reset();
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void DropAClone(ShipUnitSkill skill)
+        {
+            skill.Clone();
         }
     }
 }

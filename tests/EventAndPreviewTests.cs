@@ -165,6 +165,64 @@ namespace Tests
         }
 
         [Fact]
+        public void ASlotTakenOffItsUnitInBattleNoLongerFollowsPreviews()
+        {
+            // A slot copies its live state into its preview state at each preview start while its
+            // unit holds it; once RemoveSlotInBattle has taken it off, it listens no more.
+            ShipShowController ship = Fixtures.ShowShip(new UnitData(11001, 1));
+            PreviewManager preview = Singleton<PreviewManager>.Instance();
+            try
+            {
+                ShipUnitController cannon = ship.shipData.FindShipUnitByCoor(2, 1);
+                ShipUnitSlot slot = cannon.unitSlots[0];
+                slot.SetDisturb(true);
+                cannon.RemoveSlotInBattle();
+
+                preview.StartPreview(null);
+                Assert.False(slot.isDisturbedPreview, "the removed slot still follows previews");
+            }
+            finally
+            {
+                preview.EndPreview();
+                UnityEngine.EngineLoop.Reset();
+            }
+        }
+
+        [Fact]
+        public void AfterAnExchangeSlotPreviewEachSlotBelongsToItsOwnUnitAgain()
+        {
+            // Power previewed on a unit with Skill_ExchangeSlot swaps the slots of its left and
+            // right neighbours, owners included; the preview's end gives each slot back to its unit.
+            ShipShowController ship = Fixtures.ShowShip(new UnitData(11003, 1));
+            PreviewManager preview = Singleton<PreviewManager>.Instance();
+            try
+            {
+                ShipUnitController left = ship.shipData.FindShipUnitByCoor(0, 1);
+                ShipUnitController middle = ship.shipData.FindShipUnitByCoor(1, 1);
+                ShipUnitController right = ship.shipData.FindShipUnitByCoor(2, 1);
+                // The shield unit between them gets the skill in place of its own, hooked as in battle.
+                middle.skill.RemoveListener();
+                middle.AddSkill(new DataShipUnit { SkillPath = "Skills/Units/" + nameof(Skill_ExchangeSlot), Args = new int[0], Propertys = new Dictionary<string, int>() });
+                middle.skill.OnInitController(middle);
+                ShipUnitSlot leftSlot = left.unitSlots[0];
+                ShipUnitSlot rightSlot = right.unitSlots[0];
+
+                preview.StartPreview(() => middle.LoadEnergyPreview(new EnergyData(3, PowerColor.White)), middle);
+                Assert.Same(right, leftSlot.shipUnitController);
+                preview.EndPreview();
+
+                Assert.Contains(leftSlot, left.unitSlots);
+                Assert.Same(left, leftSlot.shipUnitController);
+                Assert.Same(right, rightSlot.shipUnitController);
+            }
+            finally
+            {
+                preview.EndPreview();
+                UnityEngine.EngineLoop.Reset();
+            }
+        }
+
+        [Fact]
         public void AVetoedTreasureIsNotGainedAndItsSkillMayAnswerTheVeto()
         {
             Fixtures.FreshEngine();

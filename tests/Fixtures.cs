@@ -38,6 +38,22 @@ namespace Tests
             return path;
         }
 
+        /// <summary>
+        /// On a fresh engine, Vanguard (ship 7: cannons at (2,0) and (2,1), a shield unit at (1,1))
+        /// with the given unit equipped at (0,1), built as the ship select screen builds a ship:
+        /// its units with their slots and skills, listening to previews.
+        /// </summary>
+        public static ShipShowController ShowShip(UnitData atLeft)
+        {
+            FreshEngine();
+            PlayerShipData shipData = new PlayerShipData(7);
+            shipData.grid.GetContent(0, 1).EquipShipUnitIgnoreLimit(atLeft);
+            ShipShowController ship = Singleton<ResourcesManager>.Instance().Load<UnityEngine.GameObject>(FilePath.shipResources)
+                .AddComponent<ShipShowController>();
+            ship.InitController(shipData);
+            return ship;
+        }
+
         private sealed class Restore : IDisposable
         {
             private readonly Action action;
